@@ -1,0 +1,7 @@
+/// <summary>
+/// Unity stores enum fields as integers, so reordering members changes saved values.
+/// </summary>
+public enum CrashSurface {
+    general,
+    grind,
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class cameraTiltController : MonoBehaviour {
+
+	Vector3 initialRotation;
+	float AccelerometerUpdateInterval = 1.0f / 60.0f;
+	float LowPassKernelWidthInSeconds = 1.0f;
+	float LowPassFilterFactor;
+	Vector3 lowPassValue = Vector3.zero;
+
+	void Start () {
+		initialRotation = transform.eulerAngles;
+		lowPassValue = Input.acceleration;
+		// (1/60)/1 ≈ 0.017, the fraction each filter step moves toward the new reading.
+		LowPassFilterFactor = AccelerometerUpdateInterval / LowPassKernelWidthInSeconds;
+	}
+	
+	void Update () {
+	
+		// Each call advances the filter, so it steps twice per frame.
+		float tiltAroundX = LowPassFilterAccelerometer().y * 10f;
+		float tiltAroundZ = - LowPassFilterAccelerometer().x * 10f;
+		
+		
+		transform.eulerAngles = new Vector3(initialRotation.x + tiltAroundX, initialRotation.y , initialRotation.z + tiltAroundZ);
+			
+		}
+    
+    Vector3 LowPassFilterAccelerometer() {
+        lowPassValue = Vector3.Lerp(lowPassValue, Input.acceleration, LowPassFilterFactor);
+        return lowPassValue;
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Both Start and Update are empty, so this component does nothing.
+/// </summary>
+public class resolutionInit : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
