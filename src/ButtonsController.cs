@@ -377,7 +377,7 @@ public class ButtonsController : MonoBehaviour
 	{
 		// Restart is refused while the bike is inactive or finished, while an overlay is up, or if
 		// help or pause was pressed earlier in this frame.
-		if(bikeState.isActive && !bikeState.hasFinishedLevel && !uiController.overlayActive && !helpButtonPressedThisFrame && !pauseButtonPressedThisFrame && uiController.backButtonState == UIController.BackButtonState.enabled)
+		if(bikeState.isActive && !bikeState.hasFinishedLevel && !uiController.overlayActive && !helpButtonPressedThisFrame && !pauseButtonPressedThisFrame && uiController.backButtonState == BackButtonState.none)
 		{
 			restartButtonPressedThisFrame = true;
 			System.GC.Collect();
@@ -401,7 +401,7 @@ public class ButtonsController : MonoBehaviour
 		// The flag is set before the guard, so even a refused press still blocks photo, resume and
 		// the other buttons for this frame.
 		restartButtonPressedThisFrame = true;
-		if(!photoButtonPressedThisFrame && !resumeButtonPressedThisFrame && !levelSelectButtonPressedThisFrame && uiController.backButtonState == UIController.BackButtonState.enabled)
+		if(!photoButtonPressedThisFrame && !resumeButtonPressedThisFrame && !levelSelectButtonPressedThisFrame && uiController.backButtonState == BackButtonState.none)
 		{
 			Time.timeScale 				= 1f;
 			GameManager.Instance.isPaused 	= false;
@@ -463,7 +463,7 @@ public class ButtonsController : MonoBehaviour
 	{
 		levelSelectButtonPressedThisFrame = true;
 
-		if(!photoButtonPressedThisFrame && uiController.backButtonState == UIController.BackButtonState.enabled) {
+		if(!photoButtonPressedThisFrame && uiController.backButtonState == BackButtonState.none) {
 			GameManager.Instance.levelToLoad 	= "Level Select";
 			uiController.FadeOutThenLoad();
 			MusicManager.Instance.StopMusicAndAmbience();
@@ -473,7 +473,7 @@ public class ButtonsController : MonoBehaviour
 	public void MainMenuButtonPressed() 
 	{
 		mainMenuButtonPressedThisFrame = true;
-		if(!photoButtonPressedThisFrame && uiController.backButtonState == UIController.BackButtonState.enabled) 
+		if(!photoButtonPressedThisFrame && uiController.backButtonState == BackButtonState.none) 
 		{
 			GameManager.Instance.levelToLoad 	= "Main Menu";
 			uiController.FadeOutThenLoad();
@@ -487,7 +487,7 @@ public class ButtonsController : MonoBehaviour
 	public void NextLevelButtonPressed() 
 	{
 		nextLevelButtonpressedThisFrame = true;
-		if(!photoButtonPressedThisFrame && uiController.backButtonState == UIController.BackButtonState.enabled) 
+		if(!photoButtonPressedThisFrame && uiController.backButtonState == BackButtonState.none) 
 		{
 			if(nextLevelIsSkipTutorial) 
 			{
@@ -534,7 +534,7 @@ public class ButtonsController : MonoBehaviour
 		photoButtonPressedThisFrame = true;
 		// Sharing is refused if any navigation, restart or resume button was pressed earlier in
 		// this frame.
-		if(uiController.backButtonState == UIController.BackButtonState.enabled && !restartButtonPressedThisFrame && !mainMenuButtonPressedThisFrame && !levelSelectButtonPressedThisFrame && !nextLevelButtonpressedThisFrame && !resumeButtonPressedThisFrame)
+		if(uiController.backButtonState == BackButtonState.none && !restartButtonPressedThisFrame && !mainMenuButtonPressedThisFrame && !levelSelectButtonPressedThisFrame && !nextLevelButtonpressedThisFrame && !resumeButtonPressedThisFrame)
 		{
 			uiController.ShowScreenShot();
 		}
@@ -548,7 +548,7 @@ public class ButtonsController : MonoBehaviour
 	public void ResumeButtonPressed() 
 	{
 		resumeButtonPressedThisFrame = true;
-		if(!photoButtonPressedThisFrame && uiController.backButtonState == UIController.BackButtonState.enabled) 
+		if(!photoButtonPressedThisFrame && uiController.backButtonState == BackButtonState.none) 
 		{
 			// timeScale goes back to 1 before the top buttons are re-enabled, so their scaled-time
 			// delay can finish.

@@ -42,7 +42,7 @@ public class ScoreController : MonoBehaviour {
 	
 	/// <summary>
 	/// Indexed by (int)TrickID, so every TrickID value must stay below 100 or the increment throws.
-	/// It holds per-trick counts plus the anyTrickLevel1-3 buckets.
+	/// It holds per-trick counts plus the t1-t3 buckets.
 	/// </summary>
 	int[] trickRegister = new int[100];
 	
@@ -132,15 +132,15 @@ public class ScoreController : MonoBehaviour {
 		
 		trickRegister[(int)trick.id] ++;
 		if (trick.trickDifficulty == 1){
-			trickRegister[(int)TrickID.anyTrickLevel1] ++;
+			trickRegister[(int)TrickID.t1] ++;
 		}
 		
 		else if (trick.trickDifficulty == 2){
-			trickRegister[(int)TrickID.anyTrickLevel2] ++;
+			trickRegister[(int)TrickID.t2] ++;
 		}
 		
 		else if (trick.trickDifficulty == 3){
-			trickRegister[(int)TrickID.anyTrickLevel3] ++;
+			trickRegister[(int)TrickID.t3] ++;
 		}
 	}
 	
@@ -160,7 +160,7 @@ public class ScoreController : MonoBehaviour {
 	public void logFlip(Trick trick){
 		// A new segment starts unless the previous trick was a grind, so tricks done off a grind
 		// join the grind's segment.
-		if (currentSegment.isPopulated && lastTrick.trickType != TrickType.whileGrinding){
+		if (currentSegment.isPopulated && lastTrick.trickType != TrickType.Grind){
 			CreateNewSegment();
 		}
 		
@@ -196,7 +196,7 @@ public class ScoreController : MonoBehaviour {
 	
 	//Called by the trickBoostController script	
 	public void SingleTrick(Trick trick){
-		if (lastTrick.trickType != TrickType.whileGrinding && currentSegment.isPopulated){
+		if (lastTrick.trickType != TrickType.Grind && currentSegment.isPopulated){
 			CreateNewSegment();
 		}
 		
@@ -214,7 +214,7 @@ public class ScoreController : MonoBehaviour {
 	
 	//Called by the trickBoostController script
 	public void StartHoldableTrick(Trick trick){
-		if (lastTrick.trickType != TrickType.whileGrinding && currentSegment.isPopulated){
+		if (lastTrick.trickType != TrickType.Grind && currentSegment.isPopulated){
 			CreateNewSegment();
 		}
 		
@@ -246,7 +246,7 @@ public class ScoreController : MonoBehaviour {
 	//Called by the trickBoostController script
 	public void StartGrind(Trick trick){
 		//Check if the grind is the first trick and begin a new segment
-		if (lastTrick.trickType == TrickType.whileGrinding && currentSegment.isPopulated){
+		if (lastTrick.trickType == TrickType.Grind && currentSegment.isPopulated){
 			CreateNewSegment();
 		}
 		
@@ -282,7 +282,7 @@ public class ScoreController : MonoBehaviour {
 	
 	//Called by the trickBoostController script
 	public void StartManual(Trick trick){
-		if (lastTrick.trickType == TrickType.whileGrinding && currentSegment.isPopulated){
+		if (lastTrick.trickType == TrickType.Grind && currentSegment.isPopulated){
 			CreateNewSegment();
 		}
 		
@@ -313,7 +313,7 @@ public class ScoreController : MonoBehaviour {
 	
 	//Called by the trickBoostController script
 	public void StartSpin(Trick trick){
-		if (lastTrick.trickType != TrickType.whileGrinding && currentSegment.isPopulated){
+		if (lastTrick.trickType != TrickType.Grind && currentSegment.isPopulated){
 			CreateNewSegment();
 		}
 		lastTrick = trick;
@@ -443,7 +443,7 @@ public class ScoreController : MonoBehaviour {
 			uiController.setTrickMultiplier(trickMultiplier);
 		}
 		
-		if (trick.id == TrickID.flips){
+		if (trick.id == TrickID.backflip){
 			currentSegment.numBackflips += 1;
 		} else if (trick.id == TrickID.frontflip){
 			currentSegment.numFrontflips += 1;

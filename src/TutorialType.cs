@@ -20,6 +20,7 @@ public enum TutorialMessage
     midTrickTutorial,   // Releasing flap lets you remain upright
     endOfTrickTutorial, // By aligning incoming terrain with your wheels you'll land the trick
     outro,              // End of the tutorial, challenge.
+    startBoostConfirmation,
 }
 
 public enum TutorialType

@@ -1,12 +1,12 @@
 using UnityEngine;
 public class ZoomBoostController : MonoBehaviour {
-    CameraControllerMK3 cameraController;
+    CameraFollowP3 cameraController;
     public int zoomBoostAmount = 5;
     // Use this for initialization
     void Start () {
         // Relies on the exact object name; if no object has it, Find returns null and GetComponent
         // throws.
-        cameraController = GameObject.Find("3. In Game Camera").GetComponent<CameraControllerMK3>();
+        cameraController = GameObject.Find("3. In Game Camera").GetComponent<CameraFollowP3>();
     }
 
     void OnTriggerEnter (){

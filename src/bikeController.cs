@@ -20,7 +20,7 @@ public class bikeController : MonoBehaviour
 
     private GameObject riderAndBikeWrapper;
 
-    private CameraControllerMK3 mainCameraScript;
+    private CameraFollowP3 mainCameraScript;
 
     private GameObject transferWrapper;
 
@@ -96,7 +96,7 @@ public class bikeController : MonoBehaviour
         this.riderAndBike = GameObject.Find("player");
         this.riderAndBikeWrapper = GameObject.Find("playerWrapper");
         this.transferWrapper = GameObject.Find("transferWrapper");
-        this.mainCameraScript = GameObject.Find("3. In Game Camera").GetComponent<CameraControllerMK3>();
+        this.mainCameraScript = GameObject.Find("3. In Game Camera").GetComponent<CameraFollowP3>();
         this.bikeState.numSlamsThisRun = 0;
         // The cowbell trigger is optional; resetBike checks it for null.
         if (GameObject.Find("Cowbell_trigger") != null)

@@ -4,16 +4,6 @@ using System.Collections.Generic;
 using I2.Loc;
 using UnityEngine.SceneManagement;
 
-public enum menuState
-{
-	main,
-	rider,
-	bike,
-    login,
-	settings,
-	highScores
-}
-
 public class mmController : MonoBehaviour {
 
 	private GameObject mainCamera;

@@ -46,7 +46,7 @@ public class particleManager : MonoBehaviour {
         //clear out any leftover particles or we see odd artifacts
         crashParticles.Clear();
         //activate and play main crash particles
-        if(bikeState.crashSurface == CrashSurface.regular)
+        if(bikeState.crashSurface == CrashSurface.general)
         {
             crashParticles.transform.position = particlePosition;
             crashParticles.gameObject.SetActive(true);

@@ -74,7 +74,7 @@ public class tutorialOneController : MonoBehaviour {
 			uiController.TutorialTweenIn(messageType);
 		}
 		
-		if(messageType == TutorialMessage.startTutorial){
+		if(messageType == TutorialMessage.intro){
 			uiController.tutorialPanelIsVisible = true;
 			GameManager.Instance.tutorialDisplayInProgress = true;
 		}else if(messageType == TutorialMessage.pump){			
@@ -161,7 +161,7 @@ public class tutorialOneController : MonoBehaviour {
 	/// A message with no entry here leaves the current panel unchanged.
 	/// </summary>
 	private void ChangeTutorialText(TutorialMessage tutorialType){
-		if(tutorialType == TutorialMessage.startTutorial){
+		if(tutorialType == TutorialMessage.intro){
 			uiController.EnableCorrectTutorialPanel("tut_1_0");
 		}
 		if(tutorialType == TutorialMessage.pump){

@@ -1,0 +1,151 @@
+// The console host: boots the game as the Unity player would, runs frames of the stand-in
+// engine and carries out the typed commands (tap, press, stick, key, enter, wait, show, ...).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class GameHost
+{
+	readonly TextWriter output;
+	string lastScene = "";
+	public bool Finished { get; private set; }
+
+	public GameHost(TextWriter output)
+	{
+		this.output = output;
+	}
+
+	/// <summary>Starts from nothing: a fresh engine, then the first scene and its first frames.</summary>
+	public void Boot()
+	{
+		EngineLoop.Reset();
+		Social.Reset();
+		PlayerPrefs.Reload();
+		UnityEngine.Debug.Lines.Clear();
+		UnityEngine.Debug.Logged -= Print;
+		UnityEngine.Debug.Logged += Print;
+		EngineLoop.SceneBuilder = Scenes.Build;
+		EngineLoop.LoadScene(Scenes.First);
+		ReportScene();
+		RunFrames(2);
+	}
+
+	void Print(LogType type, string text)
+	{
+		output.WriteLine(text);
+	}
+
+	void ReportScene()
+	{
+		string now = SceneManager.GetActiveScene().name;
+		if (now != lastScene) output.WriteLine("Scene: " + now);
+		lastScene = now;
+	}
+
+	public void RunFrames(int count)
+	{
+		for (int i = 0; i < count && !Finished; i++) {
+			EngineLoop.Frame();
+			ReportScene();
+			if (EngineLoop.QuitRequested) { output.WriteLine("Quit"); Finished = true; }
+		}
+	}
+
+	public void Wait(float seconds)
+	{
+		RunFrames(Math.Max(1, (int)Math.Ceiling(seconds / EngineLoop.FrameTime - 1e-3)));
+	}
+
+	static GameObject Named(string name)
+	{
+		return EngineLoop.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+	}
+
+	static Collider ColliderOf(string name)
+	{
+		GameObject go = EngineLoop.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<Collider>() != null);
+		return go == null ? null : go.GetComponent<Collider>();
+	}
+
+	/// <summary>Carries out one typed command; unknown or failed ones say why.</summary>
+	public void Execute(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return;
+		string rest = words.Length > 1 ? words[1].Trim() : "";
+		switch (words[0]) {
+			case "quit": Finished = true; return;
+			case "wait": Wait(float.Parse(rest, CultureInfo.InvariantCulture)); return;
+			case "show": Show(); return;
+			case "prefs":
+				foreach (var p in PlayerPrefs.All().OrderBy(p => p.Key, StringComparer.Ordinal)) output.WriteLine(p.Key + " = " + p.Value);
+				return;
+			case "scores":
+				output.WriteLine("Signed in: " + (Social.localUser.authenticated ? "yes" : "no"));
+				foreach (string r in Social.Reports) output.WriteLine(r);
+				return;
+			case "key":
+				Input.Press(rest); RunFrames(1); Input.Release(rest); RunFrames(1);
+				return;
+			case "hold": Input.Press(rest); RunFrames(1); return;
+			case "let": Input.Release(rest); RunFrames(1); return;
+			case "stick": Stick(rest); return;
+			case "enter": case "exit": case "hit": Contact(words[0], rest); return;
+			case "tap": case "press": case "release": Touch(words[0], rest); return;
+			default: output.WriteLine("Unknown command: " + words[0]); return;
+		}
+	}
+
+	void Touch(string verb, string name)
+	{
+		GameObject go = Named(name);
+		if (go == null) { output.WriteLine("Nothing named '" + name + "' is showing."); return; }
+		VCAnalogJoystickBase stick = go.GetComponent<VCAnalogJoystickBase>();
+		if (verb == "tap" && stick != null) { stick.TapCount++; RunFrames(1); stick.TapCount = 0; RunFrames(1); return; }
+		if (verb == "tap") UICamera.Tap(go);
+		else if (verb == "press") UICamera.Press(go);
+		else UICamera.Release(go, false);
+		RunFrames(1);
+	}
+
+	void Stick(string args)
+	{
+		VCAnalogJoystickBase stick = UnityEngine.Object.FindObjectOfType<VCAnalogJoystickBase>();
+		if (stick == null) { output.WriteLine("No joystick is showing."); return; }
+		string[] a = args.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (a.Length == 0 || a[0] == "off") { stick.MagnitudeSqr = 0f; RunFrames(1); return; }
+		stick.AngleDegrees = float.Parse(a[0], CultureInfo.InvariantCulture);
+		float magnitude = a.Length > 1 ? float.Parse(a[1], CultureInfo.InvariantCulture) : 1f;
+		stick.MagnitudeSqr = magnitude * magnitude;
+		RunFrames(1);
+	}
+
+	void Contact(string verb, string args)
+	{
+		string[] a = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		Collider first = a.Length == 2 ? ColliderOf(a[0]) : null, second = a.Length == 2 ? ColliderOf(a[1]) : null;
+		if (first == null || second == null) { output.WriteLine("Both objects need a collider that is showing."); return; }
+		UnityEngine.Physics.Contact(verb == "enter" ? "OnTriggerEnter" : verb == "exit" ? "OnTriggerExit" : "OnCollisionEnter", first, second);
+		RunFrames(1);
+	}
+
+	// Drawn at all: enabled, not faded out, and under no faded-out panel.
+	static bool Visible(UILabel label)
+	{
+		if (!label.enabled || label.alpha <= 0.01f) return false;
+		for (Transform t = label.transform; t != null; t = t.parent)
+			foreach (UIPanel panel in t.gameObject.GetComponents<UIPanel>()) if (panel.alpha <= 0.01f) return false;
+		return true;
+	}
+
+	void Show()
+	{
+		output.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
+		foreach (GameObject go in EngineLoop.Objects.Where(g => g.activeInHierarchy))
+			foreach (UILabel label in go.GetComponents<UILabel>())
+				if (Visible(label) && label.text.Length > 0) output.WriteLine("  " + go.name + ": " + label.text.Replace("\n", " / "));
+	}
+}

@@ -1,0 +1,137 @@
+// The scenes, built in code: the engine's scene files are not part of this project, so for each
+// scene name the game loads, the host makes the named objects that its scripts find or are given,
+// with the project's own components on them, and sets their inspector values.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using UnityEngine;
+using I2.Loc;
+
+public static partial class Scenes
+{
+	/// <summary>The first scene of the build: the GameManager and the loader of the main menu.</summary>
+	public const string First = "Boot";
+
+	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action> {
+		{ First, BuildBoot },
+		{ "Main Menu", BuildMainMenu },
+	};
+
+	public static bool Build(string name)
+	{
+		Action build;
+		if (!builders.TryGetValue(name, out build)) return false;
+		build();
+		return true;
+	}
+
+	// ---- helpers ----
+
+	public static GameObject Obj(string name, Transform parent = null, int layer = 0)
+	{
+		GameObject go = new GameObject(name);
+		go.layer = layer;
+		if (parent != null) go.transform.SetParent(parent, false);
+		return go;
+	}
+
+	public static UILabel Label(string name, Transform parent, string text = "")
+	{
+		UILabel label = Obj(name, parent).AddComponent<UILabel>();
+		label.text = text;
+		return label;
+	}
+
+	/// <summary>A label that shows a term of the term table, as an I2 Localize component does.</summary>
+	public static UILabel Term(string name, Transform parent, string term)
+	{
+		UILabel label = Label(name, parent);
+		label.gameObject.AddComponent<Localize>().Term = term;
+		return label;
+	}
+
+	/// <summary>A tappable object: NGUI needs a collider for the touch to land on it.</summary>
+	public static GameObject Button(string name, Transform parent)
+	{
+		GameObject go = Obj(name, parent);
+		go.AddComponent<BoxCollider>();
+		return go;
+	}
+
+	static GameObject Asset(string name)
+	{
+		return (GameObject)Resources.Load(name);
+	}
+
+	static Material Mat(string name)
+	{
+		return new Material { name = name };
+	}
+
+	// ---- Boot ----
+
+	static void BuildBoot()
+	{
+		GameObject go = Obj("GameManager");
+		GameManager gm = go.AddComponent<GameManager>();
+		gm.uiColors = new UIColors {
+			red = new Color(0.9f, 0.25f, 0.2f), offWhite = new Color(0.96f, 0.95f, 0.92f), darkBlue = new Color(0.1f, 0.15f, 0.3f),
+			grey = new Color(0.5f, 0.5f, 0.5f), orange = new Color(1f, 0.6f, 0.1f), yellow = new Color(1f, 0.9f, 0.2f),
+			green = new Color(0.3f, 0.8f, 0.3f), lightBlue = new Color(0.4f, 0.75f, 1f)
+		};
+		gm.bikeVerts = new BikeVerts();
+		gm.inCurve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
+		gm.outCurve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
+		gm.characterOrder = new int[16];
+		for (int i = 0; i < gm.characterOrder.Length; i++) gm.characterOrder[i] = i + 1;
+		gm.defaultBikeColor = new BikeColorway();
+		foreach (LevelChallenge level in LoadLevels())
+			typeof(GameManager).GetField("lvl_" + level.levelWorld + "_" + level.levelNumber).SetValue(gm, level);
+		Obj("Load Main Menu").AddComponent<loadMainMenu>();
+	}
+
+	/// <summary>The level data, as Unity's serializer would fill GameManager's lvl fields.</summary>
+	public static List<LevelChallenge> LoadLevels()
+	{
+		JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+		options.Converters.Add(new JsonStringEnumConverter());
+		return JsonSerializer.Deserialize<List<LevelChallenge>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Levels.json")), options);
+	}
+
+	// ---- Main Menu ----
+
+	static void BuildMainMenu()
+	{
+		GameObject cam = Obj("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+
+		Obj("Menu Background").AddComponent<menu_background_controller>();
+
+		MainMenuEnvController env = Obj("Menu Environment").AddComponent<MainMenuEnvController>();
+		env.jump1 = Obj("Jump 1", env.transform).AddComponent<MeshRenderer>();
+		env.jump2 = Obj("Jump 2", env.transform).AddComponent<MeshRenderer>();
+		string[] worlds = { "Woodland", "Canyon", "Ranch", "Mountain", "Coast", "City" };
+		for (int w = 1; w <= 6; w++) {
+			string n = worlds[w - 1];
+			typeof(MainMenuEnvController).GetField("w" + w + "PrefabName").SetValue(env, n + " Menu Scenery");
+			typeof(MainMenuEnvController).GetField("w" + w + "Light").SetValue(env, Asset(n + " Light"));
+			typeof(MainMenuEnvController).GetField("w" + w + "Skybox").SetValue(env, Mat(n + " Sky"));
+			typeof(MainMenuEnvController).GetField("w" + w + "JumpTop").SetValue(env, Mat(n + " Jump Top"));
+			typeof(MainMenuEnvController).GetField("w" + w + "JumpSide").SetValue(env, Mat(n + " Jump Side"));
+		}
+
+		Transform ui = Obj("UI Root").transform;
+		GameObject tapToPlay = Obj("Tap To Play", ui);
+		tapToPlay.AddComponent<UIPanel>();
+		Label("Tap To Play Label", tapToPlay.transform, "TAP TO PLAY");
+		tapToPlay.AddComponent<TapToPlayController>();
+
+		GameObject language = Button("Language Button", ui);
+		UILabel languageLabel = Label("Language Label", language.transform);
+		LanguageToggleController toggle = language.AddComponent<LanguageToggleController>();
+		toggle.localise = languageLabel.gameObject.AddComponent<Localize>();
+	}
+}
