@@ -89,6 +89,12 @@ public static partial class Scenes
 		gm.defaultBikeColor = new BikeColorway();
 		foreach (LevelChallenge level in LoadLevels())
 			typeof(GameManager).GetField("lvl_" + level.levelWorld + "_" + level.levelNumber).SetValue(gm, level);
+		Obj("AchievementManager").AddComponent<AchievementManager>();
+		GameObject music = Obj("MusicManager");
+		AudioSource menuMusic = music.AddComponent<AudioSource>();
+		menuMusic.clip = new AudioClip { name = "Menu Music" };
+		menuMusic.volume = 0.6f;
+		music.AddComponent<MusicManager>().menuMusic = menuMusic;
 		Obj("Load Main Menu").AddComponent<loadMainMenu>();
 	}
 

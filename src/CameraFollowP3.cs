@@ -169,6 +169,7 @@ public class CameraFollowP3 : MonoBehaviour
 
     public void ResetCameraLocation()
     {
+        StartCoroutine(ResetCameraLocationNextFrame());
     }
 
     /// <summary>

@@ -94,6 +94,8 @@ public class EndOfLevelController : MonoBehaviour
 
         if (bikeState.numSlamsThisRun > 20 && Prime31.P31Prefs.getInt("staystrong") == 0)
         {
+            Prime31.P31Prefs.setInt("staystrong", 1);
+            GPGSHelper.SubmitAchievement("staystrong", 100);
         }
     }
 

@@ -635,6 +635,7 @@ public class ScoreController : MonoBehaviour {
 				uiController.TopTextTweenIn("New high score!", 0.4f);
 				Prime31.P31Prefs.setInt(GameManager.Instance.levelIdentifier +"_highScore", currentLevelScore);
 				previousHighScore = currentLevelScore;
+				bikeState.hasCompletedAnyChallengeOrBeatenHighScore = true;
 			}
 		}
 	}

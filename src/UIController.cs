@@ -1033,6 +1033,7 @@ public class UIController : MonoBehaviour {
 	}
 	
 	public void AllChallengesCompletedThisRun(){
+		buttonsController.ChallengesCompleteButtonHighlight();
 	}
 	
 	public void NotAllChallengesCompletedThisRun(){

@@ -542,7 +542,7 @@ public class bikeController : MonoBehaviour
         // Kinematic again, so FixedUpdate waits for the next pump press to start.
         this.rb.isKinematic = true;
         this.bikeState.isSpinning = false;
-        this.mainCameraScript.ResetCamera();
+        this.mainCameraScript.ResetCameraLocation();
         this.animController.Reset();
         base.CancelInvoke("ApplyStartForce");
         base.StopCoroutine("StartForce");

@@ -151,6 +151,9 @@ public class UICamera : MonoBehaviour
 {
 	public static GameObject hoveredObject;
 	public static Vector2 lastEventPosition;
+	/// <summary>The finger of the current event: each new press is a new finger.</summary>
+	public static int currentTouchID;
+	static int fingers;
 	public bool allowMultiTouch = true;
 
 	static Vector2 ScreenPoint(GameObject target) {
@@ -160,6 +163,7 @@ public class UICamera : MonoBehaviour
 	/// <summary>A finger goes down on the object: OnPress(true) and OnDragStart reach its scripts.</summary>
 	public static void Press(GameObject target) {
 		hoveredObject = target; lastEventPosition = ScreenPoint(target);
+		currentTouchID = fingers++;
 		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		target.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
 	}
