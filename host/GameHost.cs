@@ -141,11 +141,17 @@ public class GameHost
 		return true;
 	}
 
+	// The text as drawn: NGUI's colour codes ([rrggbb] ... [-]) take no room, line breaks show as " / ".
+	static string Plain(string text)
+	{
+		return System.Text.RegularExpressions.Regex.Replace(text, @"\[([0-9a-fA-F]{6}|-)\]", "").Replace("\n", " / ");
+	}
+
 	void Show()
 	{
 		output.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
 		foreach (GameObject go in EngineLoop.Objects.Where(g => g.activeInHierarchy))
 			foreach (UILabel label in go.GetComponents<UILabel>())
-				if (Visible(label) && label.text.Length > 0) output.WriteLine("  " + go.name + ": " + label.text.Replace("\n", " / "));
+				if (Visible(label) && label.text.Length > 0) output.WriteLine("  " + go.name + ": " + Plain(label.text));
 	}
 }

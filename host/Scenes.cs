@@ -17,17 +17,43 @@ public static partial class Scenes
 	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action> {
 		{ First, BuildBoot },
 		{ "Main Menu", BuildMainMenu },
+		{ "Loading Scene", BuildLoadingScene },
+		{ "World Select", BuildWorldSelect },
+		{ "Level Select", BuildLevelSelect },
 	};
 
-	public static bool Build(string name)
+	public static bool Build(string name, bool build)
 	{
-		Action build;
-		if (!builders.TryGetValue(name, out build)) return false;
-		build();
+		Action builder;
+		if (!builders.TryGetValue(name, out builder)) return false;
+		if (build) builder();
 		return true;
 	}
 
 	// ---- helpers ----
+
+	public static T Add<T>(string name, Transform parent = null) where T : Component
+	{
+		return Obj(name, parent).AddComponent<T>();
+	}
+
+	/// <summary>A button whose click runs a handler of a script, as an NGUI onClick set in the scene.</summary>
+	public static UIButton Button(string name, Transform parent, MonoBehaviour target, string method)
+	{
+		UIButton button = Button(name, parent).AddComponent<UIButton>();
+		if (target != null) button.onClick.Add(new EventDelegate(target, method));
+		return button;
+	}
+
+	/// <summary>A TweenTransform between two anchor objects, as NGUI menus slide things.</summary>
+	public static TweenTransform Slide(GameObject go)
+	{
+		TweenTransform tween = go.AddComponent<TweenTransform>();
+		tween.from = Obj(go.name + " From", go.transform.parent).transform;
+		tween.to = Obj(go.name + " To", go.transform.parent).transform;
+		tween.enabled = false;
+		return tween;
+	}
 
 	public static GameObject Obj(string name, Transform parent = null, int layer = 0)
 	{
@@ -89,6 +115,9 @@ public static partial class Scenes
 		gm.defaultBikeColor = new BikeColorway();
 		foreach (LevelChallenge level in LoadLevels())
 			typeof(GameManager).GetField("lvl_" + level.levelWorld + "_" + level.levelNumber).SetValue(gm, level);
+		SkinnedMeshRenderer referenceBike = Add<SkinnedMeshRenderer>("Reference Bike");
+		referenceBike.sharedMesh = PlaceholderBikeMesh(true);
+		referenceBike.gameObject.AddComponent<bikeCustomiserVertexTool>();
 		Obj("AchievementManager").AddComponent<AchievementManager>();
 		GameObject music = Obj("MusicManager");
 		AudioSource menuMusic = music.AddComponent<AudioSource>();
@@ -104,40 +133,5 @@ public static partial class Scenes
 		JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 		options.Converters.Add(new JsonStringEnumConverter());
 		return JsonSerializer.Deserialize<List<LevelChallenge>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Levels.json")), options);
-	}
-
-	// ---- Main Menu ----
-
-	static void BuildMainMenu()
-	{
-		GameObject cam = Obj("Main Camera");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
-
-		Obj("Menu Background").AddComponent<menu_background_controller>();
-
-		MainMenuEnvController env = Obj("Menu Environment").AddComponent<MainMenuEnvController>();
-		env.jump1 = Obj("Jump 1", env.transform).AddComponent<MeshRenderer>();
-		env.jump2 = Obj("Jump 2", env.transform).AddComponent<MeshRenderer>();
-		string[] worlds = { "Woodland", "Canyon", "Ranch", "Mountain", "Coast", "City" };
-		for (int w = 1; w <= 6; w++) {
-			string n = worlds[w - 1];
-			typeof(MainMenuEnvController).GetField("w" + w + "PrefabName").SetValue(env, n + " Menu Scenery");
-			typeof(MainMenuEnvController).GetField("w" + w + "Light").SetValue(env, Asset(n + " Light"));
-			typeof(MainMenuEnvController).GetField("w" + w + "Skybox").SetValue(env, Mat(n + " Sky"));
-			typeof(MainMenuEnvController).GetField("w" + w + "JumpTop").SetValue(env, Mat(n + " Jump Top"));
-			typeof(MainMenuEnvController).GetField("w" + w + "JumpSide").SetValue(env, Mat(n + " Jump Side"));
-		}
-
-		Transform ui = Obj("UI Root").transform;
-		GameObject tapToPlay = Obj("Tap To Play", ui);
-		tapToPlay.AddComponent<UIPanel>();
-		Label("Tap To Play Label", tapToPlay.transform, "TAP TO PLAY");
-		tapToPlay.AddComponent<TapToPlayController>();
-
-		GameObject language = Button("Language Button", ui);
-		UILabel languageLabel = Label("Language Label", language.transform);
-		LanguageToggleController toggle = language.AddComponent<LanguageToggleController>();
-		toggle.localise = languageLabel.gameObject.AddComponent<Localize>();
 	}
 }

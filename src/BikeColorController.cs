@@ -28,7 +28,7 @@ public class BikeColorController : MonoBehaviour
         // or the reads below throw.
         if (savedColorArray.Length == 0)
         {
-            currentColorway = GameManager.Instance.defaultBikeColor;
+            UpdateColorway(GameManager.Instance.defaultBikeColor);
             ApplyColor(GameManager.Instance.defaultBikeColor);
         }
         else

@@ -17,6 +17,7 @@ public class ChangeCharacterAndBikeRandomly : MonoBehaviour {
 
     void Start() {
         mmController = GameObject.Find("6. UI Root (2D)").GetComponent<mmController>();
+        SwapCharacterModelMeshAndSkin();
     }
 
     public void SwapCharacterModelMeshAndSkin()

@@ -260,11 +260,13 @@ public class GameManager : MonoBehaviour {
 		challengeDictionary.Add("lvl_6_9", lvl_6_9);
 		challengeDictionary.Add("lvl_6_10", lvl_6_10);
 
+		PopulateDifficulties();
 		CreateUnlockChallenges();
 
 		CheckIfIpad ();
 		
 		SetDebugUnlocks();
+		UpdateOptionsBools();
 		
 		// A missing key reads as 0, so recording stays off until the key is stored as 1.
 		if (PlayerPrefs.GetInt("shouldRecordReplays") == 1) {

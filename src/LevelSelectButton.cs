@@ -77,6 +77,7 @@ public class LevelSelectButton : MonoBehaviour {
             GameManager.Instance.levelIdentifier = levelID;
             highlightSprite.enabled = true;
             detailsController.UpdateDisplayedLevel(levelID, true);
+            tapToPlayReminder.UpdateTarget(gameObject);
         }
         else if (GameManager.Instance.levelIdentifier == levelID)
         {

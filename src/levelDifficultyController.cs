@@ -63,6 +63,9 @@ public class levelDifficultyController : MonoBehaviour {
 		if (difficulty == 5 && Prime31.P31Prefs.getInt("unlockWorld5") != 1) {
 			worldLocked = true;
 		}
+		if (difficulty == 6 && Prime31.P31Prefs.getInt("unlockWorld6") != 1) {
+			worldLocked = true;
+		}
 		
 		return worldLocked;
 	}
@@ -86,6 +89,9 @@ public class levelDifficultyController : MonoBehaviour {
 		}
 		if (difficulty == 5) {
 			numUntil = GameManager.Instance.NumOfChallengesTilUnlock("unlockWorld5");
+		}
+		if (difficulty == 6) {
+			numUntil = GameManager.Instance.NumOfChallengesTilUnlock("unlockWorld6");
 		}
 		
 		percentageComplete.color = new Color (255f/255f, 170f/255f, 0f/255f);
@@ -125,7 +131,7 @@ public class levelDifficultyController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Each level counts ten goals: its completion plus score, trick and target-trick goals 1 to 3.
+	/// Each level counts ten goals: its completion plus score, trick and skill-challenge goals 1 to 3.
 	/// For example, 4 levels with 12 goals met gives 12/40 = 0.3, shown as 30%.
 	/// </summary>
 	void SetProgressSlider () {
@@ -142,7 +148,7 @@ public class levelDifficultyController : MonoBehaviour {
 			if (Prime31.P31Prefs.getInt(levelIdentifier+"_trickScore"+1) == 1) {
 				numCompleted ++;
 			}
-			if (Prime31.P31Prefs.getInt(levelIdentifier+"_targetTrick"+1) == 1) {
+			if (Prime31.P31Prefs.getInt(levelIdentifier+"_skillChallenge"+1) == 1) {
 				numCompleted ++;
 			}
 			if (Prime31.P31Prefs.getInt(levelIdentifier+"_levelScore"+2) == 1) {
@@ -151,7 +157,7 @@ public class levelDifficultyController : MonoBehaviour {
 			if (Prime31.P31Prefs.getInt(levelIdentifier+"_trickScore"+2) == 1) {
 				numCompleted ++;
 			}
-			if (Prime31.P31Prefs.getInt(levelIdentifier+"_targetTrick"+2) == 1) {
+			if (Prime31.P31Prefs.getInt(levelIdentifier+"_skillChallenge"+2) == 1) {
 				numCompleted ++;
 			}
 			if (Prime31.P31Prefs.getInt(levelIdentifier+"_levelScore"+3) == 1) {
@@ -160,7 +166,7 @@ public class levelDifficultyController : MonoBehaviour {
 			if (Prime31.P31Prefs.getInt(levelIdentifier+"_trickScore"+3) == 1) {
 				numCompleted ++;
 			}
-			if (Prime31.P31Prefs.getInt(levelIdentifier+"_targetTrick"+3) == 1) {
+			if (Prime31.P31Prefs.getInt(levelIdentifier+"_skillChallenge"+3) == 1) {
 				numCompleted ++;
 			}
 		}
@@ -217,8 +223,8 @@ public class levelDifficultyController : MonoBehaviour {
 	/// </summary>
 	void OnClick () {
 		GameManager.Instance.PreviousScene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
-		GameManager.Instance.levelToLoad = "New Level Select";
-		GameManager.Instance.difficultyToLoad = difficulty;
+		GameManager.Instance.levelToLoad = "Level Select";
+		GameManager.Instance.currentWorldNumber = difficulty;
 		UnityEngine.SceneManagement.SceneManager.LoadScene ("Loading Scene");
 	}
 	

@@ -74,9 +74,9 @@ public class levelNameSetter : MonoBehaviour {
 		int trickScore2 = Prime31.P31Prefs.getInt(this.gameObject.name+"_trickScore2", 0);
 		int trickScore3 = Prime31.P31Prefs.getInt(this.gameObject.name+"_trickScore3", 0);
 		int trickScore4 = Prime31.P31Prefs.getInt(this.gameObject.name+"_trickScore4", 0);
-		int targetTrick1 = Prime31.P31Prefs.getInt(this.gameObject.name+"_targetTrick1", 0);
-		int targetTrick2 = Prime31.P31Prefs.getInt(this.gameObject.name+"_targetTrick2", 0);
-		int targetTrick3 = Prime31.P31Prefs.getInt(this.gameObject.name+"_targetTrick3", 0);
+		int targetTrick1 = Prime31.P31Prefs.getInt(this.gameObject.name+"_skillChallenge1", 0);
+		int targetTrick2 = Prime31.P31Prefs.getInt(this.gameObject.name+"_skillChallenge2", 0);
+		int targetTrick3 = Prime31.P31Prefs.getInt(this.gameObject.name+"_skillChallenge3", 0);
 		
 		int numComplete = completed + levelScore1 + levelScore2 + levelScore3 + levelScore4 + trickScore1 + trickScore2 + trickScore3 + trickScore4 + targetTrick1 + targetTrick2 + targetTrick3;
 		percentageComplete = (numComplete/10f) * 100f;

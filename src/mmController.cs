@@ -617,7 +617,7 @@ public class mmController : MonoBehaviour {
 		TweenOutPlayerNameBG();
 		TweenOutLogo();
 		TweenOutMenuButton();
-		TweenOutPlayerNameBG();
+		TweenOutPlayerName();
 		TweenOutCharacterArrows();
 		DisablePanel(playerCustomisationPanel, 1f);
 		EnablePanel(hoverPanel);
@@ -877,7 +877,7 @@ public class mmController : MonoBehaviour {
 			bikeCustomiseTweenTransform.PlayForward();
 			//Re-disable custom tab and set main tab to active by default
 			completesTabActive = true;
-			bikeCustomsTab.color = GameManager.Instance.uiColors.darkBlue;
+			bikeCustomsTabButton.defaultColor = GameManager.Instance.uiColors.darkBlue;
 			bikeCompletesTabButton.defaultColor = GameManager.Instance.uiColors.red;
 			CompletesScrollListEnabled(true);
 			CustomsScrollListEnabled(false);
@@ -974,6 +974,7 @@ public class mmController : MonoBehaviour {
 	}
 	
 	void CustomsScrollListEnabled(bool t){
+		bikeCustomsListButtonEnabled = t;
 		NGUITools.SetActive(customsScrollBar, t);
 		NGUITools.SetActive(customsScrollList, t);
 		//This is hacky, but might be the most clean way.

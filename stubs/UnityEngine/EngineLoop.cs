@@ -34,8 +34,9 @@ namespace UnityEngine
 		static float fixedClock;
 		internal class Invocation { public MonoBehaviour target; public string method; public float at; }
 
-		/// <summary>Builds a scene's objects by name; returns false for a name it doesn't know.</summary>
-		public static Func<string, bool> SceneBuilder;
+		/// <summary>The host's scenes: answers whether it knows the name, and with build true
+		/// makes that scene's objects.</summary>
+		public static Func<string, bool, bool> SceneBuilder;
 		public static string PendingScene { get; internal set; }
 		public static bool QuitRequested { get; internal set; }
 
@@ -55,16 +56,16 @@ namespace UnityEngine
 
 		/// <summary>Loads a scene now: destroys all but the kept objects and builds the new one.</summary>
 		public static void LoadScene(string name) {
-			bool known = SceneBuilder != null;
-			if (known) {
-				foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) Object.DestroyNow(go);
-				BeginLoad();
-				known = SceneBuilder(name);
-				EndLoad();
+			if (SceneBuilder == null || !SceneBuilder(name, false)) {
+				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+				return;
 			}
-			if (!known) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings."); return; }
+			foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) Object.DestroyNow(go);
 			SceneManagement.SceneManager.active = new SceneManagement.Scene(name);
 			Time.levelLoadTime = Time.time;
+			BeginLoad();
+			SceneBuilder(name, true);
+			EndLoad();
 		}
 
 		public static void Reset() {
@@ -86,7 +87,7 @@ namespace UnityEngine
 
 		static void RunStarts() {
 			foreach (MonoBehaviour mb in Live().ToList())
-				if (!mb.started && !mb.destroyed && mb.enabled) { mb.started = true; mb.Call("Start"); }
+				if (!mb.started && !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy) { mb.started = true; mb.Call("Start"); }
 		}
 
 		/// <summary>One frame of the player.</summary>
