@@ -132,12 +132,14 @@ public class GameHost
 		RunFrames(1);
 	}
 
-	// Drawn at all: enabled, not faded out, and under no faded-out panel.
+	// Drawn at all: enabled, not faded out or scaled to nothing, and under no faded-out panel.
 	static bool Visible(UILabel label)
 	{
 		if (!label.enabled || label.alpha <= 0.01f) return false;
-		for (Transform t = label.transform; t != null; t = t.parent)
+		for (Transform t = label.transform; t != null; t = t.parent) {
+			if (Mathf.Abs(t.localScale.x) < 0.01f || Mathf.Abs(t.localScale.y) < 0.01f) return false;
 			foreach (UIPanel panel in t.gameObject.GetComponents<UIPanel>()) if (panel.alpha <= 0.01f) return false;
+		}
 		return true;
 	}
 

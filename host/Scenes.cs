@@ -22,6 +22,12 @@ public static partial class Scenes
 		{ "Level Select", BuildLevelSelect },
 	};
 
+	static Scenes()
+	{
+		for (int w = 1; w <= 6; w++)
+			for (int n = 1; n <= 10; n++) builders[w + "_" + n] = BuildLevel;
+	}
+
 	public static bool Build(string name, bool build)
 	{
 		Action builder;

@@ -7,8 +7,8 @@ public class BikeHitAudioController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        audioController = GameObject.Find("2. Player").GetComponent<AudioController>();
-        bikeState = GameObject.Find("2. Player").GetComponent<bikeState>();
+        audioController = GameObject.Find("2. P3 Player").GetComponent<AudioController>();
+        bikeState = GameObject.Find("2. P3 Player").GetComponent<bikeState>();
 	}
 
     private void OnCollisionEnter(Collision collision)

@@ -274,6 +274,7 @@ public class LevelSelectButton : MonoBehaviour {
                 // levelToLoad is set before entering the fixed "Loading Scene", the same pattern
                 // the pause menu uses.
                 GameManager.Instance.levelToLoad = GameManager.Instance.currentLevelChallenges.levelFileName;
+                GameManager.Instance.shouldDisplayInfoAtStart = true;
                 MusicManager.Instance.StopMenuMusic();
                 StartCoroutine("FadeThenLoad");
             }

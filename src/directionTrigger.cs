@@ -8,8 +8,8 @@ public class directionTrigger : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		bikeTransform = GameObject.Find("2. Player").GetComponent<Rigidbody>();
-		riderAndBike = GameObject.Find("riderAndBike").transform;
+		bikeTransform = GameObject.Find("2. P3 Player").GetComponent<Rigidbody>();
+		riderAndBike = GameObject.Find("player").transform;
 
 	}
 	
