@@ -200,6 +200,7 @@ public class ButtonsController : MonoBehaviour
 			//tutorial has been completed
 			nextLevelButtonLabel.text = ScriptLocalization.Get("Buttons/next_level");
 			EnableNextLevelButton();
+			nextLevelIsSkipTutorial = false;
 		}
 		else if(GameManager.Instance.isTutorialLevel && numRetries >= 5)
 		{

@@ -78,7 +78,7 @@ public class CameraFollow : MonoBehaviour {
 		}
 
 		float tot = 0;
-		foreach(int i in avgBikeSpeed) 
+		foreach(float i in avgBikeSpeed) 
 		{
 			tot += i;
 		}

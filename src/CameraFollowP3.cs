@@ -126,7 +126,7 @@ public class CameraFollowP3 : MonoBehaviour
 		}
 
 		float total = 0;
-		foreach(int val in avgBikeSpeed)
+		foreach(float val in avgBikeSpeed)
 		{
 			total+=val;
 		}
@@ -159,7 +159,7 @@ public class CameraFollowP3 : MonoBehaviour
         }
 
 		float total = 0;
-		foreach(int val in avgDrop)
+		foreach(float val in avgDrop)
 		{
 			total+=val;
 		}

@@ -45,7 +45,7 @@ public class CameraFollow_OverShoulder : MonoBehaviour
         }
 
         float total = 0;
-        foreach (int val in avgBikeSpeed)
+        foreach (float val in avgBikeSpeed)
         {
             total += val;
         }

@@ -700,7 +700,7 @@ public class UIController : MonoBehaviour {
 		backButtonState = BackButtonState.none;
 		Time.timeScale = 1;
 		GameManager.Instance.isPaused = false;
-		StartCoroutine(inputManager.EnableButtonsWithDelay(0.15f));
+		inputManager.StartCoroutine("EnableButtonsWithDelay", 0.15f);
 		DisablePanel(trickHowToPanel, 0.4f);
 		overlayActive = false;
 	}
@@ -953,7 +953,7 @@ public class UIController : MonoBehaviour {
 		SpeedUpTime();
 			GameManager.Instance.isPaused = false;
 			if(!bikeState.hasFinishedLevel){
-				StartCoroutine(inputManager.EnableButtonsWithDelay(0.0f));
+				inputManager.StartCoroutine("EnableButtonsWithDelay", 0.0f);
 				TweenInTopButtons();
 				
 			}
@@ -993,7 +993,6 @@ public class UIController : MonoBehaviour {
 		challengeNotificationObjTween.PlayReverse();
 		DisablePanel(challengePanel, 0.5f);
 		EnablePanel(levelDetailsPanel);
-		StartCoroutine(DetailsSequenceWithDelay(0.2f));
 		// The background is not tweened again because the unlock message already brought it in.
 		StartCoroutine(EndOfLevelTweenIn(0.2f, false));
 	}
@@ -1190,7 +1189,7 @@ public class UIController : MonoBehaviour {
 		overlayActive = false;
 		Time.timeScale = 1;
 		GameManager.Instance.isPaused = false;
-		StartCoroutine(inputManager.EnableButtonsWithDelay(0.15f));
+		inputManager.StartCoroutine("EnableButtonsWithDelay", 0.15f);
 	}
 	
 	private void TweenInDismissButton(){
@@ -1341,7 +1340,7 @@ public class UIController : MonoBehaviour {
 		Time.timeScale = 1;
 		GameManager.Instance.isPaused = false;
 		if(shouldTweenInButtons){
-			StartCoroutine(inputManager.EnableButtonsWithDelay(0.15f));	
+			inputManager.StartCoroutine("EnableButtonsWithDelay", 0.15f);	
 		}
 		DisablePanelIfNotCrashed(pauseButtonsPanel, 0.2f);
 		SetPanelStatic(pauseButtonsObj, true, 0f);

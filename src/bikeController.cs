@@ -114,6 +114,10 @@ public class bikeController : MonoBehaviour
             racerGlitchMultiplierAcross = 1.3f;
             boostGlitchMultiplierAcross = 1.3f;
         }
+        if (PlayerPrefs.GetInt("glitchModeEnabled") == 1)
+        {
+            glitchModeEnabled = true;
+        }
         if (PlayerPrefs.GetInt("megaFlipEnabled") == 1)
         {
             megaFlipEnabled = true;
@@ -138,6 +142,7 @@ public class bikeController : MonoBehaviour
     {
         if (this.inputManager.restartCtrl && this.bikeState.isActive)
         {
+            this.inputManager.restartCtrl = false;
             this.ResetState();
             this.challengeController.Reset();
         }
@@ -854,8 +859,8 @@ public class bikeController : MonoBehaviour
         }
         while (Time.realtimeSinceStartup - startTime < 0.25f && (this.bikeState.fwInAir && (this.bikeState.bwInAir && (this.bikeState.bpInAir && (this.bikeState.fpInAir && (this.bikeState.isActive && !this.bikeState.hasCrashed))))))
         {
-            this.rb.AddForce(Vector3.right * xForce * racerGlitchMultiplierUp);
-            this.rb.AddForce(-Vector3.up * yForce * racerGlitchMultiplierAcross);
+            this.rb.AddForce(Vector3.right * xForce * racerGlitchMultiplierAcross);
+            this.rb.AddForce(-Vector3.up * yForce * racerGlitchMultiplierUp);
             yield return new WaitForFixedUpdate();
         }
     }

@@ -393,7 +393,8 @@ public class bikeState : MonoBehaviour {
         StopCoroutine("NosepickTrigger");
         StopCoroutine("IcepickTrigger");
         StopCoroutine("CanTrickTrigger");
-        StopCoroutine("FeebleSmithTimer");
+        StopCoroutine("SmithTimer");
+        StopCoroutine("FeebleTimer");
         _manualStarted = false;
         _noseManualStarted = false;
         manualPaused = false;

@@ -533,7 +533,7 @@ public class detailsController : MonoBehaviour
 		bool megaPowerUsed = false;
 		
 		//Check to see if megaPower is used - if it's been activated
-		if (PlayerPrefs.GetInt("megaSpinEnabled") == 1 || PlayerPrefs.GetInt("megaFlipEnabled") == 1 || PlayerPrefs.GetInt("megaBoostEnabled") == 1)
+		if (PlayerPrefs.GetInt("glitchModeEnabled") == 1 || PlayerPrefs.GetInt("megaSpinEnabled") == 1 || PlayerPrefs.GetInt("megaFlipEnabled") == 1 || PlayerPrefs.GetInt("megaBoostEnabled") == 1)
 			megaPowerUsed = true;
 		
 		//Is this a highscore, and have mega power up been used

@@ -397,6 +397,9 @@ public class inputManager : MonoBehaviour
 		pumpDoubleTap = false;
 		pumpTapTimerActive = false;
 		pumpHeldForTime = false;
+		pumpHeldForTimeActive = false;
+		boostTimerActive = false;
+		racerTimerActive = false;
 		shouldBoost = false;
 		shouldRacer = false;
 		doubleTapTrick = false;

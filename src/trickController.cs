@@ -421,6 +421,7 @@ public class trickController : MonoBehaviour
         // given in SetupTricks.
         SetupTricks();
         LocaliseTrickNames();
+        DisableManualsForFirstTutorial();
 
         if (PlayerPrefs.GetInt("glitchModeEnabled") == 1)
         {
@@ -467,7 +468,10 @@ public class trickController : MonoBehaviour
         bikeState.isFakie = false;
 
         StopCoroutine("RotateJustTappedTimer");
-        StopCoroutine("SetFirstHalfDone");
+        if (firstHalfDoneRoutine != null)
+        {
+            StopCoroutine(firstHalfDoneRoutine);
+        }
 
         // DOTween shortcut tweens target the Transform, not the GameObject, so the transform's
         // tweens are killed separately.
@@ -599,6 +603,8 @@ public class trickController : MonoBehaviour
         yield return new WaitForSeconds(time * currentTrick.shouldCrashTimeMultiplier);
         bikeState.shouldCrashTrick = false;
     }
+
+    Coroutine firstHalfDoneRoutine;
 
     IEnumerator SetFirstHalfDone(float time, Trick t)
     {
@@ -738,7 +744,7 @@ public class trickController : MonoBehaviour
                 anim.speed = t.animSpeed;
                 // SetFirstHalfDone sets normAnimInProgress before its first yield. The release
                 // branch in TrickControl therefore waits until the start clip has nearly finished.
-                StartCoroutine(SetFirstHalfDone(bikeAnims.GetComponent<Animation>()[t.animName + "_start"].length / t.animSpeed, t));
+                firstHalfDoneRoutine = StartCoroutine(SetFirstHalfDone(bikeAnims.GetComponent<Animation>()[t.animName + "_start"].length / t.animSpeed, t));
             }
         }
 

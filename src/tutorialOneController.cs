@@ -90,6 +90,8 @@ public class tutorialOneController : MonoBehaviour {
 		if(messageType == TutorialMessage.completeTutorialOne){
 			challengeController.SetLevelCompleted(true);
 			dismissButton.okayButtonShouldRestartAndSave = true;
+			// The tutorials menu ticks the button named after the tutorial, "Tutorial <n>".
+			Prime31.P31Prefs.setInt("Tutorial " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Substring("tutorial_".Length), 1);
 		}
 	}
 	
