@@ -225,6 +225,7 @@ public static partial class Scenes
 		buttons.restartButtonBottom = uiController.restart_button_large.GetComponent<UIButton>();
 		buttons.restartButtonLabel = uiController.restart_button_large.transform.GetChild(0).gameObject.AddComponent<Localize>();
 		buttons.restartTween = uiController.restart_button_large.AddComponent<TweenScale>();
+		buttons.restartTween.enabled = false;
 		UIButton next = MenuButton("nextLevelButton", pauseObj.transform, buttons, "NextLevelButtonPressed", "NEXT LEVEL");
 		next.gameObject.AddComponent<pauseButtonsController>();
 		uiController.next_level_button = next.gameObject;
@@ -232,13 +233,13 @@ public static partial class Scenes
 		buttons.nextLevelButtonLabel = next.transform.GetChild(0).GetComponent<UILabel>();
 		next.transform.GetChild(0).gameObject.AddComponent<Localize>().Term = "Buttons/next_level";
 		buttons.nextLevelTween = next.gameObject.AddComponent<TweenScale>();
+		buttons.nextLevelTween.enabled = false;
 		UIButton levelSelect = MenuButton("Level Select Button", pauseObj.transform, buttons, "LevelSelectButtonPressed", "LEVEL SELECT");
 		uiController.level_select_button = levelSelect.gameObject;
 		buttons.levelSelectButtonBottom = levelSelect;
 		buttons.levelSelectTween = levelSelect.gameObject.AddComponent<TweenScale>();
+		buttons.levelSelectTween.enabled = false;
 		MenuButton("Main Menu Button", pauseObj.transform, buttons, "MainMenuButtonPressed", "MAIN MENU");
-		uiController.skip_tutorial_button = MenuButton("Skip Tutorial Button", pauseObj.transform, buttons, "NextLevelButtonPressed", "SKIP TUTORIAL").gameObject;
-		uiController.tutorial_select_button = MenuButton("Next Tutorial Button", pauseObj.transform, buttons, "NextTutorialButtonPressed", "NEXT TUTORIAL").gameObject;
 		buttons.normalTextColor = Color.white;
 		buttons.DisabledTextColor = Color.grey;
 		buttons.normalColor = Color.white;
@@ -271,6 +272,7 @@ public static partial class Scenes
 		MenuButton("Share Button", screenshot.transform, uiController, "SaveScreenShot", "SHARE");
 		MenuButton("Screenshot Back Button", screenshot.transform, uiController, "SoloBackButtonPressed", "BACK");
 		uiController.screenshotButton = MenuButton("Photo Button", pauseObj.transform, buttons, "SharePhotoButtonpressed", "PHOTO").gameObject;
+		uiController.screenshotButton.SetActive(false);
 		GameObject unlock = Add<UIPanel>("Unlock Message", ui).gameObject;
 		uiController.challengeNotificationObjTween = unlock.AddComponent<TweenPosition>();
 		uiController.challengeUnlockHeadline = Label("Unlock Headline", unlock.transform);
@@ -303,7 +305,7 @@ public static partial class Scenes
 		Box("Direction Zone", course, 0, new Vector3(130, 1, 0), new Vector3(4, 4, 10), true).AddComponent<directionTrigger>().angleChange = 10f;
 		GameObject hip = Box("Hip Transfer", course, 0, new Vector3(150, 1, 0), new Vector3(4, 4, 10), true);
 		hip.AddComponent<hipTrigger>().endPoint = Obj("Hip End Point", course).transform;
-		GameObject pipe = Box("Full Pipe", course, 0, new Vector3(170, 1, 0), new Vector3(6, 6, 10), true);
+		GameObject pipe = Box("fPipe Start", course, 0, new Vector3(170, 1, 0), new Vector3(6, 6, 10), true);
 		fullPipeTrigger pipeTrigger = pipe.AddComponent<fullPipeTrigger>();
 		pipeTrigger.startOfTransition = Obj("Pipe Transition Start", course).transform;
 		pipeTrigger.endOfTransition = Obj("Pipe Transition End", course).transform;

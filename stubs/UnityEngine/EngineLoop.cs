@@ -73,6 +73,7 @@ namespace UnityEngine
 			allObjects.Clear(); destroyQueue.Clear(); pendingAwake.Clear(); coroutines.Clear(); invokes.Clear();
 			Time.Reset(); fixedClock = 0f; PendingScene = null; QuitRequested = false; loading = false;
 			Input.Reset();
+			Physics.Reset();
 			SceneManagement.SceneManager.active = new SceneManagement.Scene("");
 		}
 

@@ -129,10 +129,19 @@ namespace UnityEngine
 		}
 		public static bool GetIgnoreLayerCollision(int a, int b) { return ignored.Contains(System.Math.Min(a, b) * 64L + System.Math.Max(a, b)); }
 
+		// Trigger pairs the host reported entered and not yet exited: they get OnTriggerStay each step.
+		static readonly List<KeyValuePair<Collider, Collider>> staying = new List<KeyValuePair<Collider, Collider>>();
+
 		internal static void Step(float dt) {
 			foreach (GameObject go in EngineLoop.SceneObjects().ToList())
 				if (go.activeInHierarchy) foreach (Rigidbody rb in go.GetComponents<Rigidbody>()) rb.Step(dt);
+			staying.RemoveAll(p => !p.Key || !p.Value);
+			foreach (var pair in staying.ToList()) {
+				pair.Key.gameObject.Deliver("OnTriggerStay", pair.Value);
+				pair.Value.gameObject.Deliver("OnTriggerStay", pair.Key);
+			}
 		}
+		internal static void Reset() { staying.Clear(); ignored.Clear(); }
 
 		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit h; return Raycast(origin, direction, out h, maxDistance, DefaultRaycastLayers); }
@@ -191,6 +200,8 @@ namespace UnityEngine
 				a.gameObject.Deliver(message, new Collision { collider = b, relativeVelocity = Velocity(b) - Velocity(a) });
 				b.gameObject.Deliver(message, new Collision { collider = a, relativeVelocity = Velocity(a) - Velocity(b) });
 			} else {
+				staying.RemoveAll(p => (p.Key == a && p.Value == b) || (p.Key == b && p.Value == a));
+				if (message == "OnTriggerEnter") staying.Add(new KeyValuePair<Collider, Collider>(a, b));
 				a.gameObject.Deliver(message, b);
 				b.gameObject.Deliver(message, a);
 			}

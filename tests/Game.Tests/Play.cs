@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -18,7 +19,15 @@ public class Play : IDisposable
 	public Play()
 	{
 		Environment.SetEnvironmentVariable("GAME_PREFS_FILE", prefsFile);
+		PlayerPrefs.Reload();
 		Host = new GameHost(Output);
+	}
+
+	/// <summary>Progress stored before the game starts, as an earlier session would leave it.</summary>
+	public Play Stored(params string[] keys)
+	{
+		foreach (string key in keys) PlayerPrefs.SetInt(key, 1);
+		return this;
 	}
 
 	/// <summary>Starts (or restarts) the game, as a player opening the app.</summary>
@@ -34,7 +43,52 @@ public class Play : IDisposable
 		return this;
 	}
 
+	/// <summary>From the main menu through world and level select into a level, details dismissed.</summary>
+	public Play RideLevel(int world, int level)
+	{
+		Do("wait 1", "tap Play Button", "wait 2", "tap World " + world, "wait 2", "tap Level " + level);
+		if (level != 1) Do("tap Level " + level);
+		return Do("wait 3", "tap Dismiss Details Button", "wait 1");
+	}
+
+	/// <summary>Pump to start the run, then ride on.</summary>
+	public Play StartRun()
+	{
+		return Do("press New Pump Button", "wait 1", "release New Pump Button", "wait 0.5");
+	}
+
+	public Play TakeOff()
+	{
+		return Do("exit front_wheel_inAir_trigger Ground", "exit back_wheel_inAir_trigger Ground", "wait 0.5");
+	}
+
+	public Play Land()
+	{
+		return Do("enter back_wheel_inAir_trigger Ground", "enter front_wheel_inAir_trigger Ground", "wait 2");
+	}
+
 	public string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
+
+	public string Shown()
+	{
+		int at = Output.ToString().Length;
+		Do("show");
+		return Output.ToString().Substring(at);
+	}
+
+	public static T Find<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	public static T Only<T>() where T : Component
+	{
+		return EngineLoop.Objects.SelectMany(g => g.GetComponents<T>()).Single();
+	}
+
+	public int Pref(string key) { return PlayerPrefs.GetInt(key); }
+
+	public bool Logged(string text) { return Output.ToString().Contains(text); }
 
 	public void Dispose()
 	{
