@@ -95,6 +95,7 @@ public class GameHost
 			case "stick": Stick(rest); return;
 			case "enter": case "exit": case "hit": Contact(words[0], rest); return;
 			case "tap": case "press": case "release": Touch(words[0], rest); return;
+			case "drag": Drag(rest); return;
 			default: output.WriteLine("Unknown command: " + words[0]); return;
 		}
 	}
@@ -105,10 +106,37 @@ public class GameHost
 		if (go == null) { output.WriteLine("Nothing named '" + name + "' is showing."); return; }
 		VCAnalogJoystickBase stick = go.GetComponent<VCAnalogJoystickBase>();
 		if (verb == "tap" && stick != null) { stick.TapCount++; RunFrames(1); stick.TapCount = 0; RunFrames(1); return; }
-		if (verb == "tap") UICamera.Tap(go);
-		else if (verb == "press") UICamera.Press(go);
+		if (verb == "tap") {
+			UICamera.Tap(go);
+			Finger(go, 0f, 0);
+			return;
+		}
+		if (verb == "press") UICamera.Press(go);
 		else UICamera.Release(go, false);
 		RunFrames(1);
+	}
+
+	// A finger on the screen at the object: down, moved sideways by dx over some frames, then up.
+	void Finger(GameObject go, float dx, int moves)
+	{
+		Camera cam = Camera.main;
+		Vector2 at = cam == null ? Vector2.zero : (Vector2)cam.WorldToScreenPoint(go.transform.position);
+		Input.touchList.Add(new UnityEngine.Touch { fingerId = 9, position = at, phase = TouchPhase.Began });
+		RunFrames(1);
+		for (int i = 0; i < moves; i++) {
+			Input.touchList[0] = new UnityEngine.Touch { fingerId = 9, position = at, deltaPosition = new Vector2(dx / moves, 0), phase = TouchPhase.Moved };
+			RunFrames(1);
+		}
+		Input.touchList[0] = new UnityEngine.Touch { fingerId = 9, position = at, phase = TouchPhase.Ended };
+		RunFrames(1);
+	}
+
+	void Drag(string args)
+	{
+		int split = args.LastIndexOf(' ');
+		GameObject go = split < 0 ? null : Named(args.Substring(0, split));
+		if (go == null) { output.WriteLine("Usage: drag NAME DX, on something showing."); return; }
+		Finger(go, float.Parse(args.Substring(split + 1), CultureInfo.InvariantCulture), 10);
 	}
 
 	void Stick(string args)

@@ -155,7 +155,7 @@ public static partial class Scenes
 
 	static void BuildHud()
 	{
-		GameObject root = Obj("UI Root");
+		GameObject root = UIRoot("UI Root").gameObject;
 		Transform ui = root.transform;
 		root.AddComponent<AudioSource>();
 		UIController uiController = root.AddComponent<UIController>();

@@ -51,7 +51,7 @@ public static partial class Scenes
 		rotate.objToRotate = rotationPivot;
 
 		// The menus
-		Transform ui = Obj("6. UI Root (2D)").transform;
+		Transform ui = UIRoot("6. UI Root (2D)");
 		mmController mm = ui.gameObject.AddComponent<mmController>();
 		mm.playerModel = playerModel;
 		mm.playerModelCenter = pivot.gameObject;
@@ -78,7 +78,10 @@ public static partial class Scenes
 		}
 		ChangeCharacterAndBikeRandomly showcase = Obj("Showcase Rider").AddComponent<ChangeCharacterAndBikeRandomly>();
 		showcase.targetMesh = showcase.gameObject.AddComponent<SkinnedMeshRenderer>();
-		showcase.colorwayController = colors;
+		SkinnedMeshRenderer showcaseBike = Add<SkinnedMeshRenderer>("Showcase Bike", showcase.transform);
+		showcaseBike.sharedMesh = PlaceholderBikeMesh(false);
+		showcase.colorwayController = showcaseBike.gameObject.AddComponent<BikeColorController>();
+		showcase.colorwayController.targetGameObject = showcaseBike.gameObject;
 		showcase.bikeColors = showcaseColors;
 
 		Add<UIPanel>("FadePanel", ui).alpha = 0f;

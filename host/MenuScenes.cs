@@ -7,7 +7,7 @@ public static partial class Scenes
 	static void BuildLoadingScene()
 	{
 		Obj("Main Camera").tag = "MainCamera";
-		Label("Loading Label", Obj("UI Root").transform, "LOADING...");
+		Label("Loading Label", UIRoot("UI Root"), "LOADING...");
 		Obj("Level Loader").AddComponent<levelLoader>();
 	}
 
@@ -17,7 +17,7 @@ public static partial class Scenes
 		GameObject cam = Obj("Main Camera");
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
-		Transform ui = Obj("UI Root").transform;
+		Transform ui = UIRoot("UI Root");
 		Add<UIPanel>("FadePanel", ui).alpha = 0f;
 		GameObject back = Button("Back Button", ui);
 		back.AddComponent<menuButtonDriver>();

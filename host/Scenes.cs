@@ -76,6 +76,17 @@ public static partial class Scenes
 		return label;
 	}
 
+	/// <summary>
+	/// An NGUI root: the interface lives in its own space, away from the world's colliders, so a
+	/// raycast into the world does not meet its buttons.
+	/// </summary>
+	public static Transform UIRoot(string name)
+	{
+		Transform root = Obj(name).transform;
+		root.position = new Vector3(0, -5000, 0);
+		return root;
+	}
+
 	/// <summary>A label that shows a term of the term table, as an I2 Localize component does.</summary>
 	public static UILabel Term(string name, Transform parent, string term)
 	{

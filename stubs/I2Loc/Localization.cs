@@ -1,7 +1,7 @@
 // Stand-in for the I2 Localization plug-in: terms are read from the game's own term table
 // (Localization.tsv, shipped from src/ beside the program: a Key column, then one column per
-// language). A term that the table lacks, or lacks in the current language, comes back as the
-// term itself.
+// language, the first being the fallback). A term without text in the current language shows its
+// fallback text; a term that the table lacks comes back as the term itself.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,8 +43,9 @@ namespace I2.Loc
 			if (terms == null) Load();
 			string[] row;
 			int col = Array.IndexOf(languages, current) + 1;
-			if (!terms.TryGetValue(term, out row) || col <= 0 || col >= row.Length || row[col].Length == 0) return term;
-			return row[col].Replace("\\n", "\n");
+			if (!terms.TryGetValue(term, out row)) return term;
+			if (col <= 0 || col >= row.Length || row[col].Length == 0) col = 1;
+			return row.Length > col ? row[col].Replace("\\n", "\n") : term;
 		}
 	}
 
