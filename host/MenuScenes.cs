@@ -60,9 +60,9 @@ public static partial class Scenes
 
 		GameObject reminder = Obj("tap_to_play_wrapper", ui);
 		TapToPlayReminderController tapToPlay = reminder.AddComponent<TapToPlayReminderController>();
-		tapToPlay.initialTween = reminder.AddComponent<TweenPosition>();
-		tapToPlay.bounceTween = Add<TweenPosition>("tap_to_play_bounce", reminder.transform);
-		Label("Tap To Play Label", reminder.transform, "TAP TO PLAY");
+		tapToPlay.initialTween = Add<TweenPosition>("tap_to_play_arrow", reminder.transform);
+		tapToPlay.bounceTween = Add<TweenPosition>("tap_to_play_bounce", tapToPlay.initialTween.transform);
+		Label("Tap To Play Label", tapToPlay.bounceTween.transform, "TAP TO PLAY");
 
 		GameObject details = Obj("Level Details Panel", ui);
 		BuildLevelDetails(details.transform);
