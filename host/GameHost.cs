@@ -93,6 +93,11 @@ public class GameHost
 			case "hold": Input.Press(rest); RunFrames(1); return;
 			case "let": Input.Release(rest); RunFrames(1); return;
 			case "stick": Stick(rest); return;
+			case "tilt":
+				// The phone tilted sideways: the accelerometer's x, -1 to 1 (0 is level).
+				Input.acceleration = new Vector3(float.Parse(rest, CultureInfo.InvariantCulture), -1f, 0f);
+				RunFrames(1);
+				return;
 			case "enter": case "exit": case "hit": Contact(words[0], rest); return;
 			case "tap": case "press": case "release": Touch(words[0], rest); return;
 			case "drag": Drag(rest); return;

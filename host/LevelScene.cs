@@ -52,7 +52,9 @@ public static partial class Scenes
 		rb.isKinematic = true;
 		Transform transfer = Obj("transferWrapper", player.transform).transform;
 		Transform wrapper = Obj("playerWrapper", transfer).transform;
+		// The model faces along its own z; the code turns it 90 degrees so that the bike rides along x.
 		GameObject rider = Obj("player", wrapper);
+		rider.transform.localEulerAngles = new Vector3(0, 90, 0);
 		rider.AddComponent<Animation>();
 		Add<SkinnedMeshRenderer>("Rider Mesh", rider.transform);
 		foreach (string bone in bones) {
@@ -66,10 +68,10 @@ public static partial class Scenes
 		Transform bike = Obj("bike_mdl_p2_Bike", rider.transform).transform;
 		Obj("bike_mdl_p2_Base", bike);
 		Obj("bike_mdl_p2_HandelBars", bike);
-		Obj("bike_mdl_p2_FrontWheelControl", bike).transform.localPosition = new Vector3(0.55f, -0.2f, 0);
-		Obj("bike_mdl_p2_RearWheelControl", bike).transform.localPosition = new Vector3(-0.55f, -0.2f, 0);
-		Obj("bike_mdl_p2_frontTire", bike).transform.localPosition = new Vector3(0.55f, -0.2f, 0);
-		Obj("bike_mdl_p2_RearTire", bike).transform.localPosition = new Vector3(-0.55f, -0.2f, 0);
+		Obj("bike_mdl_p2_FrontWheelControl", bike).transform.localPosition = new Vector3(0, -0.2f, 0.55f);
+		Obj("bike_mdl_p2_RearWheelControl", bike).transform.localPosition = new Vector3(0, -0.2f, -0.55f);
+		Obj("bike_mdl_p2_frontTire", bike).transform.localPosition = new Vector3(0, -0.2f, 0.55f);
+		Obj("bike_mdl_p2_RearTire", bike).transform.localPosition = new Vector3(0, -0.2f, -0.55f);
 		Box("front_wheel_collider", bike, BikeLayer, player.transform.position + new Vector3(0.55f, -0.2f, 0), new Vector3(0.6f, 0.6f, 0.1f), false);
 		Box("rear_wheel_collider", bike, RearLayer, player.transform.position + new Vector3(-0.55f, -0.2f, 0), new Vector3(0.6f, 0.6f, 0.1f), false);
 		Box("front_wheel_inAir_trigger", bike, BikeLayer, player.transform.position + new Vector3(0.55f, -0.45f, 0), new Vector3(0.3f, 0.2f, 0.1f), true).AddComponent<WheelCollision>();
@@ -95,7 +97,6 @@ public static partial class Scenes
 		player.AddComponent<challengeController>();
 		player.AddComponent<P3RagdollController>().playerRoot = rider;
 		player.AddComponent<bikeController>();
-		player.AddComponent<cameraTiltController>();
 
 		ModelController model = player.AddComponent<ModelController>();
 		model.rider = GameObject.Find("Rider Mesh");
@@ -138,6 +139,7 @@ public static partial class Scenes
 		cam.AddComponent<Camera>();
 		cam.AddComponent<Rigidbody>().isKinematic = true;
 		cam.AddComponent<CameraFollowP3>();
+		Add<Camera>("Background Camera").gameObject.AddComponent<cameraTiltController>();
 		Camera shot = Add<Camera>("Screenshot Camera");
 		shot.targetTexture = new RenderTexture(512, 512, 24);
 		Add<MeshRenderer>("Transparency in Rendertex Hack");
