@@ -158,9 +158,13 @@ public class GameHost
 
 	void Contact(string verb, string args)
 	{
-		string[] a = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-		Collider first = a.Length == 2 ? ColliderOf(a[0]) : null, second = a.Length == 2 ? ColliderOf(a[1]) : null;
-		if (first == null || second == null) { output.WriteLine("Both objects need a collider that is showing."); return; }
+		// Names may hold spaces: take the split at which both sides name a collider that shows.
+		Collider first = null, second = null;
+		for (int i = args.IndexOf(' '); i > 0 && second == null; i = args.IndexOf(' ', i + 1)) {
+			first = ColliderOf(args.Substring(0, i));
+			second = first == null ? null : ColliderOf(args.Substring(i + 1));
+		}
+		if (second == null) { output.WriteLine("Both objects need a collider that is showing."); return; }
 		UnityEngine.Physics.Contact(verb == "enter" ? "OnTriggerEnter" : verb == "exit" ? "OnTriggerExit" : "OnCollisionEnter", first, second);
 		RunFrames(1);
 	}

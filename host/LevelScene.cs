@@ -55,7 +55,8 @@ public static partial class Scenes
 		// The model faces along its own z; the code turns it 90 degrees so that the bike rides along x.
 		GameObject rider = Obj("player", wrapper);
 		rider.transform.localEulerAngles = new Vector3(0, 90, 0);
-		rider.AddComponent<Animation>();
+		// The trick clips play on a layer over the lean and pump poses.
+		rider.AddComponent<Animation>().layerOfClip = clip => clip.EndsWith("_start") || clip.EndsWith("_middle") || clip.EndsWith("_end") ? 1 : 0;
 		Add<SkinnedMeshRenderer>("Rider Mesh", rider.transform);
 		foreach (string bone in bones) {
 			GameObject part = Box(bone, rider.transform, RiderLayer, player.transform.position + new Vector3(0, 1f, 0), new Vector3(0.2f, 0.2f, 0.2f), true);
@@ -82,8 +83,10 @@ public static partial class Scenes
 		Add<PigeonCoopToolkit.Effects.Trails.SmokeTrail>("Ground Pump Trail", player.transform);
 		Add<ParticleSystem>("CFXM4 Drill Ground Hit (NO COLLISION)", player.transform);
 		Add<ParticleSystem>("CFXM4 Sparks Explosion", player.transform);
-		Add<ParticleSystem>("LandingBackTireParticle", bike).gameObject.AddComponent<LandingParticleController>();
-		Add<ParticleSystem>("LandingFrontTireParticle", bike).gameObject.AddComponent<LandingParticleController>();
+		Add<ParticleSystem>("LandingBackTireParticle", bike);
+		Add<ParticleSystem>("LandingFrontTireParticle", bike);
+		Box("back_wheel_landing_trigger", bike, RearLayer, player.transform.position + new Vector3(-0.55f, -0.5f, 0), new Vector3(0.3f, 0.1f, 0.1f), true).AddComponent<LandingParticleController>();
+		Box("front_wheel_landing_trigger", bike, BikeLayer, player.transform.position + new Vector3(0.55f, -0.5f, 0), new Vector3(0.3f, 0.1f, 0.1f), true).AddComponent<LandingParticleController>();
 		Add<ExtraCrashParticlesController>("Extra Crash Particles", player.transform);
 
 		player.AddComponent<bikeState>();
@@ -306,7 +309,10 @@ public static partial class Scenes
 		Box("Zoom Boost Zone", course, 0, new Vector3(40, 3, 0), new Vector3(20, 10, 10), true).AddComponent<ZoomBoostController>().zoomBoostAmount = 2;
 		Box("Direction Zone", course, 0, new Vector3(130, 1, 0), new Vector3(4, 4, 10), true).AddComponent<directionTrigger>().angleChange = 10f;
 		GameObject hip = Box("Hip Transfer", course, 0, new Vector3(150, 1, 0), new Vector3(4, 4, 10), true);
-		hip.AddComponent<hipTrigger>().endPoint = Obj("Hip End Point", course).transform;
+		Transform hipEnd = Obj("Hip End Point", course).transform;
+		hipEnd.position = new Vector3(160, 1, 0);
+		hipEnd.eulerAngles = new Vector3(0, 30, 0);
+		hip.AddComponent<hipTrigger>().endPoint = hipEnd;
 		GameObject pipe = Box("fPipe Start", course, 0, new Vector3(170, 1, 0), new Vector3(6, 6, 10), true);
 		fullPipeTrigger pipeTrigger = pipe.AddComponent<fullPipeTrigger>();
 		pipeTrigger.startOfTransition = Obj("Pipe Transition Start", course).transform;

@@ -11,9 +11,9 @@ public class Trick
 	public string trickName;
 	public string animName;
 	/// <summary>
-	/// True for the spins, flips, grinds and manuals that play no clip of their own.
+	/// Set for the spins, flips, grinds, manuals and the loopable tricks; nothing reads it.
 	/// </summary>
-	public bool isScoreOnly;
+	public bool isContinuous;
 	public bool isLoopable;
 	public int trickScore;
 	public float animSpeed;
@@ -28,13 +28,13 @@ public class Trick
 	{
 	}
 
-	public Trick(TrickID id, string trickName, string animName, bool isScoreOnly, bool isLoopable, int trickScore, float animSpeed,
+	public Trick(TrickID id, string trickName, string animName, bool isContinuous, bool isLoopable, int trickScore, float animSpeed,
 		float endAnimSpeed, float middleAnimSpeed, TrickType trickType, float shouldCrashTimeMultiplier, int trickDifficulty, TrickSoundType soundType)
 	{
 		this.id = id;
 		this.trickName = trickName;
 		this.animName = animName;
-		this.isScoreOnly = isScoreOnly;
+		this.isContinuous = isContinuous;
 		this.isLoopable = isLoopable;
 		this.trickScore = trickScore;
 		this.animSpeed = animSpeed;

@@ -309,53 +309,77 @@ namespace UnityEngine
 		public const float PlaceholderLength = 1f;
 		public string name;
 		public float length = PlaceholderLength, speed = 1f, normalizedTime, weight, time;
+		public int layer;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public AnimationClip clip = new AnimationClip();
 	}
-	/// <summary>Keeps which clip plays; the clips themselves are placeholders.</summary>
+	/// <summary>
+	/// Keeps which clip plays on each layer; the clips themselves are placeholders. Play and
+	/// CrossFade stop the other clips of the same layer, as Unity's StopSameLayer does.
+	/// </summary>
 	public class Animation : Behaviour, IEnumerable
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		readonly SortedDictionary<int, string> playingOnLayer = new SortedDictionary<int, string>();
 		public AnimationClip clip;
 		public bool playAutomatically = true;
 		public WrapMode wrapMode;
-		public string playing { get; private set; }
+		/// <summary>The scene's layer for each clip, by name (layer 0 unless it says otherwise).</summary>
+		public Func<string, int> layerOfClip;
 		public readonly List<string> queued = new List<string>();
 		public AnimationState this[string n] {
-			get { AnimationState s; if (!states.TryGetValue(n, out s)) states[n] = s = new AnimationState { name = n }; return s; }
+			get {
+				AnimationState s;
+				if (!states.TryGetValue(n, out s)) states[n] = s = new AnimationState { name = n, layer = layerOfClip == null ? 0 : layerOfClip(n) };
+				return s;
+			}
 		}
-		public bool isPlaying { get { return playing != null; } }
-		public bool IsPlaying(string n) { return playing == n; }
-		public bool Play() { return playing != null || clip == null ? playing != null : Play(clip.name); }
+		/// <summary>The clip on the highest layer that plays, or null.</summary>
+		public string playing { get { return playingOnLayer.Count == 0 ? null : playingOnLayer.Last().Value; } }
+		public bool isPlaying { get { return playingOnLayer.Count > 0; } }
+		public bool IsPlaying(string n) { return playingOnLayer.ContainsValue(n); }
+		public bool Play() { return isPlaying || clip == null ? isPlaying : Play(clip.name); }
 		public bool Play(string n) { return Play(n, PlayMode.StopSameLayer); }
-		public bool Play(string n, PlayMode mode) { AnimationState s = this[n]; s.normalizedTime = 0f; s.time = 0f; s.enabled = true; playing = n; queued.Clear(); return true; }
-		public void CrossFade(string n) { Play(n); }
-		public void CrossFade(string n, float fade) { Play(n); }
-		public void CrossFade(string n, float fade, PlayMode mode) { Play(n); }
+		public bool Play(string n, PlayMode mode) {
+			AnimationState s = this[n];
+			s.normalizedTime = 0f; s.time = 0f; s.enabled = true;
+			if (mode == PlayMode.StopAll) playingOnLayer.Clear();
+			playingOnLayer[s.layer] = n;
+			queued.Remove(n);
+			return true;
+		}
+		public void CrossFade(string n) { CrossFade(n, 0.3f); }
+		public void CrossFade(string n, float fade) { CrossFade(n, fade, PlayMode.StopSameLayer); }
+		public void CrossFade(string n, float fade, PlayMode mode) {
+			string current;
+			if (playingOnLayer.TryGetValue(this[n].layer, out current) && current == n) return;
+			Play(n, mode);
+		}
 		public AnimationState CrossFadeQueued(string n) { return CrossFadeQueued(n, 0.3f, QueueMode.CompleteOthers); }
 		public AnimationState CrossFadeQueued(string n, float fade) { return CrossFadeQueued(n, fade, QueueMode.CompleteOthers); }
 		public AnimationState CrossFadeQueued(string n, float fade, QueueMode mode) {
-			if (mode == QueueMode.PlayNow || playing == null) Play(n); else queued.Add(n);
+			if (mode == QueueMode.PlayNow || !playingOnLayer.ContainsKey(this[n].layer)) Play(n); else queued.Add(n);
 			return this[n];
 		}
 		public void Blend(string n) { Blend(n, 1f, 0.3f); }
 		public void Blend(string n, float target) { Blend(n, target, 0.3f); }
 		public void Blend(string n, float target, float fade) { this[n].weight = target; this[n].enabled = true; }
-		public void Stop() { playing = null; queued.Clear(); }
-		public void Stop(string n) { if (playing == n) playing = null; }
+		public void Stop() { playingOnLayer.Clear(); queued.Clear(); }
+		public void Stop(string n) { foreach (int layer in playingOnLayer.Where(p => p.Value == n).Select(p => p.Key).ToList()) playingOnLayer.Remove(layer); }
 		public void Sample() { }
 		public void Rewind() { foreach (AnimationState s in states.Values) s.normalizedTime = 0f; }
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
-		// Advances the clip that plays, each frame; a finished one gives way to the next queued.
+		// Advances the clips that play, each frame; a finished one gives way to the next queued of its layer.
 		internal void Tick() {
-			if (playing == null) return;
-			AnimationState s = this[playing];
-			s.time += Time.deltaTime * s.speed;
-			s.normalizedTime = s.length <= 0 ? 1f : s.time / s.length;
-			if (s.normalizedTime >= 1f && s.wrapMode != WrapMode.Loop && s.wrapMode != WrapMode.ClampForever && wrapMode != WrapMode.Loop) {
-				if (queued.Count > 0) { string next = queued[0]; queued.RemoveAt(0); List<string> rest = new List<string>(queued); Play(next); queued.AddRange(rest); }
-				else playing = null;
+			foreach (var pair in playingOnLayer.ToList()) {
+				AnimationState s = this[pair.Value];
+				s.time += Time.deltaTime * s.speed;
+				s.normalizedTime = s.length <= 0 ? 1f : s.time / s.length;
+				if (s.normalizedTime < 1f || s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.ClampForever || wrapMode == WrapMode.Loop) continue;
+				playingOnLayer.Remove(pair.Key);
+				string next = queued.FirstOrDefault(q => this[q].layer == pair.Key);
+				if (next != null) Play(next);
 			}
 		}
 	}
