@@ -231,6 +231,7 @@ public static partial class Scenes
 		buttons.restartButtonLabel = uiController.restart_button_large.transform.GetChild(0).gameObject.AddComponent<Localize>();
 		buttons.restartTween = uiController.restart_button_large.AddComponent<TweenScale>();
 		buttons.restartTween.enabled = false;
+		buttons.restartTween.style = UITweener.Style.PingPong;
 		UIButton next = MenuButton("nextLevelButton", pauseObj.transform, buttons, "NextLevelButtonPressed", "NEXT LEVEL");
 		next.gameObject.AddComponent<pauseButtonsController>();
 		uiController.next_level_button = next.gameObject;
@@ -239,11 +240,13 @@ public static partial class Scenes
 		next.transform.GetChild(0).gameObject.AddComponent<Localize>().Term = "Buttons/next_level";
 		buttons.nextLevelTween = next.gameObject.AddComponent<TweenScale>();
 		buttons.nextLevelTween.enabled = false;
+		buttons.nextLevelTween.style = UITweener.Style.PingPong;
 		UIButton levelSelect = MenuButton("Level Select Button", pauseObj.transform, buttons, "LevelSelectButtonPressed", "LEVEL SELECT");
 		uiController.level_select_button = levelSelect.gameObject;
 		buttons.levelSelectButtonBottom = levelSelect;
 		buttons.levelSelectTween = levelSelect.gameObject.AddComponent<TweenScale>();
 		buttons.levelSelectTween.enabled = false;
+		buttons.levelSelectTween.style = UITweener.Style.PingPong;
 		MenuButton("Main Menu Button", pauseObj.transform, buttons, "MainMenuButtonPressed", "MAIN MENU");
 		buttons.normalTextColor = Color.white;
 		buttons.DisabledTextColor = Color.grey;
@@ -326,7 +329,9 @@ public static partial class Scenes
 		bellTrigger.AddComponent<AudioSource>();
 		bellTrigger.AddComponent<cowBellTrigger>();
 		Box("Gap", course, 0, new Vector3(40, 3, 0), new Vector3(16, 8, 10), true).AddComponent<ClearTheGapController>().gapID = 1;
-		Box("Photographer Zone", course, 0, new Vector3(75, 2, 0), new Vector3(10, 6, 10), true).AddComponent<ScreenshotTrigger>();
+		GameObject photographer = Box("Photographer Zone", course, 0, new Vector3(75, 2, 0), new Vector3(10, 6, 10), true);
+		photographer.AddComponent<AudioSource>();
+		photographer.AddComponent<ScreenshotTrigger>();
 		Box("Finish", course, 0, new Vector3(200, 2, 0), new Vector3(2, 8, 10), true).AddComponent<endOfLevelCollider>();
 	}
 
