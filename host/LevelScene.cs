@@ -11,7 +11,7 @@ using I2.Loc;
 public static partial class Scenes
 {
 	// The layers the code tests: riding ground, jumps and manual pads, rails, and the rider's own.
-	public const int GroundLayer = 13, JumpLayer = 18, PadLayer = 12, RailLayer = 9, RiderLayer = 14, BikeLayer = 16, RearLayer = 19;
+	public const int GroundLayer = 13, JumpLayer = 18, PadLayer = 12, RailLayer = 9, RailCrashLayer = 14, RiderLayer = 15, BikeLayer = 16, RearLayer = 19;
 
 	static readonly string[] bones = { "HipControl", "Left_Hip", "Right_Hip", "Left_Knee", "Right_Knee", "SpineB", "Left_Shoulder", "Right_Shoulder", "Left_Elbow", "Right_Elbow", "Head" };
 
@@ -58,14 +58,17 @@ public static partial class Scenes
 		// The trick clips play on a layer over the lean and pump poses.
 		rider.AddComponent<Animation>().layerOfClip = clip => clip.EndsWith("_start") || clip.EndsWith("_middle") || clip.EndsWith("_end") ? 1 : 0;
 		Add<SkinnedMeshRenderer>("Rider Mesh", rider.transform);
-		foreach (string bone in bones) {
-			GameObject part = Box(bone, rider.transform, RiderLayer, player.transform.position + new Vector3(0, 1f, 0), new Vector3(0.2f, 0.2f, 0.2f), true);
-			part.AddComponent<Rigidbody>().isKinematic = true;
-			part.AddComponent<crash_collision>();
-		}
-		Box("rider_collider", rider.transform, RiderLayer, player.transform.position + Vector3.up, new Vector3(0.5f, 1.5f, 0.5f), true);
-		UnityEngine.Object.DestroyImmediate(GameObject.Find("rider_collider").GetComponent<BoxCollider>());
-		GameObject.Find("rider_collider").AddComponent<CapsuleCollider>().isTrigger = true;
+		foreach (string bone in bones) Obj(bone, rider.transform, RiderLayer).transform.position = player.transform.position + Vector3.up;
+		GameObject.Find("Head").AddComponent<ExtraCrashParticlesController>();
+		GameObject.Find("SpineB").AddComponent<ExtraCrashParticlesController>();
+		GameObject riderCollider = Obj("rider_collider", rider.transform, RiderLayer);
+		riderCollider.transform.position = player.transform.position + Vector3.up;
+		riderCollider.AddComponent<CapsuleCollider>().isTrigger = true;
+		riderCollider.AddComponent<crash_collision>();
+		riderCollider.AddComponent<rail_collider>();
+		// The crash triggers of the rider's body and the bike; the wheels ride rails without crashing.
+		foreach (string part in new[] { "head_collider", "Left_Foot", "Right_Foot", "handlebar_collider", "frame_collider_trigger", "front_wheel_crash_trigger", "rear_wheel_crash_trigger" })
+			Box(part, rider.transform, RiderLayer, player.transform.position + Vector3.up, new Vector3(0.2f, 0.2f, 0.2f), true).AddComponent<crash_collision>().ignoreRails = part.EndsWith("wheel_crash_trigger");
 		Transform bike = Obj("bike_mdl_p2_Bike", rider.transform).transform;
 		Obj("bike_mdl_p2_Base", bike);
 		Obj("bike_mdl_p2_HandelBars", bike);
@@ -87,7 +90,6 @@ public static partial class Scenes
 		Add<ParticleSystem>("LandingFrontTireParticle", bike);
 		Box("back_wheel_landing_trigger", bike, RearLayer, player.transform.position + new Vector3(-0.55f, -0.5f, 0), new Vector3(0.3f, 0.1f, 0.1f), true).AddComponent<LandingParticleController>();
 		Box("front_wheel_landing_trigger", bike, BikeLayer, player.transform.position + new Vector3(0.55f, -0.5f, 0), new Vector3(0.3f, 0.1f, 0.1f), true).AddComponent<LandingParticleController>();
-		Add<ExtraCrashParticlesController>("Extra Crash Particles", player.transform);
 
 		player.AddComponent<bikeState>();
 		player.AddComponent<inputManager>();
@@ -180,7 +182,6 @@ public static partial class Scenes
 		Label("scoreText", ui);
 		Label("trickList1", ui).gameObject.AddComponent<TweenAlpha>().enabled = false;
 		uiController.trickTimeLabel = Label("Trick Time", ui);
-		Slide(Obj("BackButtonSolo", ui));
 		Slide(Obj("bg_tiled", ui));
 		Add<UISprite>("fadeOutSprite", ui);
 
@@ -269,7 +270,7 @@ public static partial class Scenes
 		howToController.t1tricks = new[] { "Trick Names/turndown", "Trick Names/onefootcan", "Trick Names/table", "Trick Names/oldschool", "Trick Names/barspin", "Trick Names/tailwhip", "Trick Names/decade", "Trick Names/nacnac" };
 		howToController.t2tricks = new[] { "Trick Names/motowhip", "Trick Names/nofootcan", "Trick Names/onehandtable", "Trick Names/suicide", "Trick Names/bikeflip", "Trick Names/supermanseat", "Trick Names/cliffhanger", "Trick Names/toboggan" };
 		howToController.t3tricks = new[] { "Trick Names/nacnac", "Trick Names/pendulum", "Trick Names/darkside", "Trick Names/deadhanger", "Trick Names/superwhip", "Trick Names/specialflip", "Trick Names/bodyvarial", "Trick Names/bikevarial" };
-		MenuButton("Trick List Back Button", howTo.transform, buttons, "DismissTrickListButtonClicked", "BACK");
+		Slide(MenuButton("BackButtonSolo", ui, buttons, "DismissTrickListButtonClicked", "BACK").gameObject, false);
 
 		// Screenshot, unlock message, tutorial panel
 		GameObject screenshot = Add<UIPanel>("Screenshot Panel", ui).gameObject;
@@ -278,7 +279,6 @@ public static partial class Scenes
 		uiController.screenshotImage = Add<UITexture>("Screenshot Image", screenshot.transform);
 		Label("Polaroid Text", screenshot.transform).gameObject.AddComponent<PolaroidTextController>();
 		MenuButton("Share Button", screenshot.transform, uiController, "SaveScreenShot", "SHARE");
-		MenuButton("Screenshot Back Button", screenshot.transform, uiController, "SoloBackButtonPressed", "BACK");
 		uiController.screenshotButton = MenuButton("Photo Button", pauseObj.transform, buttons, "SharePhotoButtonpressed", "PHOTO").gameObject;
 		uiController.screenshotButton.SetActive(false);
 		GameObject unlock = Add<UIPanel>("Unlock Message", ui).gameObject;
@@ -306,7 +306,7 @@ public static partial class Scenes
 		Box("Landing", course, JumpLayer, new Vector3(50, 0.5f, 0), new Vector3(8, 2, 10), false);
 		Box("Manual Pad", course, PadLayer, new Vector3(70, 0.25f, 0), new Vector3(6, 0.5f, 10), false);
 		GameObject rail = Box("Rail", course, RailLayer, new Vector3(90, 0.6f, 0), new Vector3(10, 0.1f, 0.2f), false);
-		rail.AddComponent<rail_collider>();
+		Box("Rail Crash Side", rail.transform, RailCrashLayer, new Vector3(90, 0.3f, 0), new Vector3(10, 0.4f, 0.2f), true);
 		Box("Manual Area", course, 0, new Vector3(70, 1, 0), new Vector3(8, 4, 10), true).AddComponent<ManualAreaTriggerController>();
 		Box("Rollers", course, 0, new Vector3(110, 1, 0), new Vector3(10, 4, 10), true).AddComponent<rollerTriggerScript>();
 		Box("Zoom Boost Zone", course, 0, new Vector3(40, 3, 0), new Vector3(20, 10, 10), true).AddComponent<ZoomBoostController>().zoomBoostAmount = 2;

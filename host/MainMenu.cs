@@ -89,7 +89,7 @@ public static partial class Scenes
 		Label("Play Label", play.transform, "PLAY");
 		Slide(play.gameObject);
 		Slide(Button("Settings Button", ui, mm, "EnableSettings").gameObject);
-		Slide(Button("Menu Button", ui, mm, "MenuButtonPressed").gameObject);
+		Slide(Button("Menu Button", ui, mm, "MenuButtonPressed").gameObject, false);
 		Slide(Obj("Player Customisation BG", ui));
 		Slide(Obj("Bottom Bar Logo BG", ui));
 		Slide(Obj("Pattern Background", ui)).gameObject.AddComponent<UISprite>().enabled = false;

@@ -51,13 +51,18 @@ public static partial class Scenes
 		return button;
 	}
 
-	/// <summary>A TweenTransform between two anchor objects, as NGUI menus slide things.</summary>
-	public static TweenTransform Slide(GameObject go)
+	/// <summary>
+	/// A TweenTransform between two anchor objects, as NGUI menus slide things in and out: out is
+	/// off the screen, which here is a scale of nothing.
+	/// </summary>
+	public static TweenTransform Slide(GameObject go, bool startsIn = true)
 	{
 		TweenTransform tween = go.AddComponent<TweenTransform>();
 		tween.from = Obj(go.name + " From", go.transform.parent).transform;
+		tween.from.localScale = Vector3.zero;
 		tween.to = Obj(go.name + " To", go.transform.parent).transform;
 		tween.enabled = false;
+		if (!startsIn) go.transform.localScale = Vector3.zero;
 		return tween;
 	}
 

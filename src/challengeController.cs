@@ -14,7 +14,7 @@ public class challengeController : MonoBehaviour {
 	/// <summary>
 	/// The layers of the rider and the bike; only these ring the bell.
 	/// </summary>
-	static readonly int[] riderLayers = { 14, 16, 19 };
+	static readonly int[] riderLayers = { 15, 16, 19 };
 
 	// Index 1 to 4 is the slot or tier; index 0 is unused.
 	private bool[] skillCompleted = new bool[5];

@@ -75,7 +75,7 @@ public class ChallengeTests
 	public void BellGapAndPhotoCountOnlyWhenTheRiderDidThem()
 	{
 		SkillChallenge bell = new SkillChallenge { skillChallenge = SkillChallengeType.ringTheBell };
-		Assert.True(Completes(bell, (c, p) => { c.CowBellRung(14); c.CheckTrick(1, SkillChallengeType.ringTheBell, Line(TrickID.barspin)); }));
+		Assert.True(Completes(bell, (c, p) => { c.CowBellRung(15); c.CheckTrick(1, SkillChallengeType.ringTheBell, Line(TrickID.barspin)); }));
 		Assert.False(Completes(bell, (c, p) => { c.CowBellRung(0); c.CheckTrick(1, SkillChallengeType.ringTheBell, Line(TrickID.barspin)); }));
 
 		SkillChallenge gap = new SkillChallenge { skillChallenge = SkillChallengeType.clearTheGap, _11_gapID = 1 };

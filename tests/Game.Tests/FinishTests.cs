@@ -114,7 +114,7 @@ public class FinishTests
 			string file = Path.Combine(Application.persistentDataPath, "screenshot.png");
 			Assert.True(File.Exists(file));
 			Assert.Equal(137, File.ReadAllBytes(file)[0]);
-			play.Do("tap Screenshot Back Button", "wait 1");
+			play.Do("tap BackButtonSolo", "wait 1");
 			Assert.DoesNotContain("Share Button Label", play.Shown());
 		}
 	}
