@@ -40,6 +40,7 @@ public static partial class Scenes
 		levelMusic.ambience.volume = 0.6f;
 		music.AddComponent<LevelMusicInit>();
 		Obj("Tutorials");
+		BuildTutorialPanels();
 		AutoWire();
 		Obj("Starting Contacts").AddComponent<StartingContacts>();
 	}
@@ -293,7 +294,7 @@ public static partial class Scenes
 		uiController.tutorialObject = Obj("Tutorial Object", tutorial.transform);
 		uiController.tutorialTweenScale = uiController.tutorialObject.AddComponent<TweenScale>();
 		uiController.tutPanelController = uiController.tutorialObject.AddComponent<TutorialPanelController>();
-		uiController.tutorialOkayButton = MenuButton("Tutorial OK Button", tutorial.transform, null, null, "OK").gameObject;
+		uiController.tutorialOkayButton = MenuButton("Tutorial OK Button", uiController.tutorialObject.transform, null, null, "OK").gameObject;
 		uiController.tutorialOkayButton.AddComponent<tutorialDismissButton>();
 		uiController.megaWarning = Label("Mega Warning", ui, "MEGA MODE ON: SCORES ARE NOT SAVED").gameObject;
 	}
@@ -372,10 +373,15 @@ public static partial class Scenes
 /// </summary>
 public class StartingContacts : MonoBehaviour
 {
+	/// <summary>A trigger zone the bike starts in, if any.</summary>
+	public string zone;
+
 	void Start()
 	{
 		Collider ground = GameObject.Find("Ground").GetComponent<Collider>();
 		foreach (string wheel in new[] { "front_wheel_inAir_trigger", "back_wheel_inAir_trigger" })
 			UnityEngine.Physics.Contact("OnTriggerEnter", GameObject.Find(wheel).GetComponent<Collider>(), ground);
+		if (!string.IsNullOrEmpty(zone))
+			UnityEngine.Physics.Contact("OnTriggerEnter", GameObject.Find(zone).GetComponent<Collider>(), GameObject.Find("front_wheel_collider").GetComponent<Collider>());
 	}
 }

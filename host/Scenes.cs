@@ -26,6 +26,11 @@ public static partial class Scenes
 	{
 		for (int w = 1; w <= 6; w++)
 			for (int n = 1; n <= 10; n++) builders[w + "_" + n] = BuildLevel;
+		for (int w = 1; w <= 4; w++) {
+			int world = w;
+			builders[w + "_1"] = () => { BuildLevel(); BuildTrickTutorials(world); };
+		}
+		for (int t = 1; t <= 5; t++) builders["tutorial_" + t] = BuildTutorialScene;
 	}
 
 	public static bool Build(string name, bool build)

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's physics, kept plain: bodies keep what scripts set, forces change
-// velocity, each fixed step moves a non-kinematic body by its velocity and turns it by its angular
-// velocity. No gravity and no collisions; contacts are reported by the host (Physics.Contact).
+// velocity, each fixed step slows a non-kinematic body by its drag, then moves it by its velocity
+// and turns it by its angular velocity. No gravity and no collisions; contacts are reported by the host (Physics.Contact).
 // Raycasts test enabled colliders as boxes.
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +17,13 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity, centerOfMass, inertiaTensor = Vector3.one;
 		public Quaternion inertiaTensorRotation = Quaternion.identity;
 		public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
-		public bool isKinematic, useGravity = true, detectCollisions = true;
+		bool kinematic;
+		public bool useGravity = true, detectCollisions = true;
+		/// <summary>A kinematic body is moved by scripts only; it keeps no velocity of its own.</summary>
+		public bool isKinematic {
+			get { return kinematic; }
+			set { kinematic = value; if (value) { velocity = Vector3.zero; angularVelocity = Vector3.zero; } }
+		}
 		public RigidbodyInterpolation interpolation;
 		public CollisionDetectionMode collisionDetectionMode;
 		public RigidbodyConstraints constraints;
@@ -52,6 +58,8 @@ namespace UnityEngine
 		public void WakeUp() { }
 		internal void Step(float dt) {
 			if (isKinematic) return;
+			velocity *= Mathf.Clamp01(1f - drag * dt);
+			angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
 			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
 			transform.position += velocity * dt;
 			float w = angularVelocity.magnitude;
