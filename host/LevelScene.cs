@@ -291,7 +291,7 @@ public static partial class Scenes
 		foreach (GameObject hidden in new[] { pausePanel, howTo, screenshot, unlock }) hidden.SetActive(false);
 		GameObject tutorial = Add<UIPanel>("Tutorial Panel", ui).gameObject;
 		uiController.tutorialPanel = tutorial;
-		uiController.tutorialObject = Obj("Tutorial Object", tutorial.transform);
+		uiController.tutorialObject = Obj("Tutorial Object", ui);
 		uiController.tutorialTweenScale = uiController.tutorialObject.AddComponent<TweenScale>();
 		uiController.tutPanelController = uiController.tutorialObject.AddComponent<TutorialPanelController>();
 		uiController.tutorialOkayButton = MenuButton("Tutorial OK Button", uiController.tutorialObject.transform, null, null, "OK").gameObject;

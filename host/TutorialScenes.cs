@@ -49,7 +49,7 @@ public static partial class Scenes
 		Box("End Of Tutorial", course, 0, new Vector3(60, 1, 0), new Vector3(2, 4, 10), true).AddComponent<endOfTutorialOneCollider>();
 		Transform pause = GameObject.Find("UI Root").transform.Find("Pause Buttons Panel/Pause Buttons");
 		Play<UIController>("UI Root").tutorial_select_button = MenuButton("Next Tutorial Button", pause, Play<ButtonsController>("UI Root"), "NextTutorialButtonPressed", "NEXT TUTORIAL").gameObject;
-		MenuButton("Next Section Button", GameObject.Find("Tutorial Panel").transform, Play<inputManager>("2. P3 Player"), "TutorialResetToNextSectionButtonPressed", "NEXT SECTION");
+		MenuButton("Next Section Button", GameObject.Find("Tutorial Object").transform, Play<inputManager>("2. P3 Player"), "TutorialResetToNextSectionButtonPressed", "NEXT SECTION");
 		GameObject.Find("Starting Contacts").GetComponent<StartingContacts>().zone = "Start Pump Zone";
 	}
 

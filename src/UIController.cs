@@ -861,9 +861,9 @@ public class UIController : MonoBehaviour {
 
 	IEnumerator TutorialTweeninAtEndOfFrame(TutorialMessage messageType){
 		yield return new WaitForEndOfFrame();
-		// Pump, boost-confirmation and trick-tutorial messages leave the game running. All others
-		// stop time and pause.
-		if(messageType != TutorialMessage.pump && messageType != TutorialMessage.startBoostConfirmation && messageType != TutorialMessage.startTrickTutorial){
+		// The intro, pump, boost-confirmation and trick-tutorial messages leave the game running. All
+		// others stop time and pause.
+		if(messageType != TutorialMessage.intro && messageType != TutorialMessage.pump && messageType != TutorialMessage.startBoostConfirmation && messageType != TutorialMessage.startTrickTutorial){
 			StopTime();
 			GameManager.Instance.isPaused = true;
 		}

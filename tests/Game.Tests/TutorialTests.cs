@@ -79,21 +79,23 @@ public class TutorialTests
 			Assert.Equal("tutorial_1", play.Scene);
 			Assert.Equal("tut_1_0", Panel());
 			Assert.Contains("Welcome! Hold PUMP to start riding.", play.Shown());
-			Assert.Equal(0f, Time.timeScale);
 			play.Do("tap Tutorial OK Button", "wait 2");
 			Assert.Equal("tut_1_1", Panel());
-			play.StartRun().Do("tap Tutorial OK Button", "wait 1", "enter Dive Zone front_wheel_collider").TakeOff().Do("wait 0.5");
-			Assert.Equal("tut_1_8", Panel());
-			play.Do("tap Tutorial OK Button", "wait 1").StartRun().Do("wait 1", "enter End Of Tutorial front_wheel_collider", "wait 1");
+			play.Do("press New Pump Button", "wait 0.5", "tap Tutorial OK Button", "wait 0.5", "exit Start Pump Zone front_wheel_collider", "enter ReleaseCollider front_wheel_collider", "wait 0.5");
+			Assert.Equal("tut_1_2", Panel());
+			Assert.Equal(0f, Time.timeScale);
+			play.Do("tap Tutorial OK Button", "wait 1", "release New Pump Button", "exit ReleaseCollider front_wheel_collider", "wait 0.5", "enter End Of Tutorial front_wheel_collider", "wait 1");
 			Assert.Equal("tut_1_5", Panel());
 			play.Do("tap Tutorial OK Button", "wait 1");
 			Assert.Equal(1, play.Pref("Tutorial 1"));
 
-			play.Do("tap PauseButton", "tap Next Tutorial Button", "wait 3");
-			Assert.Equal("tutorial_2", play.Scene);
-			play.Do("tap PauseButton", "tap Main Menu Button", "wait 3", "tap Play Button", "wait 2");
+		}
+		using (Play play = new Play().Stored("Tutorial 1").Start()) {
+			play.Do("wait 1", "tap Play Button", "wait 2");
 			Assert.True(GameObject.Find("Tutorial 1").transform.Find("Tick").GetComponent<UISprite>().enabled);
 			Assert.False(GameObject.Find("Tutorial 2").transform.Find("Tick").GetComponent<UISprite>().enabled);
+			play.Do("tap Tutorial 1", "wait 3", "tap PauseButton", "wait 0.5", "tap Next Tutorial Button", "wait 3");
+			Assert.Equal("tutorial_2", play.Scene);
 		}
 	}
 
