@@ -188,7 +188,7 @@ public class UITweener : MonoBehaviour
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	public int tweenGroup;
 	float factor, direction = 1f, startAt;
-	bool started;
+	bool begun;
 
 	public float tweenFactor { get { return factor; } set { factor = Mathf.Clamp01(value); Sample(factor, false); } }
 	public float amountPerDelta { get { return duration > 0f ? 1f / duration : 1000f; } }
@@ -197,11 +197,11 @@ public class UITweener : MonoBehaviour
 	public void PlayReverse() { Play(false); }
 	public void Play(bool forward) {
 		direction = forward ? 1f : -1f;
-		started = false;
+		begun = false;
 		enabled = true;
 	}
 	public void ResetToBeginning() {
-		started = false;
+		begun = false;
 		factor = direction < 0f ? 1f : 0f;
 		Sample(factor, false);
 	}
@@ -215,7 +215,7 @@ public class UITweener : MonoBehaviour
 
 	void Update() {
 		float now = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
-		if (!started) { started = true; startAt = now + delay; }
+		if (!begun) { begun = true; startAt = now + delay; }
 		if (now < startAt) return;
 		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 		factor += amountPerDelta * delta * direction;
