@@ -58,6 +58,15 @@ public class TutorialTests
 	}
 
 	[Fact]
+	public void ManualsDoNotScoreOnTheFirstTutorialLevel()
+	{
+		using (Play play = new Play().Start().RideLevel(1, 1)) {
+			play.StartRun().TakeOff().Do("enter back_wheel_inAir_trigger Manual Pad", "wait 1");
+			Assert.DoesNotContain("manual", Play.Find<UILabel>("trickList1").text);
+		}
+	}
+
+	[Fact]
 	public void AfterFiveRetriesNextLevelSkipsTheTutorial()
 	{
 		using (Play play = new Play().Start().RideLevel(1, 1)) {
