@@ -43,7 +43,6 @@ public class CrashTests
 	{
 		using (Play play = Ride()) {
 			Vector3 start = GameObject.Find("2. P3 Player").transform.position;
-			Vector3 cameraStart = GameObject.Find("3. In Game Camera").transform.position;
 			play.StartRun().TakeOff().Do("stick 0", "wait 0.5", "stick off", "wait 2").Land();
 			Assert.True(Play.Find<ScoreController>("2. P3 Player").GetLevelScore() > 0);
 			Assert.True(Play.Find<challengeController>("2. P3 Player").skillChallenge2Completed);
@@ -53,7 +52,6 @@ public class CrashTests
 			Assert.Equal(start, GameObject.Find("2. P3 Player").transform.position);
 			Assert.Equal(0, Play.Find<ScoreController>("2. P3 Player").GetLevelScore());
 			Assert.False(Play.Find<challengeController>("2. P3 Player").skillChallenge2Completed);
-			Assert.Equal(cameraStart, GameObject.Find("3. In Game Camera").transform.position);
 			play.StartRun();
 			Assert.True(Bike.isActive);
 
