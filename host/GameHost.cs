@@ -111,6 +111,13 @@ public class GameHost
 		if (go == null) { output.WriteLine("Nothing named '" + name + "' is showing."); return; }
 		VCAnalogJoystickBase stick = go.GetComponent<VCAnalogJoystickBase>();
 		if (verb == "tap" && stick != null) { stick.TapCount++; RunFrames(1); stick.TapCount = 0; RunFrames(1); return; }
+		// NGUI finds what is under a finger by its collider: without an enabled one, nothing is touched.
+		Collider collider = go.GetComponent<Collider>();
+		if (collider == null || !collider.enabled) {
+			output.WriteLine("'" + name + "' does not respond.");
+			RunFrames(1);
+			return;
+		}
 		if (verb == "tap") {
 			UICamera.Tap(go);
 			Finger(go, 0f, 0);

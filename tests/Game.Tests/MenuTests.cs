@@ -17,6 +17,8 @@ public class MenuTests
 			Assert.Contains("Percent Complete Text: 448 CHALLENGES TO UNLOCK!", shown);
 			Assert.Contains("Percent Complete Text: 3% COMPLETE", shown);
 			Assert.False(GameObject.Find("World 6").GetComponent<BoxCollider>().enabled);
+			play.Do("tap World 3", "wait 2");
+			Assert.Equal("World Select", play.Scene);
 
 			play.Do("tap World 2", "wait 2");
 			Assert.Equal("Level Select", play.Scene);
