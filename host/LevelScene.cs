@@ -373,15 +373,18 @@ public static partial class Scenes
 /// </summary>
 public class StartingContacts : MonoBehaviour
 {
-	/// <summary>A trigger zone the bike starts in, if any.</summary>
-	public string zone;
+	/// <summary>Trigger zones the bike starts in, where they are showing.</summary>
+	public string[] zones = new string[0];
 
 	void Start()
 	{
 		Collider ground = GameObject.Find("Ground").GetComponent<Collider>();
 		foreach (string wheel in new[] { "front_wheel_inAir_trigger", "back_wheel_inAir_trigger" })
 			UnityEngine.Physics.Contact("OnTriggerEnter", GameObject.Find(wheel).GetComponent<Collider>(), ground);
-		if (!string.IsNullOrEmpty(zone))
-			UnityEngine.Physics.Contact("OnTriggerEnter", GameObject.Find(zone).GetComponent<Collider>(), GameObject.Find("front_wheel_collider").GetComponent<Collider>());
+		foreach (string zone in zones) {
+			GameObject found = GameObject.Find(zone);
+			if (found != null)
+				UnityEngine.Physics.Contact("OnTriggerEnter", found.GetComponent<Collider>(), GameObject.Find("front_wheel_collider").GetComponent<Collider>());
+		}
 	}
 }

@@ -50,7 +50,7 @@ public static partial class Scenes
 		Transform pause = GameObject.Find("UI Root").transform.Find("Pause Buttons Panel/Pause Buttons");
 		Play<UIController>("UI Root").tutorial_select_button = MenuButton("Next Tutorial Button", pause, Play<ButtonsController>("UI Root"), "NextTutorialButtonPressed", "NEXT TUTORIAL").gameObject;
 		MenuButton("Next Section Button", GameObject.Find("Tutorial Object").transform, Play<inputManager>("2. P3 Player"), "TutorialResetToNextSectionButtonPressed", "NEXT SECTION");
-		GameObject.Find("Starting Contacts").GetComponent<StartingContacts>().zone = "Start Pump Zone";
+		GameObject.Find("Starting Contacts").GetComponent<StartingContacts>().zones = new[] { "Start Pump Zone" };
 	}
 
 	/// <summary>The trick tutorial of a world's first level: four steps, one per skill challenge.</summary>
@@ -82,6 +82,7 @@ public static partial class Scenes
 			GameObject.Find("Trick Tutorial " + step + " Finish").AddComponent<endOfTrickTutorialCollider>().trickTutorialController = trick;
 			steps[step - 1] = trick;
 		}
+		GameObject.Find("Starting Contacts").GetComponent<StartingContacts>().zones = new[] { "Trick Tutorial 1 Start", "Trick Tutorial 2 Start", "Trick Tutorial 3 Start", "Trick Tutorial 4 Start" };
 		MonoBehaviour stages = world <= 2 ? (MonoBehaviour)tutorials.AddComponent<TutorialsController>() : tutorials.AddComponent<TutorialsTwoController>();
 		System.Type type = stages.GetType();
 		for (int step = 1; step <= 4; step++) {
