@@ -71,8 +71,8 @@ public class TutorialTests
 	public void AfterFiveRetriesNextLevelSkipsTheTutorial()
 	{
 		using (Play play = new Play().Start().RideLevel(1, 1)) {
-			for (int i = 0; i < 5; i++) play.StartRun().Do("tap RestartButton", "wait 0.5");
-			play.StartRun().Do("tap PauseButton", "wait 0.5");
+			for (int i = 0; i < 5; i++) play.Do("tap Tutorial OK Button", "wait 1", "tap Tutorial OK Button", "wait 1").StartRun().Do("tap RestartButton", "wait 0.5");
+			play.Do("tap Tutorial OK Button", "wait 1", "tap Tutorial OK Button", "wait 1").StartRun().Do("tap PauseButton", "wait 0.5");
 			Assert.Contains("nextLevelButton Label: SKIP TUTORIAL", play.Shown());
 			play.Do("tap nextLevelButton", "wait 2");
 			Assert.Equal(1, play.Pref("tutorial_1"));
