@@ -20,8 +20,6 @@ namespace DG.Tweening
 		internal Action<float> apply;
 		internal TweenCallback onComplete;
 		internal bool killed;
-		public bool IsActive() { return !killed; }
-		public void Kill() { killed = true; }
 
 		// Progress through the ease, 0 to 1.
 		internal static float Eased(Ease e, float t) {

@@ -42,8 +42,6 @@ public class EventDelegate
 		list.Add(nd);
 		return nd;
 	}
-	public static void Add(List<EventDelegate> list, EventDelegate ev) { list.Add(ev); }
-	public static void Set(List<EventDelegate> list, Callback call) { list.Clear(); list.Add(new EventDelegate(call)); }
 	public static bool Remove(List<EventDelegate> list, Callback call) { return list.RemoveAll(d => d.Same(call)) > 0; }
 }
 
@@ -56,7 +54,7 @@ public abstract class UIRect : MonoBehaviour
 public class UIWidget : UIRect
 {
 	public Color color = Color.white;
-	public int width = 100, height = 100, depth;
+	public int width = 100, height = 100;
 	public override float alpha { get { return color.a; } set { color.a = value; } }
 }
 
@@ -66,7 +64,6 @@ public class UILabel : UIWidget
 	public string text { get { return labelText; } set { labelText = value ?? ""; } }
 	/// <summary>What the label shows: its text, unwrapped.</summary>
 	public string processedText { get { return labelText; } }
-	public int fontSize = 20;
 	public void ProcessText() { }
 	public void Invalidate(bool includeChildren) { }
 }
@@ -80,7 +77,6 @@ public class UIPanel : UIRect
 	float panelAlpha = 1f;
 	public override float alpha { get { return panelAlpha; } set { panelAlpha = value; } }
 	public bool widgetsAreStatic;
-	public int depth;
 	public Vector4 baseClipRegion = new Vector4(0, 0, 300, 200);
 	public Vector2 clipOffset;
 	public void SetRect(float x, float y, float width, float height) { baseClipRegion = new Vector4(x, y, width, height); }
@@ -89,7 +85,7 @@ public class UIPanel : UIRect
 public class UIButtonColor : MonoBehaviour
 {
 	public enum State { Normal, Hover, Pressed, Disabled }
-	public Color defaultColor = Color.white, hover = Color.white, pressed = Color.white, disabledColor = Color.grey;
+	public Color defaultColor = Color.white, pressed = Color.white, disabledColor = Color.grey;
 	public virtual State state { get; set; }
 	public void UpdateColor(bool instant) {
 		UIWidget w = GetComponent<UIWidget>();
@@ -122,7 +118,6 @@ public class UIToggle : MonoBehaviour
 {
 	public static UIToggle current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	public int group;
 	bool state;
 	public bool value {
 		get { return state; }
@@ -144,7 +139,7 @@ public class UIScrollView : MonoBehaviour
 {
 	public void ResetPosition() { transform.localPosition = Vector3.zero; }
 }
-public class SpringPanel : MonoBehaviour { public Vector3 target; public float strength = 10f; }
+public class SpringPanel : MonoBehaviour { }
 
 /// <summary>Routes the host's taps to the tapped object as NGUI's event system does.</summary>
 public class UICamera : MonoBehaviour
@@ -186,11 +181,9 @@ public class UITweener : MonoBehaviour
 	public bool ignoreTimeScale = true;
 	public float delay, duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
-	public int tweenGroup;
 	float factor, direction = 1f, startAt;
 	bool begun;
 
-	public float tweenFactor { get { return factor; } set { factor = Mathf.Clamp01(value); Sample(factor, false); } }
 	public float amountPerDelta { get { return duration > 0f ? 1f / duration : 1000f; } }
 
 	public void PlayForward() { Play(true); }

@@ -9,9 +9,6 @@ namespace Prime31
 		public static int getInt(string key) { return PlayerPrefs.GetInt(key); }
 		public static int getInt(string key, int defaultValue) { return PlayerPrefs.GetInt(key, defaultValue); }
 		public static void setInt(string key, int value) { PlayerPrefs.SetInt(key, value); }
-		public static string getString(string key) { return PlayerPrefs.GetString(key); }
-		public static void setString(string key, string value) { PlayerPrefs.SetString(key, value); }
-		public static bool hasKey(string key) { return PlayerPrefs.HasKey(key); }
 		public static void removeAll() { PlayerPrefs.DeleteAll(); }
 	}
 

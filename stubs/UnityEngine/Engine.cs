@@ -11,9 +11,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
-		public bool orthographic;
-		public Color backgroundColor;
+		public float fieldOfView = 60f;
 		public RenderTexture targetTexture;
 		public TransparencySortMode transparencySortMode;
 		public int cullingMask = -1;
@@ -41,12 +39,7 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 1334, height = 750;
-		public static float dpi = 326f;
-		public static bool fullScreen = true;
-		public static int sleepTimeout;
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 	public enum SystemLanguage { English, French, German, Italian, Russian, Spanish, Arabic, Unknown }
@@ -56,11 +49,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.IPhonePlayer;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static bool isEditor { get { return false; } }
-		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 		public static string persistentDataPath { get { string p = Path.Combine(Path.GetDirectoryName(PlayerPrefs.FilePath), "data"); Directory.CreateDirectory(p); return p; } }
 		public static void Quit() { EngineLoop.QuitRequested = true; }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -69,8 +59,7 @@ namespace UnityEngine
 		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
-		public float pressure, maximumPossiblePressure;
-		public int tapCount;
+		public float pressure;
 	}
 
 	public enum KeyCode { None, Backspace, Escape, LeftArrow, RightArrow, UpArrow, DownArrow, LeftControl, LeftShift, Space, Return, Q, T, A, B, C, D, M, N, S, V, W, Alpha1, Alpha2, Slash }
@@ -83,9 +72,7 @@ namespace UnityEngine
 		public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static readonly List<Touch> touchList = new List<Touch>();
 		public static Vector3 acceleration = new Vector3(0, -1, 0);
-		public static Vector3 mousePosition;
 		public static bool touchPressureSupported;
-		public static bool multiTouchEnabled = true;
 		static readonly bool[] mouse = new bool[3];
 
 		static string Name(KeyCode k) {
@@ -131,12 +118,9 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(Name(k)); }
 		public static bool GetKeyUp(KeyCode k) { return up.Contains(Name(k)); }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
 		public static bool GetButton(string name) { return held.Contains(name.ToLowerInvariant()); }
 		public static bool GetButtonDown(string name) { return down.Contains(name.ToLowerInvariant()); }
-		public static bool GetButtonUp(string name) { return up.Contains(name.ToLowerInvariant()); }
 		public static bool GetMouseButton(int b) { return mouse[b]; }
-		public static void SetMouseButton(int b, bool value) { mouse[b] = value; }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Touch GetTouch(int i) { return touchList[i]; }
@@ -148,7 +132,6 @@ namespace UnityEngine
 		public static void InitState(int seed) { source = new System.Random(seed); }
 		public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
-		public static float value { get { return (float)source.NextDouble(); } }
 	}
 
 	public static class Resources
@@ -167,7 +150,6 @@ namespace UnityEngine
 		public static void UnloadUnusedAssets() { }
 	}
 
-	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
 	public class Texture : Object { public int width = 1, height = 1; }
 	public class Texture2D : Texture
 	{
@@ -216,24 +198,20 @@ namespace UnityEngine
 		public int depth, antiAliasing = 1;
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
 		public void Release() { }
-		public bool Create() { return true; }
 	}
 
 	public class Material : Object
 	{
-		public Shader shader;
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public int renderQueue = 2000;
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; renderQueue = source.renderQueue; name = source.name; }
+		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; renderQueue = source.renderQueue; name = source.name; }
 		public Material() { }
 		public void SetFloat(string n, float v) { floats[n] = v; }
 		public float GetFloat(string n) { float v; return floats.TryGetValue(n, out v) ? v : 0f; }
 		public void SetColor(string n, Color c) { colors[n] = c; if (n == "_Color") color = c; }
-		public Color GetColor(string n) { Color c; return colors.TryGetValue(n, out c) ? c : color; }
 	}
 
 	public class Mesh : Object
@@ -241,11 +219,6 @@ namespace UnityEngine
 		public Vector3[] vertices = new Vector3[0];
 		public Color[] colors = new Color[0];
 		public Color32[] colors32 { get { return colors.Select(c => (Color32)c).ToArray(); } set { colors = value.Select(c => (Color)c).ToArray(); } }
-		public int[] triangles = new int[0];
-		public Vector2[] uv = new Vector2[0];
-		public int vertexCount { get { return vertices.Length; } }
-		public void RecalculateNormals() { }
-		public void RecalculateBounds() { }
 	}
 
 	public class Renderer : Component
@@ -256,26 +229,19 @@ namespace UnityEngine
 		public Material material { get { return materials[0]; } set { materials = new[] { value }; } }
 		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials { get { return mats ?? (mats = new[] { new Material() }); } set { mats = (Material[])value.Clone(); } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
-		public int lightmapIndex = -1;
-		public bool isVisible = true;
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh = new Mesh(); }
-	public class MeshFilter : Component { public Mesh mesh = new Mesh(); public Mesh sharedMesh { get { return mesh; } set { mesh = value; } } }
-	public class Light : Behaviour { public Color color = Color.white; public float intensity = 1f; }
-	public class LightmapData { public Texture2D lightmapColor, lightmapDir, lightmapFar, lightmapNear; }
+	public class LightmapData { public Texture2D lightmapFar; }
 	public static class LightmapSettings { public static LightmapData[] lightmaps = new LightmapData[0]; }
-	public static class RenderSettings { public static Material skybox; public static Color ambientLight; public static bool fog; }
+	public static class RenderSettings { public static Material skybox; }
 
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public bool loop;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Clear() { }
-		public void Emit(int count) { }
 	}
 
 	public struct Keyframe
@@ -323,7 +289,6 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		readonly SortedDictionary<int, string> playingOnLayer = new SortedDictionary<int, string>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		/// <summary>The scene's layer for each clip, by name (layer 0 unless it says otherwise).</summary>
 		public Func<string, int> layerOfClip;
@@ -368,7 +333,6 @@ namespace UnityEngine
 		public void Stop() { playingOnLayer.Clear(); queued.Clear(); }
 		public void Stop(string n) { foreach (int layer in playingOnLayer.Where(p => p.Value == n).Select(p => p.Key).ToList()) playingOnLayer.Remove(layer); }
 		public void Sample() { }
-		public void Rewind() { foreach (AnimationState s in states.Values) s.normalizedTime = 0f; }
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
 		// Advances the clips that play, each frame; a finished one gives way to the next queued of its layer.
 		internal void Tick() {
@@ -389,17 +353,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, time;
-		public bool loop, mute, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; time = 0f; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float v) { }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = true; }
 	}
-	public class AudioListener : Behaviour { public static float volume = 1f; public static bool pause; }
+	public class AudioListener : Behaviour { public static float volume = 1f; }
 
-	public static class Handheld { public static void Vibrate() { } }
-	public static class SystemInfo { public static string deviceModel = "Host"; public static string deviceUniqueIdentifier = "host"; }
 }

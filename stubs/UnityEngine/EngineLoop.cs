@@ -98,7 +98,6 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = FrameTime;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += FrameTime;
-			Time.frameCount++;
 			Time.inFixedStep = true;
 			while (fixedClock + Time.fixedDeltaTime <= Time.time) {
 				fixedClock += Time.fixedDeltaTime;
@@ -207,10 +206,9 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		public static int frameCount { get; internal set; }
 		internal static void Reset() {
 			timeScale = 1f; fixedDeltaTime = 0.02f; scaledDelta = 0f; unscaled = 0f; levelLoadTime = 0f;
-			time = 0f; realtimeSinceStartup = 0f; frameCount = 0; inFixedStep = false;
+			time = 0f; realtimeSinceStartup = 0f; inFixedStep = false;
 		}
 	}
 
@@ -226,7 +224,6 @@ namespace UnityEngine
 			if (Logged != null) Logged(type, text);
 		}
 		public static void Log(object message) { Write(LogType.Log, message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Write(LogType.Warning, "Warning: " + message); }
 		public static void LogError(object message) { Write(LogType.Error, "Error: " + message); }
 		public static void LogException(Exception e) { Write(LogType.Exception, "Exception: " + e); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }

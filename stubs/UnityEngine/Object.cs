@@ -10,14 +10,12 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None }
 
 	public class Object
 	{
 		string objName = "";
 		internal bool destroyed;
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public HideFlags hideFlags;
 		internal Object Copy() { return (Object)MemberwiseClone(); }
 
 		public static implicit operator bool(Object o) { return !IsNull(o); }
@@ -31,8 +29,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) {
+		public static void Destroy(Object obj) {
 			if (IsNull(obj)) return;
 			EngineLoop.destroyQueue.Add(obj);
 		}
@@ -97,7 +94,6 @@ namespace UnityEngine
 		public bool activeInHierarchy {
 			get { return selfActive && !destroyed && !isAsset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value) {
 			if (selfActive == value) return;
@@ -258,7 +254,6 @@ namespace UnityEngine
 			destroyed = true;
 			owner.components.Remove(this);
 		}
-		public bool CompareTag(string t) { return owner.tag == t; }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
@@ -356,7 +351,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { EngineLoop.invokes.Add(new EngineLoop.Invocation { target = this, method = methodName, at = Time.time + time }); }
 		public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.target == this); }
 		public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return EngineLoop.invokes.Exists(i => i.target == this && i.method == methodName); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 

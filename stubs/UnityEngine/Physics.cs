@@ -9,7 +9,6 @@ namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
 	[System.Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeAll = 126 }
 
 	public class Rigidbody : Component
@@ -18,14 +17,13 @@ namespace UnityEngine
 		public Quaternion inertiaTensorRotation = Quaternion.identity;
 		public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
 		bool kinematic;
-		public bool useGravity = true, detectCollisions = true;
+		public bool detectCollisions = true;
 		/// <summary>A kinematic body is moved by scripts only; it keeps no velocity of its own.</summary>
 		public bool isKinematic {
 			get { return kinematic; }
 			set { kinematic = value; if (value) { velocity = Vector3.zero; angularVelocity = Vector3.zero; } }
 		}
 		public RigidbodyInterpolation interpolation;
-		public CollisionDetectionMode collisionDetectionMode;
 		public RigidbodyConstraints constraints;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
@@ -55,7 +53,6 @@ namespace UnityEngine
 		public void AddRelativeTorque(Vector3 t) { AddTorque(transform.rotation * t); }
 		public void AddRelativeTorque(Vector3 t, ForceMode mode) { AddTorque(transform.rotation * t, mode); }
 		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 		internal void Step(float dt) {
 			if (isKinematic) return;
 			velocity *= Mathf.Clamp01(1f - drag * dt);
@@ -67,7 +64,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class PhysicMaterial : Object { public float dynamicFriction, staticFriction, bounciness; }
+	public class PhysicMaterial : Object { }
 
 	public class Collider : Component
 	{
@@ -94,11 +91,8 @@ namespace UnityEngine
 		public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1;
 		internal override Bounds LocalBox { get { Vector3 s = Vector3.one * radius * 2f; s[direction] = Mathf.Max(height, radius * 2f); return new Bounds(center, s); } }
 	}
-	public class MeshCollider : Collider { }
 
-	public class Joint : Component { public Rigidbody connectedBody; public Vector3 anchor, axis; public float breakForce = float.PositiveInfinity; }
-	public class HingeJoint : Joint { public bool useLimits, useSpring; }
-	public class CharacterJoint : Joint { }
+	public class HingeJoint : Component { public Rigidbody connectedBody; public Vector3 axis; }
 
 	public struct RaycastHit
 	{

@@ -32,8 +32,6 @@ namespace UnityEngine
 			if (ok) Reports.Add("achievement " + achievementID + " " + progress);
 			if (callback != null) callback(ok);
 		}
-		public static void ShowLeaderboardUI() { Debug.Log("Games service: leaderboards shown"); }
-		public static void ShowAchievementsUI() { Debug.Log("Games service: achievements shown"); }
 		public static void Reset() { localUser = new LocalUser(); Reports.Clear(); }
 	}
 }

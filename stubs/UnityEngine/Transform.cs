@@ -38,7 +38,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
 		public Vector3 lossyScale {
@@ -63,8 +62,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale, l = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 d) { Translate(d, Space.Self); }
 		public void Translate(Vector3 d, Space space) { position += space == Space.Self ? rotation * d : d; }
@@ -86,14 +83,6 @@ namespace UnityEngine
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
-		}
-		public void LookAt(Transform target) { LookAt(target.position); }
-		public void LookAt(Vector3 target) {
-			Vector3 f = (target - position).normalized;
-			if (f.sqrMagnitude < 1e-8f) return;
-			float yaw = Mathf.Atan2(f.x, f.z) * Mathf.Rad2Deg;
-			float pitch = -(float)System.Math.Asin(Mathf.Clamp(f.y, -1f, 1f)) * Mathf.Rad2Deg;
-			rotation = Quaternion.Euler(pitch, yaw, 0f);
 		}
 	}
 }

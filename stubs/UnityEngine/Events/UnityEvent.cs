@@ -1,13 +1,6 @@
-// Stand-in for UnityEngine.Events: the game only names the namespace; UnityEvent runs its listeners.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine.Events: the game only names the namespace, so it holds one empty type
+// to make the namespace exist.
 namespace UnityEngine.Events
 {
-	public class UnityEvent
-	{
-		readonly List<Action> listeners = new List<Action>();
-		public void AddListener(Action a) { listeners.Add(a); }
-		public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
-	}
+	public class UnityEvent { }
 }
