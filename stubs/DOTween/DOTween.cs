@@ -9,7 +9,6 @@ namespace DG.Tweening
 	public delegate void TweenCallback();
 	public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, InExpo, OutExpo, InOutExpo, InOutElastic }
 	public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-	public enum LoopType { Restart, Yoyo, Incremental }
 
 	public class Tween
 	{
@@ -98,7 +97,6 @@ namespace DG.Tweening
 	{
 		public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
 		public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
-		public static T SetLoops<T>(this T t, int loops, LoopType type) where T : Tween { t.loops = loops; return t; }
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 	}
 

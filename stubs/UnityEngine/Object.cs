@@ -190,12 +190,6 @@ namespace UnityEngine
 			for (Transform t = transform; t != null; t = t.parent) any |= t.gameObject.Deliver(method, value);
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
-		public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string method, object value, SendMessageOptions options) {
-			bool any = false;
-			foreach (Transform t in GetComponentsInChildren<Transform>()) any |= t.gameObject.Deliver(method, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + method + " has no receiver!");
-		}
 		internal bool Deliver(string method, object value) {
 			if (!activeInHierarchy) return false;
 			bool any = false;
@@ -268,7 +262,6 @@ namespace UnityEngine
 		public void SendMessage(string method, object value, SendMessageOptions options) { owner.SendMessage(method, value, options); }
 		public void SendMessageUpwards(string method) { owner.SendMessageUpwards(method); }
 		public void SendMessageUpwards(string method, SendMessageOptions options) { owner.SendMessageUpwards(method, options); }
-		public void BroadcastMessage(string method) { owner.BroadcastMessage(method); }
 	}
 
 	public class Behaviour : Component

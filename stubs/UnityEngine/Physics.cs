@@ -46,12 +46,8 @@ namespace UnityEngine
 			AddForce(f, mode);
 			AddTorque(Vector3.Cross(at - transform.TransformPoint(centerOfMass), f), mode);
 		}
-		public void AddRelativeForce(Vector3 f) { AddForce(transform.rotation * f); }
-		public void AddRelativeForce(Vector3 f, ForceMode mode) { AddForce(transform.rotation * f, mode); }
 		public void AddTorque(Vector3 t) { AddTorque(t, ForceMode.Force); }
 		public void AddTorque(Vector3 t, ForceMode mode) { if (!isKinematic) angularVelocity += Effect(t, mode, mass); }
-		public void AddRelativeTorque(Vector3 t) { AddTorque(transform.rotation * t); }
-		public void AddRelativeTorque(Vector3 t, ForceMode mode) { AddTorque(transform.rotation * t, mode); }
 		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		internal void Step(float dt) {
 			if (isKinematic) return;

@@ -82,20 +82,6 @@ public class ControlsTests
 	}
 
 	[Fact]
-	public void TheMenuMusicFadesBeforeTheLevelLoads()
-	{
-		using (Play play = new Play().Start()) {
-			play.Do("wait 1", "tap Play Button", "wait 2", "tap World 1", "wait 2", "tap Level 1", "tap Level 1", "wait 0.3");
-			Assert.Equal("Loading Scene", play.Scene);
-			Assert.True(GameManager.Instance.menuMusicIsFading);
-			play.Do("wait 1");
-			Assert.False(GameManager.Instance.menuMusicIsFading);
-			Assert.False(Play.Find<MusicManager>("MusicManager").menuMusic.isPlaying);
-			Assert.Equal("1_1", play.Scene);
-		}
-	}
-
-	[Fact]
 	public void TheRecordingToggleStaysDisabledWhereNoDeviceCanRecord()
 	{
 		using (Play play = new Play().Start()) {

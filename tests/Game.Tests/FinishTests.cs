@@ -21,16 +21,8 @@ public class FinishTests
 	}
 
 	[Fact]
-	public void ALineThatMeetsASkillChallengeShowsItHighlightedAndTicksItAtTheEnd()
+	public void ALineThatFallsShortOfASkillChallengeCompletesNothing()
 	{
-		using (Play play = Ride()) {
-			Tailwhip(play);
-			Assert.Contains("Top Text: LAND A TAILWHIP", play.Shown());
-			Assert.True(Play.Find<challengeController>("2. P3 Player").skillChallenge2Completed);
-			Finish(play);
-			Assert.Equal("circle_filled", Play.Find<UISprite>("Skill Two Tick").spriteName);
-			Assert.Equal(1, play.Pref("lvl_1_2_skillChallenge2"));
-		}
 		using (Play play = Ride()) {
 			play.TakeOff().Do("stick -90", "wait 0.5", "stick off", "wait 2").Land();
 			Assert.False(Play.Find<challengeController>("2. P3 Player").skillChallenge2Completed);
@@ -39,12 +31,16 @@ public class FinishTests
 	}
 
 	[Fact]
-	public void FinishingEndsTheRunOnceAndSavesResultsThatSurviveARestart()
+	public void ASkillChallengeShowsHighlightedAndFinishingEndsTheRunOnceWithResultsThatSurviveARestart()
 	{
 		using (Play play = Ride()) {
 			Tailwhip(play);
+			Assert.Contains("Top Text: LAND A TAILWHIP", play.Shown());
+			Assert.True(Play.Find<challengeController>("2. P3 Player").skillChallenge2Completed);
 			int score = Play.Find<ScoreController>("2. P3 Player").GetLevelScore();
 			Finish(play);
+			Assert.Equal("circle_filled", Play.Find<UISprite>("Skill Two Tick").spriteName);
+			Assert.Equal(1, play.Pref("lvl_1_2_skillChallenge2"));
 			play.Do("exit Finish rider_collider", "enter Finish rider_collider", "wait 2");
 			Assert.Equal(1, play.Pref("numRunsCompleted"));
 			Assert.Contains("Level Score: " + score, play.Shown());

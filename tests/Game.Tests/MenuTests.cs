@@ -46,9 +46,12 @@ public class MenuTests
 
 			play.Do("tap Level 2");
 			Assert.Equal("lvl_1_1", GameManager.Instance.levelIdentifier);
-			play.Do("tap Level 1", "wait 0.5");
+			play.Do("tap Level 1", "wait 0.3");
 			Assert.Equal("Loading Scene", play.Scene);
+			Assert.True(GameManager.Instance.menuMusicIsFading);
 			play.Do("wait 1");
+			Assert.False(GameManager.Instance.menuMusicIsFading);
+			Assert.False(Play.Find<MusicManager>("MusicManager").menuMusic.isPlaying);
 			Assert.Equal("1_1", play.Scene);
 			Assert.Equal("lvl_1_1", GameManager.Instance.levelIdentifier);
 			Assert.Equal(1, GameManager.Instance.currentLevelChallenges.levelNumber);
