@@ -24,10 +24,10 @@ public class GameHost
 		EngineLoop.Reset();
 		Social.Reset();
 		PlayerPrefs.Reload();
-		UnityEngine.Debug.Lines.Clear();
 		UnityEngine.Debug.Logged -= Print;
 		UnityEngine.Debug.Logged += Print;
 		EngineLoop.SceneBuilder = Scenes.Build;
+		Scenes.NameLayers();
 		EngineLoop.LoadScene(Scenes.First);
 		ReportScene();
 		RunFrames(2);

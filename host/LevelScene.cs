@@ -13,6 +13,14 @@ public static partial class Scenes
 	// The layers the code tests: riding ground, jumps and manual pads, rails, and the rider's own.
 	public const int GroundLayer = 13, JumpLayer = 18, PadLayer = 12, RailLayer = 9, RailCrashLayer = 14, RiderLayer = 15, BikeLayer = 16, RearLayer = 19;
 
+	/// <summary>The project's layer names (its tag manager), given to the engine at boot.</summary>
+	public static void NameLayers()
+	{
+		string[] names = LayerMask.layerNames;
+		names[GroundLayer] = "Ground"; names[JumpLayer] = "Jump"; names[PadLayer] = "Manual Pad"; names[RailLayer] = "Rail";
+		names[RailCrashLayer] = "Rail Crash"; names[RiderLayer] = "Rider"; names[BikeLayer] = "Bike"; names[RearLayer] = "Rear Wheel";
+	}
+
 	static readonly string[] bones = { "HipControl", "Left_Hip", "Right_Hip", "Left_Knee", "Right_Knee", "SpineB", "Left_Shoulder", "Right_Shoulder", "Left_Elbow", "Right_Elbow", "Head" };
 
 	static GameObject Box(string name, Transform parent, int layer, Vector3 position, Vector3 size, bool trigger)

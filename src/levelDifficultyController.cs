@@ -46,7 +46,7 @@ public class levelDifficultyController : MonoBehaviour {
 	
 	/// <summary>
 	/// Only an unlock flag equal to exactly 1 opens a world. Difficulty 1, or any value outside 2
-	/// to 5, is never locked.
+	/// to 6, is never locked.
 	/// </summary>
 	bool WorldLocked () {
 		bool worldLocked = false;
@@ -71,7 +71,7 @@ public class levelDifficultyController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Turning off the collider stops NGUI click events. For a difficulty outside 2 to 5, numUntil
+	/// Turning off the collider stops NGUI click events. For a difficulty outside 2 to 6, numUntil
 	/// stays 0.
 	/// </summary>
 	void DisableWorldButton () {

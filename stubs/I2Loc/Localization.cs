@@ -59,10 +59,8 @@ namespace I2.Loc
 	public class Localize : MonoBehaviour
 	{
 		public string Term;
-		public string SecondaryTerm;
 		public void SetTerm(string primary, string secondary) {
 			if (primary != null) Term = primary;
-			if (secondary != null) SecondaryTerm = secondary;
 			OnLocalize();
 		}
 		void OnEnable() { OnLocalize(); }

@@ -129,7 +129,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random source = new System.Random(1);
-		public static void InitState(int seed) { source = new System.Random(seed); }
 		public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
 	}

@@ -216,11 +216,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		/// <summary>Every line logged, for the host and the tests to read.</summary>
-		public static readonly List<string> Lines = new List<string>();
 		public static event Action<LogType, string> Logged;
 		static void Write(LogType type, string text) {
-			Lines.Add(text);
 			if (Logged != null) Logged(type, text);
 		}
 		public static void Log(object message) { Write(LogType.Log, message == null ? "Null" : message.ToString()); }

@@ -110,9 +110,9 @@ namespace UnityEngine
 
 	public static class LayerMask
 	{
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		/// <summary>The built-in layers by name; the game's own named layer ("Rider") is given the first free user layer.</summary>
-		public static int NameToLayer(string name) { int i = System.Array.IndexOf(names, name); return i >= 0 ? i : name == "Rider" ? 8 : -1; }
+		/// <summary>The project's layer names by number, as its tag manager holds them; the host fills them at boot.</summary>
+		public static readonly string[] layerNames = new string[32];
+		public static int NameToLayer(string name) { return System.Array.IndexOf(layerNames, name); }
 	}
 
 	public static class Physics
@@ -125,7 +125,6 @@ namespace UnityEngine
 			long k = System.Math.Min(a, b) * 64L + System.Math.Max(a, b);
 			if (ignore) ignored.Add(k); else ignored.Remove(k);
 		}
-		public static bool GetIgnoreLayerCollision(int a, int b) { return ignored.Contains(System.Math.Min(a, b) * 64L + System.Math.Max(a, b)); }
 
 		// Trigger pairs the host reported entered and not yet exited: they get OnTriggerStay each step.
 		static readonly List<KeyValuePair<Collider, Collider>> staying = new List<KeyValuePair<Collider, Collider>>();

@@ -14,6 +14,5 @@ namespace UnityEngine.SceneManagement
 		internal static Scene active = new Scene("");
 		public static Scene GetActiveScene() { return active; }
 		public static void LoadScene(string sceneName) { EngineLoop.PendingScene = sceneName; }
-		public static void LoadScene(int sceneBuildIndex) { EngineLoop.PendingScene = sceneBuildIndex.ToString(); }
 	}
 }
