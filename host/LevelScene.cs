@@ -311,7 +311,8 @@ public static partial class Scenes
 	{
 		Transform course = Obj("Course").transform;
 		Box("Ground", course, GroundLayer, new Vector3(0, -0.5f, 0), new Vector3(400, 1, 10), false);
-		Box("Jump", course, JumpLayer, new Vector3(30, 0.5f, 0), new Vector3(8, 2, 10), false);
+		// The jump is a ramp tilted up along the line, so speed along it leaves it rising.
+		Box("Jump", course, JumpLayer, new Vector3(30, 0.5f, 0), new Vector3(8, 2, 10), false).transform.eulerAngles = new Vector3(0, 0, 25);
 		Box("Landing", course, JumpLayer, new Vector3(50, 0.5f, 0), new Vector3(8, 2, 10), false);
 		Box("Manual Pad", course, PadLayer, new Vector3(70, 0.25f, 0), new Vector3(6, 0.5f, 10), false);
 		GameObject rail = Box("Rail", course, RailLayer, new Vector3(90, 0.6f, 0), new Vector3(10, 0.1f, 0.2f), false);
@@ -376,15 +377,32 @@ public static partial class Scenes
 }
 
 /// <summary>
-/// Host-side: at the start of a level the wheels stand on the ground, as the engine's physics
-/// would report at its first step.
+/// Host-side: at the start of a level, and whenever a restart puts the bike back at its start,
+/// the wheels stand on the ground, as the engine's physics would report at its next step.
 /// </summary>
 public class StartingContacts : MonoBehaviour
 {
 	/// <summary>Trigger zones the bike starts in, where they are showing.</summary>
 	public string[] zones = new string[0];
+	Transform bike;
+	Vector3 start;
+	bool atStart = true;
 
 	void Start()
+	{
+		bike = GameObject.Find("2. P3 Player").transform;
+		start = bike.position;
+		Report();
+	}
+
+	void FixedUpdate()
+	{
+		bool now = (bike.position - start).sqrMagnitude < 1e-6f;
+		if (now && !atStart) Report();
+		atStart = now;
+	}
+
+	void Report()
 	{
 		Collider ground = GameObject.Find("Ground").GetComponent<Collider>();
 		foreach (string wheel in new[] { "front_wheel_inAir_trigger", "back_wheel_inAir_trigger" })

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's physics, kept plain: bodies keep what scripts set, forces change
 // velocity, each fixed step slows a non-kinematic body by its drag, then moves it by its velocity
-// and turns it by its angular velocity. No gravity and no collisions; contacts are reported by the host (Physics.Contact).
+// and turns it by its angular velocity. No gravity and no collisions; contacts are reported by the host (Physics.Contact),
+// and a solid surface in a reported contact takes away the velocity going into it.
 // Raycasts test enabled colliders as boxes.
 using System.Collections.Generic;
 using System.Linq;
@@ -130,6 +131,8 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Collider, Collider>> staying = new List<KeyValuePair<Collider, Collider>>();
 
 		internal static void Step(float dt) {
+			staying.RemoveAll(p => !p.Key || !p.Value);
+			foreach (var pair in staying) { Hold(pair.Key, pair.Value); Hold(pair.Value, pair.Key); }
 			foreach (GameObject go in EngineLoop.SceneObjects().ToList())
 				if (go.activeInHierarchy) foreach (Rigidbody rb in go.GetComponents<Rigidbody>()) rb.Step(dt);
 			staying.RemoveAll(p => !p.Key || !p.Value);
@@ -137,6 +140,14 @@ namespace UnityEngine
 				pair.Key.gameObject.Deliver("OnTriggerStay", pair.Value);
 				pair.Value.gameObject.Deliver("OnTriggerStay", pair.Key);
 			}
+		}
+		// A trigger's body touching a solid collider loses the part of its velocity that goes into it (against its up).
+		static void Hold(Collider trigger, Collider surface) {
+			Rigidbody rb = trigger.attachedRigidbody;
+			if (!trigger.isTrigger || surface.isTrigger || rb == null || rb.isKinematic) return;
+			Vector3 up = surface.transform.up;
+			float into = Vector3.Dot(rb.velocity, up);
+			if (into < 0f) rb.velocity -= up * into;
 		}
 		internal static void Reset() { staying.Clear(); ignored.Clear(); }
 

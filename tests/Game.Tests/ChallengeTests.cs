@@ -63,8 +63,12 @@ public class ChallengeTests
 		Assert.False(Completes(racer, (c, p) => c.SetHasRacered()));
 
 		SkillChallenge jumps = new SkillChallenge { skillChallenge = SkillChallengeType.doThisNumberOfJumps, _7_numberOfJumps = 4 };
-		Assert.True(Completes(jumps, (c, p) => { Play.Find<bikeState>("2. P3 Player").numJumpsThisRun = 4; c.CheckNumJumpsChallengeCompleted(); }));
-		Assert.False(Completes(jumps, (c, p) => { Play.Find<bikeState>("2. P3 Player").numJumpsThisRun = 3; c.CheckNumJumpsChallengeCompleted(); }));
+		Action<challengeController, Play, int> jump = (c, p, n) => {
+			for (int i = 0; i < n; i++) p.Do("press New Pump Button", "wait 2", "release New Pump Button").TakeOffFromRamp().Land();
+			c.CheckNumJumpsChallengeCompleted();
+		};
+		Assert.True(Completes(jumps, (c, p) => jump(c, p, 4)));
+		Assert.False(Completes(jumps, (c, p) => jump(c, p, 3)));
 
 		SkillChallenge finish = new SkillChallenge { skillChallenge = SkillChallengeType.completeLevel };
 		Assert.True(Completes(finish, (c, p) => c.SetLevelCompleted(true)));

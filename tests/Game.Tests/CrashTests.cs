@@ -60,6 +60,8 @@ public class CrashTests
 			play.Do("tap Restart Button Large", "wait 0.5");
 			Assert.False(Bike.hasCrashed || Bike.isRagdoll);
 			Assert.NotNull(GameObject.Find("player"));
+			play.StartRun();
+			Assert.False(Bike.fwInAir || Bike.bwInAir);
 		}
 	}
 

@@ -62,6 +62,13 @@ public class Play : IDisposable
 		return Do("exit front_wheel_inAir_trigger Ground", "exit back_wheel_inAir_trigger Ground", "wait 0.5");
 	}
 
+	/// <summary>Up the tilted jump ramp and off it (the ramp turns forward speed into lift), with what is typed at its lip.</summary>
+	public Play TakeOffFromRamp(params string[] atTheLip)
+	{
+		Do("enter front_wheel_inAir_trigger Jump", "enter back_wheel_inAir_trigger Jump", "wait 0.2").Do(atTheLip);
+		return Do("exit front_wheel_inAir_trigger Ground", "exit back_wheel_inAir_trigger Ground", "exit front_wheel_inAir_trigger Jump", "exit back_wheel_inAir_trigger Jump", "wait 0.1");
+	}
+
 	public Play Land()
 	{
 		return Do("enter back_wheel_inAir_trigger Ground", "enter front_wheel_inAir_trigger Ground", "wait 2");

@@ -32,6 +32,7 @@ public class RidingTests
 			float coasting = Body.velocity.x;
 			play.Do("press New Pump Button", "wait 0.5", "release New Pump Button");
 			Assert.True(Body.velocity.x > coasting);
+			Assert.Equal(0.5f, Body.position.y, 2);
 
 			play.TakeOff();
 			float before = Body.transform.eulerAngles.z;
@@ -108,6 +109,10 @@ public class RidingTests
 			play.StartRun().Do("tilt 0.6", "tilt 0", "exit front_wheel_inAir_trigger Ground", "exit back_wheel_inAir_trigger Ground", "wait 0.1");
 			Assert.Contains("Top Text: RACER!", play.Shown());
 			Assert.True(Bike.hasBoosted);
+		}
+		using (Play play = Level()) {
+			play.StartRun().TakeOffFromRamp("tilt -0.6", "tilt 0");
+			Assert.Contains("Top Text: BOOST!", play.Shown());
 		}
 		using (Play play = new Play().Stored("tutorial_1").Start().RideLevel(1, 2)) {
 			play.StartRun().Do("tilt 0.6", "tilt 0", "exit front_wheel_inAir_trigger Ground", "exit back_wheel_inAir_trigger Ground", "wait 0.1");

@@ -7,8 +7,8 @@ public class TutorialTests
 	/// <summary>One step of a trick tutorial: its panels, then a jump doing the given stick moves.</summary>
 	static void Step(Play play, int step, params string[] moves)
 	{
-		play.Do("enter Trick Tutorial " + step + " Start rider_collider", "wait 1", "tap Tutorial OK Button", "wait 1", "tap Tutorial OK Button", "wait 1");
-		play.StartRun().Do("exit Trick Tutorial " + step + " Start rider_collider");
+		play.Do("enter Trick Tutorial " + step + " Start front_wheel_collider", "wait 1", "tap Tutorial OK Button", "wait 1", "tap Tutorial OK Button", "wait 1");
+		play.StartRun().Do("exit Trick Tutorial " + step + " Start front_wheel_collider");
 		play.TakeOff();
 		foreach (string move in moves) play.Do(move);
 		play.Do("wait 2").Land().Do("wait 0.5", "enter Trick Tutorial " + step + " End front_wheel_collider", "wait 1");
