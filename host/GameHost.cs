@@ -11,6 +11,8 @@ public class GameHost
 {
 	readonly TextWriter output;
 	string lastScene = "";
+	int taps;
+	float lastTap = -1f;
 	public bool Finished { get; private set; }
 
 	public GameHost(TextWriter output)
@@ -28,6 +30,8 @@ public class GameHost
 		UnityEngine.Debug.Logged += Print;
 		EngineLoop.SceneBuilder = Scenes.Build;
 		Scenes.NameLayers();
+		Resources.folderTypes["Music"] = Resources.folderTypes["Ambience"] = typeof(AudioClip);
+		lastTap = -1f;
 		EngineLoop.LoadScene(Scenes.First);
 		ReportScene();
 		RunFrames(2);
@@ -110,7 +114,13 @@ public class GameHost
 		GameObject go = Named(name);
 		if (go == null) { output.WriteLine("Nothing named '" + name + "' is showing."); return; }
 		VCAnalogJoystickBase stick = go.GetComponent<VCAnalogJoystickBase>();
-		if (verb == "tap" && stick != null) { stick.TapCount++; RunFrames(1); stick.TapCount = 0; RunFrames(1); return; }
+		if (verb == "tap" && stick != null) {
+			// As a touch's tap count: a tap soon after the last one counts on from it.
+			taps = Time.realtimeSinceStartup - lastTap < 0.3f ? taps + 1 : 1;
+			lastTap = Time.realtimeSinceStartup;
+			stick.TapCount = taps; RunFrames(1); stick.TapCount = 0; RunFrames(1);
+			return;
+		}
 		// NGUI finds what is under a finger by its collider: without an enabled one, nothing is touched.
 		Collider collider = go.GetComponent<Collider>();
 		if (collider == null || !collider.enabled) {
@@ -176,15 +186,19 @@ public class GameHost
 		RunFrames(1);
 	}
 
-	// Drawn at all: enabled, not faded out or scaled to nothing, and under no faded-out panel.
+	// Drawn on screen: enabled, not faded out or scaled to nothing, under no faded-out panel, and
+	// not slid out of the screen's rectangle around its interface root (one unit a pixel).
 	static bool Visible(UILabel label)
 	{
 		if (!label.enabled || label.alpha <= 0.01f) return false;
+		Transform root = label.transform;
 		for (Transform t = label.transform; t != null; t = t.parent) {
 			if (Mathf.Abs(t.localScale.x) < 0.01f || Mathf.Abs(t.localScale.y) < 0.01f) return false;
 			foreach (UIPanel panel in t.gameObject.GetComponents<UIPanel>()) if (panel.alpha <= 0.01f) return false;
+			root = t;
 		}
-		return true;
+		Vector3 offset = label.transform.position - root.position;
+		return Mathf.Abs(offset.x) <= Screen.width / 2f && Mathf.Abs(offset.y) <= Screen.height / 2f;
 	}
 
 	// The text as drawn: NGUI's colour codes ([rrggbb] ... [-]) take no room, line breaks show as " / ".
@@ -199,5 +213,11 @@ public class GameHost
 		foreach (GameObject go in EngineLoop.Objects.Where(g => g.activeInHierarchy))
 			foreach (UILabel label in go.GetComponents<UILabel>())
 				if (Visible(label) && label.text.Length > 0) output.WriteLine("  " + go.name + ": " + Plain(label.text));
+		Camera cam = Camera.main;
+		if (cam != null) output.WriteLine("Camera: at " + cam.transform.position + ", zoom " + cam.fieldOfView.ToString("0.#", CultureInfo.InvariantCulture));
+		foreach (GameObject go in EngineLoop.Objects.Where(g => g.activeInHierarchy))
+			foreach (AudioSource sound in go.GetComponents<AudioSource>())
+				if (sound.enabled && sound.isPlaying && sound.clip != null)
+					output.WriteLine("Sound: " + sound.clip.name + " on " + go.name + ", volume " + sound.volume.ToString("0.##", CultureInfo.InvariantCulture));
 	}
 }

@@ -173,7 +173,7 @@ public static partial class Scenes
 	{
 		GameObject root = UIRoot("UI Root").gameObject;
 		Transform ui = root.transform;
-		root.AddComponent<AudioSource>();
+		root.AddComponent<AudioSource>().clip = new AudioClip { name = "Cheer" };
 		UIController uiController = root.AddComponent<UIController>();
 		ButtonsController buttons = root.AddComponent<ButtonsController>();
 		Camera uiCamera = Add<Camera>("UI Camera", ui);
@@ -221,9 +221,19 @@ public static partial class Scenes
 		uiController.help_button_in_game = MenuButton("HelpButton", topLeft.transform, buttons, "HelpButtonClicked", "HELP").gameObject;
 
 		// Level details (before the run, pause and results)
+		// Its content scales in (levelDetailsTweenScale) and slides off the screen (levelDetailsTweenTransform).
 		GameObject details = Add<UIPanel>("Level Details Panel", ui).gameObject;
-		BuildLevelDetails(details.transform);
-		Label("Level Score", details.transform);
+		TweenTransform detailsSlide = Add<TweenTransform>("Level Details Slide", details.transform);
+		detailsSlide.enabled = false;
+		detailsSlide.from = Obj("Level Details On Screen", details.transform).transform;
+		detailsSlide.to = Obj("Level Details Off Screen", details.transform).transform;
+		detailsSlide.to.localPosition = new Vector3(0, -Screen.height, 0);
+		uiController.levelDetailsTweenTransform = detailsSlide;
+		uiController.levelDetailsTweenScale = Add<TweenScale>("Level Details Scale", detailsSlide.transform);
+		uiController.levelDetailsTweenScale.from = Vector3.zero;
+		uiController.levelDetailsTweenScale.enabled = false;
+		BuildLevelDetails(uiController.levelDetailsTweenScale.transform);
+		Label("Level Score", uiController.levelDetailsTweenScale.transform);
 		uiController.levelDetailsPanel = details;
 		uiController.detailsController = details.AddComponent<detailsController>();
 		uiController.dismissButtonTweenTransform = Slide(MenuButton("Dismiss Details Button", details.transform, buttons, "DismissLevelDetailsButtonPressed", "TAP TO RIDE").gameObject);
@@ -234,7 +244,7 @@ public static partial class Scenes
 		buttons.pauseButtonsPanel = pausePanel.GetComponent<UIPanel>();
 		GameObject pauseObj = Add<UIPanel>("Pause Buttons", pausePanel.transform).gameObject;
 		uiController.pauseButtonsObj = pauseObj;
-		uiController.resume_button = MenuButton("1. Resume Button", pauseObj.transform, null, null, "RESUME").gameObject;
+		uiController.resume_button = MenuButton("1. Resume Button", pauseObj.transform, buttons, "ResumeButtonPressed", "RESUME").gameObject;
 		uiController.resume_button.AddComponent<InGameMenuButtons>();
 		uiController.restart_button_large = MenuButton("Restart Button Large", pauseObj.transform, buttons, "BottomRestartButtonPressed", "RESTART").gameObject;
 		buttons.restartButtonBottom = uiController.restart_button_large.GetComponent<UIButton>();
@@ -268,6 +278,10 @@ public static partial class Scenes
 		HowToController howToController = howTo.AddComponent<HowToController>();
 		uiController.trickHowToPanel = howTo;
 		howToController.joystick = GameObject.Find("Joystick").GetComponent<VCAnalogJoystickBase>();
+		howToController.normalLabel = Color.white;
+		howToController.highlightedLabel = new Color(1f, 0.67f, 0f);
+		howToController.enabledColor = Color.white;
+		howToController.disabledColor = Color.grey;
 		howToController.labels = new UILabel[8];
 		for (int i = 0; i < 8; i++) howToController.labels[i] = Label("Trick List Entry " + (i + 1), howTo.transform);
 		howToController.t1background = MenuButton("T1 Tab", howTo.transform, howToController, "EnableT1", "T1");
@@ -336,11 +350,11 @@ public static partial class Scenes
 		bell.transform.position = new Vector3(60, 4, 0);
 		bell.AddComponent<Rigidbody>().isKinematic = true;
 		GameObject bellTrigger = Box("Cowbell_trigger", bell.transform, 0, new Vector3(60, 4, 0), new Vector3(1, 1, 1), true);
-		bellTrigger.AddComponent<AudioSource>();
+		bellTrigger.AddComponent<AudioSource>().clip = new AudioClip { name = "Cowbell" };
 		bellTrigger.AddComponent<cowBellTrigger>();
 		Box("Gap", course, 0, new Vector3(40, 3, 0), new Vector3(16, 8, 10), true).AddComponent<ClearTheGapController>().gapID = 1;
 		GameObject photographer = Box("Photographer Zone", course, 0, new Vector3(75, 2, 0), new Vector3(10, 6, 10), true);
-		photographer.AddComponent<AudioSource>();
+		photographer.AddComponent<AudioSource>().clip = new AudioClip { name = "Camera Shutter" };
 		photographer.AddComponent<ScreenshotTrigger>();
 		Box("Finish", course, 0, new Vector3(200, 2, 0), new Vector3(2, 8, 10), true).AddComponent<endOfLevelCollider>();
 	}
@@ -371,7 +385,11 @@ public static partial class Scenes
 					if (type == typeof(GameObject)) field.SetValue(script, holder);
 					else if (type == typeof(Transform)) field.SetValue(script, holder.transform);
 					else if (type == typeof(TweenTransform)) field.SetValue(script, Slide(holder));
-					else field.SetValue(script, holder.AddComponent(type));
+					else {
+						Component added = holder.AddComponent(type);
+						if (added is AudioSource) ((AudioSource)added).clip = new AudioClip { name = field.Name };
+						field.SetValue(script, added);
+					}
 				}
 	}
 }

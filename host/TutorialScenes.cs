@@ -64,7 +64,7 @@ public static partial class Scenes
 		trickTutorialController[] steps = new trickTutorialController[4];
 		for (int step = 1; step <= 4; step++) {
 			colliders[step - 1] = Obj("Tutorial " + step + " Colliders", course);
-			Box("Trick Tutorial " + step + " Start", colliders[step - 1].transform, 0, new Vector3(10, 1, 0), new Vector3(4, 4, 10), true);
+			Box("Trick Tutorial " + step + " Start", colliders[step - 1].transform, 0, new Vector3(0, 1, 0), new Vector3(4, 4, 10), true);
 			Box("Trick Tutorial " + step + " End", colliders[step - 1].transform, 0, new Vector3(50, 1, 0), new Vector3(4, 4, 10), true);
 			Box("Trick Tutorial " + step + " Finish", colliders[step - 1].transform, 0, new Vector3(60, 1, 0), new Vector3(2, 4, 10), true);
 			trickTutorialController trick = tutorials.AddComponent<trickTutorialController>();

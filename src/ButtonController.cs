@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A held in-level button (pump, spin, T2, T3). Follows NGUI's OnPress on its object: Pressed while
 /// a finger holds it, and PressBeganThisFrame / PressEndedThisFrame for the one frame in which the
-/// press begins or ends. A disabled ButtonController reports nothing.
+/// press begins or ends. A disabled ButtonController takes no press and reports nothing.
 /// </summary>
 public class ButtonController : MonoBehaviour {
 
@@ -22,7 +22,7 @@ public class ButtonController : MonoBehaviour {
 
 	void OnPress(bool isDown)
 	{
-		if (isDown && !pressed) {
+		if (isDown && !pressed && enabled) {
 			pressed = true;
 			began = true;
 			touchID = UICamera.currentTouchID;

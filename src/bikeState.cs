@@ -387,6 +387,7 @@ public class bikeState : MonoBehaviour {
         _fwColliderActive = false;
         _bwColliderActive = false;
         Physics.IgnoreLayerCollision(9, 19, true);
+        Physics.IgnoreLayerCollision(9, 16, true);
         isFeebling = false;
         isSmithing = false;
         StopCoroutine("PeggerTrigger");

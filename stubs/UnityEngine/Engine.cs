@@ -135,8 +135,14 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>The art is missing: every path gives a blank placeholder object named after it.</summary>
-		public static Object Load(string path) { return new GameObject(path, false); }
+		/// <summary>The asset type of each resources folder whose files are not prefabs, as the project's files would give it; the host fills it.</summary>
+		public static readonly Dictionary<string, Type> folderTypes = new Dictionary<string, Type>();
+		/// <summary>The art is missing: every path gives a blank placeholder of its folder's type (a prefab by default) named after it.</summary>
+		public static Object Load(string path) {
+			Type type;
+			int slash = path.LastIndexOf('/');
+			return slash > 0 && folderTypes.TryGetValue(path.Substring(0, slash), out type) ? Load(path, type) : new GameObject(path, false);
+		}
 		public static Object Load(string path, Type type) {
 			if (type == typeof(GameObject) || type == typeof(Object)) return Load(path);
 			Object asset = (Object)Activator.CreateInstance(type);

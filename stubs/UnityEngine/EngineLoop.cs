@@ -93,6 +93,8 @@ namespace UnityEngine
 
 		/// <summary>One frame of the player.</summary>
 		public static void Frame() {
+			// The host's input came in the frame before, as a player's would in its Update: that frame's end comes first.
+			Resume(typeof(WaitForEndOfFrame));
 			RunStarts();
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.unscaledDeltaTime = FrameTime;

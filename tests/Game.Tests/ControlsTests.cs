@@ -31,6 +31,22 @@ public class ControlsTests
 			UICamera.Release(pump, false);
 			UICamera.Press(pump);
 			Assert.False(button.Pressed || button.PressBeganThisFrame);
+			button.enabled = true;
+			Assert.False(button.Pressed || button.PressBeganThisFrame);
+		}
+	}
+
+	[Fact]
+	public void TwoQuickTapsOnTheStickTurnOppositeSpinsOnAndOff()
+	{
+		using (Play play = new Play().Stored("tutorial_1", "oppoSpinUnlocked").Start().RideLevel(1, 2)) {
+			bikeState bike = Play.Find<bikeState>("2. P3 Player");
+			play.Do("tap Joystick", "wait 0.5", "tap Joystick");
+			Assert.False(bike.oppoSpinEnabled);
+			play.Do("tap Joystick", "tap Joystick");
+			Assert.True(bike.oppoSpinEnabled);
+			play.Do("wait 0.5", "tap Joystick", "tap Joystick");
+			Assert.False(bike.oppoSpinEnabled);
 		}
 	}
 

@@ -79,6 +79,9 @@ public class CrashTests
 			play.Do("tap 1. Resume Button", "wait 1");
 			Assert.Equal(1f, Time.timeScale);
 			Assert.True(GameObject.Find("2. P3 Player").transform.position.x > at.x);
+			Assert.DoesNotContain("Level Name:", play.Shown());
+			play.Do("press New Pump Button", "release New Pump Button");
+			Assert.False(play.Logged("does not respond"));
 
 			play.Do("key Escape", "wait 0.2");
 			Assert.True(GameManager.Instance.isPaused);
@@ -98,6 +101,7 @@ public class CrashTests
 			HowToController howTo = Play.Find<HowToController>("Trick List Panel");
 			Assert.Equal(howTo.highlightedLabel, howTo.labels[2].color);
 			Assert.Equal(howTo.normalLabel, howTo.labels[1].color);
+			Assert.Equal(8, System.Text.RegularExpressions.Regex.Matches(play.Shown(), "Trick List Entry").Count);
 			play.Do("stick off", "tap BackButtonSolo", "wait 0.5");
 			Assert.Equal(BackButtonState.none, Play.Find<UIController>("UI Root").backButtonState);
 			Assert.Equal(1f, Time.timeScale);

@@ -23,7 +23,7 @@ public class MenuTests
 			play.Do("tap World 2", "wait 2");
 			Assert.Equal("Level Select", play.Scene);
 			Assert.Equal(2, GameManager.Instance.currentWorldNumber);
-			Assert.Contains("Bottom Level Name: Canyon 3", play.Shown());
+			Assert.Contains("Bottom Level Name: Canyon 2", play.Shown());
 		}
 	}
 

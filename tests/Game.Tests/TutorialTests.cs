@@ -4,10 +4,10 @@ using Xunit;
 /// <summary>The riding tutorials and the trick tutorials of the first level of a world.</summary>
 public class TutorialTests
 {
-	/// <summary>One step of a trick tutorial: its panels, then a jump doing the given stick moves.</summary>
+	/// <summary>One step of a trick tutorial, from its start zone where the bike starts: its panels, then a jump doing the given stick moves.</summary>
 	static void Step(Play play, int step, params string[] moves)
 	{
-		play.Do("enter Trick Tutorial " + step + " Start front_wheel_collider", "wait 1", "tap Tutorial OK Button", "wait 1", "tap Tutorial OK Button", "wait 1");
+		play.Do("wait 1", "tap Tutorial OK Button", "wait 1", "tap Tutorial OK Button", "wait 1");
 		play.StartRun().Do("exit Trick Tutorial " + step + " Start front_wheel_collider");
 		play.TakeOff();
 		foreach (string move in moves) play.Do(move);
