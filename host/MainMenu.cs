@@ -1,5 +1,7 @@
 // The "Main Menu" scene: the scenery, the rider and bike showcase, and the NGUI menus of
 // "6. UI Root (2D)" with mmController, as the scene holds them.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using I2.Loc;
 
@@ -14,6 +16,14 @@ public static partial class Scenes
 	public static readonly string[] BikeParts = {
 		"chainring", "cranks", "forks", "frame", "grips", "handlebars", "hardware", "hubs", "pedals",
 		"pegs", "rims", "seat", "seatpost", "spokes", "stem", "tire_walls", "tires"
+	};
+
+	/// <summary>The complete colourways of the bike screen: frame, forks and bars in one plain colour.</summary>
+	static readonly KeyValuePair<string, Color32>[] CompleteColourways = {
+		new KeyValuePair<string, Color32>("Red", new Color32(200, 30, 30, 255)),
+		new KeyValuePair<string, Color32>("Blue", new Color32(30, 60, 200, 255)),
+		new KeyValuePair<string, Color32>("Green", new Color32(30, 160, 60, 255)),
+		new KeyValuePair<string, Color32>("White", new Color32(240, 240, 240, 255)),
 	};
 
 	static void BuildMainMenu()
@@ -63,7 +73,6 @@ public static partial class Scenes
 		mm.lightBackgroundColor = new Color(0.9f, 0.9f, 0.9f);
 		mm.characterOrder = (int[])GameManager.Instance.characterOrder.Clone();
 		mm.characters = new character[Riders.Length];
-		bikeColorwayButton[] showcaseColors = new bikeColorwayButton[Riders.Length];
 		for (int i = 0; i < Riders.Length; i++) {
 			string id = Riders[i].ToLowerInvariant();
 			Transform riderCamera = Obj(Riders[i] + " Camera").transform;
@@ -73,8 +82,6 @@ public static partial class Scenes
 				characterMaterialName = id + "_mat", characterAnimationName = id + "_idle", characterCamera = riderCamera,
 				characterRotation = 160f, logoHighlightColor = new Color(0.65f, 0.2f, 0.2f)
 			};
-			showcaseColors[i] = Add<bikeColorwayButton>(Riders[i] + " Bike Colours");
-			showcaseColors[i].colorway = new BikeColorway();
 		}
 		ChangeCharacterAndBikeRandomly showcase = Obj("Showcase Rider").AddComponent<ChangeCharacterAndBikeRandomly>();
 		showcase.targetMesh = showcase.gameObject.AddComponent<SkinnedMeshRenderer>();
@@ -82,7 +89,6 @@ public static partial class Scenes
 		showcaseBike.sharedMesh = PlaceholderBikeMesh(false);
 		showcase.colorwayController = showcaseBike.gameObject.AddComponent<BikeColorController>();
 		showcase.colorwayController.targetGameObject = showcaseBike.gameObject;
-		showcase.bikeColors = showcaseColors;
 
 		Add<UIPanel>("FadePanel", ui).alpha = 0f;
 		UIButton play = Button("Play Button", ui, mm, "LoadWorldSelect");
@@ -139,6 +145,20 @@ public static partial class Scenes
 			GameObject view = Add<UIPanel>(list + " Scroll View", bikePanel.transform).gameObject;
 			view.AddComponent<UIScrollView>();
 		}
+		// The complete colourways: a click applies the button's own colourway to the bike and saves it;
+		// the showcase bike wears them too, one a rider.
+		Transform completes = GameObject.Find("Completes Scroll View").transform;
+		bikeColorwayButton[] colourways = new bikeColorwayButton[CompleteColourways.Length];
+		for (int i = 0; i < colourways.Length; i++) {
+			GameObject button = Button(CompleteColourways[i].Key + " Complete", completes);
+			button.transform.localPosition = new Vector3(i * 120, 0, 0);
+			colourways[i] = button.AddComponent<bikeColorwayButton>();
+			colourways[i].colorway = new BikeColorway { FrameColor = CompleteColourways[i].Value, ForksColor = CompleteColourways[i].Value, BarsColor = CompleteColourways[i].Value };
+			EventDelegate click = new EventDelegate(colors, "ApplyColorAndSave");
+			click.parameters = new[] { new EventDelegate.Parameter { obj = colourways[i], field = "colorway" } };
+			button.AddComponent<UIButton>().onClick.Add(click);
+		}
+		showcase.bikeColors = Riders.Select((r, i) => colourways[i % colourways.Length]).ToArray();
 		Transform parts = GameObject.Find("Customs Scroll View").transform;
 		foreach (string part in BikeParts) Term(part, Button(part, parts, mm, "SelectBikeCustomisationItem").transform, "Bike Parts/" + part).name = part + " Label";
 		GameObject customColors = Obj("Custom Color Controls", bikePanel.transform);

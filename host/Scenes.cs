@@ -140,6 +140,7 @@ public static partial class Scenes
 		gm.characterOrder = new int[16];
 		for (int i = 0; i < gm.characterOrder.Length; i++) gm.characterOrder[i] = i + 1;
 		gm.defaultBikeColor = new BikeColorway();
+		gm.targetTestWorld = 1;
 		foreach (LevelChallenge level in LoadLevels())
 			typeof(GameManager).GetField("lvl_" + level.levelWorld + "_" + level.levelNumber).SetValue(gm, level);
 		SkinnedMeshRenderer referenceBike = Add<SkinnedMeshRenderer>("Reference Bike");

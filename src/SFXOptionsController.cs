@@ -10,11 +10,15 @@ public class SFXOptionsController : MonoBehaviour {
 	public UILabel label;
 
 	/// <summary>
-	/// Public so the settings reset can rerun it after the prefs are cleared.
+	/// Public so the settings reset can rerun it after the prefs are cleared. The music follows the
+	/// setting too, once the MusicManager is there.
 	/// </summary>
 	public void Start()
 	{
 		ShowSetting(PlayerPrefs.GetInt("SFX_settings", 1));
+		if (MusicManager.Instance) {
+			MusicManager.Instance.CheckThenPlayMusic();
+		}
 	}
 
 	void OnClick()

@@ -1349,7 +1349,9 @@ public class UIController : MonoBehaviour {
 	
 	private IEnumerator UpdateLevelDetailsWithDelay(){
 		yield return new WaitForSeconds(0.3f);
-		detailsController.UpdateDisplayedLevel(GameManager.Instance.levelIdentifier, false);
+		if(GameManager.Instance.levelIdentifier != null){
+			detailsController.UpdateDisplayedLevel(GameManager.Instance.levelIdentifier, false);
+		}
 	}
 	
 	/// <summary>

@@ -381,11 +381,14 @@ public class challengeController : MonoBehaviour {
 	/// <summary>
 	/// Writes 1 for what this run completed; an earlier 1 is never cleared. A tutorial level with
 	/// all four skill challenges done also stores "tutorial_&lt;world&gt;", which opens that world's
-	/// levels.
+	/// levels. A tutorial opened from the tutorials menu has no level, and saves nothing here.
 	/// </summary>
 	public void SaveCompletedChallenges()
 	{
 		string id = GameManager.Instance.levelIdentifier;
+		if (string.IsNullOrEmpty(id)) {
+			return;
+		}
 		if (levelCompleted) {
 			P31Prefs.setInt(id + "_levelCompleted", 1);
 		}

@@ -7,10 +7,19 @@ using UnityEngine;
 
 public class EventDelegate
 {
+	/// <summary>An argument of the method, as the scene binds it: a field of an object.</summary>
+	public class Parameter
+	{
+		public UnityEngine.Object obj;
+		public string field;
+		public object value { get { return obj.GetType().GetField(this.field).GetValue(obj); } }
+	}
+
 	public delegate void Callback();
 	public MonoBehaviour target;
 	public string methodName;
 	public bool oneShot;
+	public Parameter[] parameters = new Parameter[0];
 	Callback callback;
 
 	public EventDelegate(Callback call) { callback = call; }
@@ -19,9 +28,10 @@ public class EventDelegate
 	public bool Execute() {
 		if (callback != null) { callback(); return true; }
 		if (target && target.gameObject.activeInHierarchy) {
-			System.Reflection.MethodInfo m = target.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			System.Reflection.MethodInfo m = Array.Find(target.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic),
+				x => x.Name == methodName && x.GetParameters().Length == parameters.Length);
 			if (m != null) {
-				try { m.Invoke(target, null); } catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
+				try { m.Invoke(target, Array.ConvertAll(parameters, p => p.value)); } catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
 				return true;
 			}
 		}

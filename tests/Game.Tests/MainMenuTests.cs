@@ -74,6 +74,24 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void TheShowcaseBikeWearsACompleteColourwayAndATapOnOneRecoloursTheBikeForGood()
+	{
+		using (Play play = new Play().Start()) {
+			string blue = new Color32(30, 60, 200, 255).ToString();
+			Mesh showcase = Play.Find<SkinnedMeshRenderer>("Showcase Bike").sharedMesh;
+			Assert.NotEqual(new Color32(45, 45, 45, 255).ToString(), showcase.colors32[GameManager.Instance.bikeVerts.frameVerts[0]].ToString());
+			play.Do("wait 1", "tap Bike Button", "wait 1", "tap Completes Tab Button", "wait 0.5", "tap Blue Complete", "wait 0.5");
+			Mesh bike = Play.Find<SkinnedMeshRenderer>("P3_Bike:Bike_geo").sharedMesh;
+			Assert.Equal(blue, bike.colors32[GameManager.Instance.bikeVerts.frameVerts[0]].ToString());
+			Assert.Equal(17, PlayerPrefsX.GetColorArray("bikeColors").Length);
+
+			play.Start().Do("wait 1");
+			bike = Play.Find<SkinnedMeshRenderer>("P3_Bike:Bike_geo").sharedMesh;
+			Assert.Equal(blue, bike.colors32[GameManager.Instance.bikeVerts.frameVerts[0]].ToString());
+		}
+	}
+
+	[Fact]
 	public void SettingsGateTheOptionsAndResetPutsEverythingBack()
 	{
 		using (Play play = new Play().Stored("bigHeadModeUnlocked").Start()) {
@@ -94,6 +112,7 @@ public class MainMenuTests
 			string shown = play.Shown();
 			Assert.Contains("Language Label: English", shown);
 			Assert.Contains("Sound Label: SOUND: MUSIC AND EFFECTS", shown);
+			Assert.Contains("Sound: Menu Music", shown);
 			Assert.Equal(0, play.Pref("bigHeadModeUnlocked"));
 			Assert.Equal(0, play.Pref("SFX_settings"));
 			Assert.False(PlayerPrefs.HasKey("characterNumber"));

@@ -91,14 +91,16 @@ public class TutorialTests
 			Assert.Contains("Welcome! Hold PUMP to start riding.", play.Shown());
 			play.Do("tap Tutorial OK Button", "wait 2");
 			Assert.Equal("tut_1_1", Panel());
-			play.Do("press New Pump Button", "wait 0.5", "tap Tutorial OK Button", "wait 0.5", "exit Start Pump Zone front_wheel_collider", "enter ReleaseCollider front_wheel_collider", "wait 0.5");
+			play.Do("tap Tutorial OK Button", "wait 1", "press New Pump Button", "wait 0.5", "exit Start Pump Zone front_wheel_collider", "enter ReleaseCollider front_wheel_collider", "wait 0.5");
 			Assert.Equal("tut_1_2", Panel());
 			Assert.Equal(0f, Time.timeScale);
 			play.Do("tap Tutorial OK Button", "wait 1", "release New Pump Button", "exit ReleaseCollider front_wheel_collider", "wait 0.5", "enter End Of Tutorial front_wheel_collider", "wait 1");
 			Assert.Equal("tut_1_5", Panel());
-			play.Do("tap Tutorial OK Button", "wait 1");
+			play.Do("tap Tutorial OK Button", "wait 1", "tap Next Section Button", "wait 1");
 			Assert.Equal(1, play.Pref("Tutorial 1"));
-
+			Assert.False(play.Logged("Exception") || PlayerPrefs.HasKey("_levelCompleted"));
+			play.Do("tap PauseButton", "wait 0.5", "tap Level Select Button", "wait 3");
+			Assert.Contains("Bottom Level Name: First Drop", play.Shown());
 		}
 		using (Play play = new Play().Stored("Tutorial 1").Start()) {
 			play.Do("wait 1", "tap Play Button", "wait 2");
