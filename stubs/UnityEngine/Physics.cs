@@ -135,7 +135,6 @@ namespace UnityEngine
 			foreach (var pair in staying) { Hold(pair.Key, pair.Value); Hold(pair.Value, pair.Key); }
 			foreach (GameObject go in EngineLoop.SceneObjects().ToList())
 				if (go.activeInHierarchy) foreach (Rigidbody rb in go.GetComponents<Rigidbody>()) rb.Step(dt);
-			staying.RemoveAll(p => !p.Key || !p.Value);
 			foreach (var pair in staying.ToList()) {
 				pair.Key.gameObject.Deliver("OnTriggerStay", pair.Value);
 				pair.Value.gameObject.Deliver("OnTriggerStay", pair.Key);
