@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's physics, kept plain: bodies keep what scripts set, forces change
 // velocity, each fixed step slows a non-kinematic body by its drag, then moves it by its velocity
-// and turns it by its angular velocity. No gravity and no collisions; contacts are reported by the host (Physics.Contact),
-// and a solid surface in a reported contact takes away the velocity going into it.
+// and turns it by its angular velocity. No gravity and no collisions; contacts are reported by the host (Physics.Contact).
+// A landing is inelastic: when a contact with a solid surface begins, the body loses all its velocity along the
+// surface's up; while the contact holds, the surface takes away the velocity going into it.
 // Raycasts test enabled colliders as boxes.
 using System.Collections.Generic;
 using System.Linq;
@@ -120,19 +121,15 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public const int DefaultRaycastLayers = ~4;
-		static readonly HashSet<long> ignored = new HashSet<long>();
-		public static void IgnoreLayerCollision(int a, int b) { IgnoreLayerCollision(a, b, true); }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore) {
-			long k = System.Math.Min(a, b) * 64L + System.Math.Max(a, b);
-			if (ignore) ignored.Add(k); else ignored.Remove(k);
-		}
+		/// <summary>Contacts are typed by the host, so there is nothing to ignore.</summary>
+		public static void IgnoreLayerCollision(int a, int b, bool ignore) { }
 
 		// Trigger pairs the host reported entered and not yet exited: they get OnTriggerStay each step.
 		static readonly List<KeyValuePair<Collider, Collider>> staying = new List<KeyValuePair<Collider, Collider>>();
 
 		internal static void Step(float dt) {
 			staying.RemoveAll(p => !p.Key || !p.Value);
-			foreach (var pair in staying) { Hold(pair.Key, pair.Value); Hold(pair.Value, pair.Key); }
+			foreach (var pair in staying) { Hold(pair.Key, pair.Value, false); Hold(pair.Value, pair.Key, false); }
 			foreach (GameObject go in EngineLoop.SceneObjects().ToList())
 				if (go.activeInHierarchy) foreach (Rigidbody rb in go.GetComponents<Rigidbody>()) rb.Step(dt);
 			foreach (var pair in staying.ToList()) {
@@ -140,15 +137,16 @@ namespace UnityEngine
 				pair.Value.gameObject.Deliver("OnTriggerStay", pair.Key);
 			}
 		}
-		// A trigger's body touching a solid collider loses the part of its velocity that goes into it (against its up).
-		static void Hold(Collider trigger, Collider surface) {
+		// A trigger's body touching a solid collider loses the part of its velocity that goes into it (against its up);
+		// as the contact begins (landing), its velocity along that up both ways.
+		static void Hold(Collider trigger, Collider surface, bool landing) {
 			Rigidbody rb = trigger.attachedRigidbody;
 			if (!trigger.isTrigger || surface.isTrigger || rb == null || rb.isKinematic) return;
 			Vector3 up = surface.transform.up;
-			float into = Vector3.Dot(rb.velocity, up);
-			if (into < 0f) rb.velocity -= up * into;
+			float along = Vector3.Dot(rb.velocity, up);
+			if (along < 0f || landing) rb.velocity -= up * along;
 		}
-		internal static void Reset() { staying.Clear(); ignored.Clear(); }
+		internal static void Reset() { staying.Clear(); }
 
 		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit h; return Raycast(origin, direction, out h, maxDistance, DefaultRaycastLayers); }
@@ -208,7 +206,7 @@ namespace UnityEngine
 				b.gameObject.Deliver(message, new Collision { collider = a, relativeVelocity = Velocity(a) - Velocity(b) });
 			} else {
 				staying.RemoveAll(p => (p.Key == a && p.Value == b) || (p.Key == b && p.Value == a));
-				if (message == "OnTriggerEnter") staying.Add(new KeyValuePair<Collider, Collider>(a, b));
+				if (message == "OnTriggerEnter") { staying.Add(new KeyValuePair<Collider, Collider>(a, b)); Hold(a, b, true); Hold(b, a, true); }
 				a.gameObject.Deliver(message, b);
 				b.gameObject.Deliver(message, a);
 			}

@@ -64,7 +64,10 @@ public class ChallengeTests
 
 		SkillChallenge jumps = new SkillChallenge { skillChallenge = SkillChallengeType.doThisNumberOfJumps, _7_numberOfJumps = 4 };
 		Action<challengeController, Play, int> jump = (c, p, n) => {
-			for (int i = 0; i < n; i++) p.Do("press New Pump Button", "wait 2", "release New Pump Button").TakeOffFromRamp().Land();
+			p.StartRun();
+			for (int i = 0; i < n; i++) p.Do("press New Pump Button", "wait 0.5", "release New Pump Button").TakeOffFromRamp().Land().Do("press New Pump Button", "wait 2", "release New Pump Button");
+			// Each landing ends the ramp's lift, so the pumped bike rides on to the next ramp.
+			Assert.False(Play.Find<bikeState>("2. P3 Player").hasCrashed);
 			c.CheckNumJumpsChallengeCompleted();
 		};
 		Assert.True(Completes(jumps, (c, p) => jump(c, p, 4)));
