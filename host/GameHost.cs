@@ -158,7 +158,14 @@ public class GameHost
 		int split = args.LastIndexOf(' ');
 		GameObject go = split < 0 ? null : Named(args.Substring(0, split));
 		if (go == null) { output.WriteLine("Usage: drag NAME DX, on something showing."); return; }
-		Finger(go, float.Parse(args.Substring(split + 1), CultureInfo.InvariantCulture), 10);
+		float dx = float.Parse(args.Substring(split + 1), CultureInfo.InvariantCulture);
+		if (NGUITools.FindInParents<UIPanel>(go) == null) { Finger(go, dx, 10); return; }
+		// A widget's drag goes through NGUI's events: pressed, moved in ten steps, lifted with no click.
+		UICamera.Press(go);
+		RunFrames(1);
+		for (int i = 0; i < 10; i++) { UICamera.Drag(go, new Vector2(dx / 10, 0)); RunFrames(1); }
+		UICamera.Release(go, false);
+		RunFrames(1);
 	}
 
 	void Stick(string args)

@@ -69,7 +69,7 @@ public static partial class Scenes
 		details.AddComponent<detailsController>();
 
 		GameObject scroll = Add<UIPanel>("Scroll View", ui).gameObject;
-		scroll.AddComponent<UIScrollView>();
+		UIScrollView scrollView = scroll.AddComponent<UIScrollView>();
 		scroll.AddComponent<HighlightController>();
 		for (int n = 1; n <= 10; n++) {
 			GameObject tile = Button("Level " + n, scroll.transform);
@@ -77,6 +77,7 @@ public static partial class Scenes
 			tile.AddComponent<UISprite>();
 			tile.AddComponent<UIButton>();
 			tile.AddComponent<UIButtonScale>();
+			tile.AddComponent<UIDragScrollView>().scrollView = scrollView;
 			UISprite highlight = Add<UISprite>("Highlight", tile.transform);
 			highlight.gameObject.tag = "Highlight";
 			highlight.enabled = false;

@@ -148,6 +148,18 @@ public class UISlider : MonoBehaviour { public float value; }
 public class UIScrollView : MonoBehaviour
 {
 	public void ResetPosition() { transform.localPosition = Vector3.zero; }
+	/// <summary>Moves the content by a local amount: the panel's position one way, its clip offset the other.</summary>
+	public void MoveRelative(Vector3 relative) {
+		transform.localPosition += relative;
+		UIPanel panel = GetComponent<UIPanel>();
+		panel.clipOffset -= new Vector2(relative.x, relative.y);
+	}
+}
+/// <summary>On a scroll view's item: a drag on the item scrolls the view sideways.</summary>
+public class UIDragScrollView : MonoBehaviour
+{
+	public UIScrollView scrollView;
+	void OnDrag(Vector2 delta) { if (scrollView != null) scrollView.MoveRelative(new Vector3(delta.x, 0f, 0f)); }
 }
 public class SpringPanel : MonoBehaviour { }
 
@@ -165,12 +177,20 @@ public class UICamera : MonoBehaviour
 		Camera cam = Camera.main;
 		return cam == null ? new Vector2(Screen.width / 2, Screen.height / 2) : (Vector2)cam.WorldToScreenPoint(target.transform.position);
 	}
-	/// <summary>A finger goes down on the object: OnPress(true) and OnDragStart reach its scripts.</summary>
+	/// <summary>A finger goes down on the object: OnPress(true) reaches its scripts.</summary>
 	public static void Press(GameObject target) {
 		hoveredObject = target; lastEventPosition = ScreenPoint(target);
 		currentTouchID = fingers++;
+		dragging = false;
 		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		target.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+	}
+	static bool dragging;
+	/// <summary>The pressed finger moves by delta: OnDragStart as it starts to move, then OnDrag with each move.</summary>
+	public static void Drag(GameObject target, Vector2 delta) {
+		lastEventPosition += delta;
+		if (!dragging) target.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+		dragging = true;
+		target.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
 	}
 	/// <summary>The finger lifts: OnPress(false); over the same object that is a click.</summary>
 	public static void Release(GameObject target, bool click) {
