@@ -124,12 +124,12 @@ public class AnimationController : MonoBehaviour
 		//Front Wheel
 		fwRot += (fwSpeed * 100);
 		if(fwRot > 360) fwRot = fwRot - 360;
-		Vector3 fakeFwRot = new Vector3((fwRot), 0, 0);
+		Vector3 fakeFwRot = new Vector3((fwSpeed * 100), 0, 0);
 		frontWheelTransform.Rotate(fakeFwRot * fakieRotationMuliplier);				
 		//Back Wheel
 		bwRot += (bwSpeed * 100);
 		if(bwRot > 360) bwRot = bwRot - 360;
-		Vector3 fakeBwRot = new Vector3(0, 0, (bwRot));
+		Vector3 fakeBwRot = new Vector3(0, 0, (bwSpeed * 100));
 		backWheelTransform.Rotate(fakeBwRot * fakieRotationMuliplier);	
 	}
 
@@ -253,6 +253,8 @@ public class AnimationController : MonoBehaviour
 		feebleRotationActive = false;
 		smithRotationActive = false;
 		StopAllCoroutines();
+		// The idle trick's coroutine that would clear this has just been stopped.
+		_IdleTrickPlaying = false;
 		StartIdle();
 	}
 	

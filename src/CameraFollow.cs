@@ -47,7 +47,7 @@ public class CameraFollow : MonoBehaviour {
 
 			Vector3 vec = new Vector3(bike.transform.position.x - AvgBikeSpeed() * 0.2f + cameraOffsetx,
 			                          transform.position.y - offsetY,
-			                          cameraOffsetz - AvgBikeSpeed() / 1.2f);
+			                          bike.transform.position.z + cameraOffsetz - AvgBikeSpeed() / 1.2f);
 
 			transform.position = vec;
 		}

@@ -76,7 +76,7 @@ public class CameraFollow_OverShoulder : MonoBehaviour
         {
             needsY = 0;
         }
-        Vector3 newTransPos = new Vector3(bike.transform.position.x + cameraOffsetx, transform.position.y - needsY, cameraOffsetz);
+        Vector3 newTransPos = new Vector3(bike.transform.position.x + cameraOffsetx, transform.position.y - needsY, bike.transform.position.z + cameraOffsetz);
         transform.position = newTransPos;
     }
 }

@@ -21,9 +21,13 @@ public class ClearTheGapController : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        // Any collider entering starts an attempt and reports this gap's ID.
-        isGapping = true;
-        challengeController.SetGapID(gapID);
+        // The first collider entering starts an attempt and reports this gap's ID; the bike's other
+        // colliders following it in do not undo a failure.
+        if (!isInGapArea)
+        {
+            isGapping = true;
+            challengeController.SetGapID(gapID);
+        }
         isInGapArea = true;
     }
 

@@ -408,6 +408,7 @@ public class bikeState : MonoBehaviour {
         StopCoroutine("NoseManualTrigger");
         canTrick = false;
         canTrickTimerStarted = false;
+        StopCoroutine("TakeOffLandingTimer");
         takeOffLandingTimerActive = false;
         _hasTakenOff = false;
         backflipStarted = false;
@@ -511,10 +512,11 @@ public class bikeState : MonoBehaviour {
     }
 
     private void ResetAdvancedGrinds() {
-        // isFeebling is checked first, so if both were set, only isFeebling would be cleared.
+        // Both are cleared, as a feeble and then a smith can both be confirmed before a reset.
         if (isFeebling) {
             this.isFeebling = false;
-        } else if (this.isSmithing) {
+        }
+        if (this.isSmithing) {
             this.isSmithing = false;
         }
         Physics.IgnoreLayerCollision(9, 19, true);

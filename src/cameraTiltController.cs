@@ -17,9 +17,10 @@ public class cameraTiltController : MonoBehaviour {
 	
 	void Update () {
 	
-		// Each call advances the filter, so it steps twice per frame.
-		float tiltAroundX = LowPassFilterAccelerometer().y * 10f;
-		float tiltAroundZ = - LowPassFilterAccelerometer().x * 10f;
+		// Each call advances the filter, so it steps once per frame and both tilts read that step.
+		Vector3 filtered = LowPassFilterAccelerometer();
+		float tiltAroundX = filtered.y * 10f;
+		float tiltAroundZ = - filtered.x * 10f;
 		
 		
 		transform.eulerAngles = new Vector3(initialRotation.x + tiltAroundX, initialRotation.y , initialRotation.z + tiltAroundZ);

@@ -960,7 +960,7 @@ public class inputManager : MonoBehaviour
 		if(leanCtrl > -0.25f && leanCtrl < 0.25f && !leanCtrlHasBeenMellow)
 			leanCtrlHasBeenMellow = true;
 
-		if(leanCtrl > 0.45f && racerTimerActive == false && leanCtrlHasBeenMellow && boostRacerUnlocked)
+		if(leanCtrl > 0.45f && racerTimerActive == false && boostTimerActive == false && leanCtrlHasBeenMellow && boostRacerUnlocked)
 		{
 			StartCoroutine("BoostAndRacerTimer", 2);
 			leanCtrlHasBeenMellow = false;
@@ -971,7 +971,7 @@ public class inputManager : MonoBehaviour
 			StartCoroutine("BoostAndRacerTimer", 2);
 			leanCtrlHasBeenMellow = false;
 		}
-		else if(leanCtrl < -0.4f && boostTimerActive == false && leanCtrlHasBeenMellow && boostRacerUnlocked)
+		else if(leanCtrl < -0.4f && boostTimerActive == false && racerTimerActive == false && leanCtrlHasBeenMellow && boostRacerUnlocked)
 		{
 			StartCoroutine("BoostAndRacerTimer", 1);
 			leanCtrlHasBeenMellow = false;

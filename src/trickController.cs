@@ -292,8 +292,8 @@ public class trickController : MonoBehaviour
     {
         oppothreesixty.trickName = ScriptLocalization.Get("Trick Names/oppo_360");
         threesixty.trickName = ScriptLocalization.Get("Trick Names/360");
-        oppooneeighty.trickName = ScriptLocalization.Get("Trick Names/oppo_360");
-        oneeighty.trickName = ScriptLocalization.Get("Trick Names/360");
+        oppooneeighty.trickName = ScriptLocalization.Get("Trick Names/oppo_180");
+        oneeighty.trickName = ScriptLocalization.Get("Trick Names/180");
 
         backflip.trickName = ScriptLocalization.Get("Trick Names/backflip");
         frontflip.trickName = ScriptLocalization.Get("Trick Names/frontflip");
@@ -1470,8 +1470,10 @@ public class trickController : MonoBehaviour
                         {
                             bikeState.spinSpeed += (forceTouchspinAcceleration + inputManager.spinForce) / 1.5f * amount;
                         }
-
-                        bikeState.spinSpeed += spinAcceleration / 1.5f * amount;
+                        else
+                        {
+                            bikeState.spinSpeed += spinAcceleration / 1.5f * amount;
+                        }
                     }
                 }
 

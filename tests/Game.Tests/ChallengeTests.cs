@@ -89,6 +89,9 @@ public class ChallengeTests
 		Assert.True(Completes(gap, (c, p) => { c.SetGapID(1); c.GapCleared(); c.CheckTrick(1, SkillChallengeType.clearTheGap, Line()); }));
 		Assert.False(Completes(gap, (c, p) => { c.SetGapID(1); c.GapNotCleared(); c.CheckTrick(1, SkillChallengeType.clearTheGap, Line()); }));
 		Assert.False(Completes(gap, (c, p) => { c.SetGapID(2); c.GapCleared(); c.CheckTrick(1, SkillChallengeType.clearTheGap, Line()); }));
+		// Through the gap's trigger: a wheel that touches down inside fails the jump, even when it bounces off and the other wheel follows it in.
+		Assert.True(Completes(gap, (c, p) => { p.StartRun().TakeOff().Do("enter front_wheel_inAir_trigger Gap", "enter back_wheel_inAir_trigger Gap", "wait 0.5", "exit front_wheel_inAir_trigger Gap", "exit back_wheel_inAir_trigger Gap"); c.CheckTrick(1, SkillChallengeType.clearTheGap, Line()); }));
+		Assert.False(Completes(gap, (c, p) => { p.StartRun().TakeOff().Do("enter front_wheel_inAir_trigger Gap", "enter front_wheel_inAir_trigger Ground", "wait 0.1", "exit front_wheel_inAir_trigger Ground", "wait 0.1", "enter back_wheel_inAir_trigger Gap", "wait 0.1", "exit front_wheel_inAir_trigger Gap", "exit back_wheel_inAir_trigger Gap"); c.CheckTrick(1, SkillChallengeType.clearTheGap, Line()); }));
 
 		SkillChallenge photo = new SkillChallenge { skillChallenge = SkillChallengeType.impressThePhotographer };
 		Assert.True(Completes(photo, (c, p) => { Play.Find<bikeState>("2. P3 Player").photoShouldBeProcessed = true; c.CheckTrick(1, SkillChallengeType.impressThePhotographer, Line()); }));

@@ -114,6 +114,13 @@ public class RidingTests
 			play.StartRun().TakeOffFromRamp("tilt -0.6", "tilt 0");
 			Assert.Contains("Top Text: BOOST!", play.Shown());
 		}
+		// Mega boost pushes a racer down harder than forward.
+		using (Play play = new Play().Stored("tutorial_1", "boostRacerUnlock", "megaBoostEnabled").Start().RideLevel(1, 2)) {
+			play.StartRun();
+			float forward = Body.velocity.x;
+			play.Do("tilt 0.6", "tilt 0", "exit front_wheel_inAir_trigger Ground", "exit back_wheel_inAir_trigger Ground", "wait 0.4");
+			Assert.True(-Body.velocity.y > Body.velocity.x - forward);
+		}
 		using (Play play = new Play().Stored("tutorial_1").Start().RideLevel(1, 2)) {
 			play.StartRun().Do("tilt 0.6", "tilt 0", "exit front_wheel_inAir_trigger Ground", "exit back_wheel_inAir_trigger Ground", "wait 0.1");
 			Assert.False(Bike.hasBoosted);
