@@ -407,14 +407,13 @@ public class GameManager : MonoBehaviour {
 
 				PlayerPrefs.SetInt(entry.Key + "_levelScore1", 0);
 			} else{
-				PlayerPrefs.SetInt(entry.Key + "_levelScore1", 0);
+				PlayerPrefs.SetInt(entry.Key + "_levelScore1", 1);
 			}
 
 			PlayerPrefs.SetInt(entry.Key + "_trickScore1", 1);
 			PlayerPrefs.SetInt(entry.Key + "_trickScore2", 1);
 			PlayerPrefs.SetInt(entry.Key + "_trickScore3", 1);
 			PlayerPrefs.SetInt(entry.Key + "_trickScore4", 1);
-			PlayerPrefs.SetInt(entry.Key + "_levelScore1", 1);
 			PlayerPrefs.SetInt(entry.Key + "_levelScore2", 1);
 			PlayerPrefs.SetInt(entry.Key + "_levelScore3", 1);
 			PlayerPrefs.SetInt(entry.Key + "_levelScore4", 1);

@@ -18,4 +18,13 @@ public class RenderTextureSizeSet : MonoBehaviour
 
         GetComponent<Camera>().Render();
     }
+
+    void OnDestroy()
+    {
+        if (GetComponent<Camera>().targetTexture != null)
+        {
+            // Frees the texture's GPU memory when the scene unloads.
+            GetComponent<Camera>().targetTexture.Release();
+        }
+    }
 }

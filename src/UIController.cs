@@ -1839,7 +1839,7 @@ public class UIController : MonoBehaviour {
 		
 		
 		
-		StopCoroutine("TopTextTweenIn");
+		StopCoroutine("TweenTopTextWithDelay");
 		
 		StopCoroutine("TopTextTweenOut");
 		topTextTween.PlayReverse();

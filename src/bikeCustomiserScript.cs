@@ -156,6 +156,10 @@ public class bikeCustomiserScript : MonoBehaviour {
 			foreach(int i in hardwareVerts){
 					colors[i] = color;
 			}
+			// The freewheel takes the hardware colour, as in the full apply.
+			foreach(int i in freewheelVerts){
+					colors[i] = color;
+			}
 		} else if (bikePart == "Hubs") {
 			foreach(int i in hubVerts){
 					colors[i] = color;

@@ -537,9 +537,6 @@ public class detailsController : MonoBehaviour
 			megaPowerUsed = true;
 		
 		//Is this a highscore, and have mega power up been used
-		if (megaPowerUsed)
-			return;
-		
 		if (scoreController.GetLevelScore() > currentHighScore && !megaPowerUsed)
 		{
 			HighlightHighScoreButton();

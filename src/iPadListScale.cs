@@ -4,7 +4,7 @@ public class iPadListScale : MonoBehaviour{
 	private UIPanel panel;
 	public UISprite scrollBar;
 
-	void OnEnable() {
+	void Start() {
 		panel = GetComponent<UIPanel>();
 
 		if (Application.isEditor)

@@ -452,6 +452,9 @@ public class mmController : MonoBehaviour {
 	}
 	
 	void TweenInPatternBackground(bool shouldBeLight){
+		// A screen opened before the last one's delayed switch-off fires keeps its background and
+		// rider camera.
+		StopCoroutine("DisableCustomisationBackgroundAndCamera");
 		solidBackground.enabled = true;
 		if(shouldBeLight){
 			solidBackground.color = lightBackgroundColor;
@@ -718,7 +721,7 @@ public class mmController : MonoBehaviour {
 
 		//Change back after unlock if it's selected
 		if(CharacterArrayPosition() == 16 && Prime31.P31Prefs.getInt("specialCharacterUnlocked") != 1){
-			Prime31.P31Prefs.setInt("characterNumber", 15);
+			PlayerPrefs.SetInt("characterNumber", 15);
 		}
 	}
 	

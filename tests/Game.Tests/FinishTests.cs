@@ -64,12 +64,13 @@ public class FinishTests
 	}
 
 	[Fact]
-	public void InGlitchModeABetterScoreIsNeitherSavedNorShownAsANewBest()
+	public void InGlitchModeABetterScoreIsNeitherSavedNorShownAsANewBestButTheChallengesAreSaved()
 	{
 		using (Play play = Ride("glitchModeEnabled")) {
 			Tailwhip(play);
 			Finish(play);
 			Assert.Equal(0, play.Pref("lvl_1_2_highScore"));
+			Assert.Equal(1, play.Pref("lvl_1_2_skillChallenge2"));
 			Assert.NotEqual(GameManager.Instance.uiColors.red, Play.Find<UIButton>("High Score Leaderboard Button").defaultColor);
 		}
 	}
