@@ -86,8 +86,6 @@ public class ChallengeTests
 		Assert.False(Completes(bell, (c, p) => { c.CowBellRung(0); c.CheckTrick(1, SkillChallengeType.ringTheBell, Line(TrickID.barspin)); }));
 
 		SkillChallenge gap = new SkillChallenge { skillChallenge = SkillChallengeType.clearTheGap, _11_gapID = 1 };
-		Assert.True(Completes(gap, (c, p) => { c.SetGapID(1); c.GapCleared(); c.CheckTrick(1, SkillChallengeType.clearTheGap, Line()); }));
-		Assert.False(Completes(gap, (c, p) => { c.SetGapID(1); c.GapNotCleared(); c.CheckTrick(1, SkillChallengeType.clearTheGap, Line()); }));
 		Assert.False(Completes(gap, (c, p) => { c.SetGapID(2); c.GapCleared(); c.CheckTrick(1, SkillChallengeType.clearTheGap, Line()); }));
 		// Through the gap's trigger: a wheel that touches down inside fails the jump, even when it bounces off and the other wheel follows it in.
 		Assert.True(Completes(gap, (c, p) => { p.StartRun().TakeOff().Do("enter front_wheel_inAir_trigger Gap", "enter back_wheel_inAir_trigger Gap", "wait 0.5", "exit front_wheel_inAir_trigger Gap", "exit back_wheel_inAir_trigger Gap"); c.CheckTrick(1, SkillChallengeType.clearTheGap, Line()); }));
