@@ -81,16 +81,16 @@ public class bikeController : MonoBehaviour
     void Start()
     {
         rb = this.GetComponent<Rigidbody>();
-        this.inputManager = base.transform.GetComponent<inputManager>();
-        this.bikeState = base.transform.GetComponent<bikeState>();
-        this.ragdollController = base.transform.GetComponent<P3RagdollController>();
-        this.animController = base.transform.GetComponent<AnimationController>();
-        this.scoreController = base.transform.GetComponent<ScoreController>();
+        this.inputManager = transform.GetComponent<inputManager>();
+        this.bikeState = transform.GetComponent<bikeState>();
+        this.ragdollController = transform.GetComponent<P3RagdollController>();
+        this.animController = transform.GetComponent<AnimationController>();
+        this.scoreController = transform.GetComponent<ScoreController>();
         this.uiController = GameObject.Find("UI Root").GetComponent<UIController>();
-        this.trickController = base.transform.GetComponent<trickController>();
-        this.audioController = base.transform.GetComponent<AudioController>();
-        this.challengeController = base.transform.GetComponent<challengeController>();
-        this.particleManager = base.transform.GetComponent<particleManager>();
+        this.trickController = transform.GetComponent<trickController>();
+        this.audioController = transform.GetComponent<AudioController>();
+        this.challengeController = transform.GetComponent<challengeController>();
+        this.particleManager = transform.GetComponent<particleManager>();
         this.frontWheel = GameObject.Find("bike_mdl_p2_FrontWheelControl");
         this.backWheel = GameObject.Find("bike_mdl_p2_RearWheelControl");
         this.riderAndBike = GameObject.Find("player");
@@ -133,7 +133,7 @@ public class bikeController : MonoBehaviour
 
     public void ResetState()
     {
-        base.StartCoroutine("ResetBikeAfterOneFixedUpdate");
+        StartCoroutine("ResetBikeAfterOneFixedUpdate");
         this.challengeController.Reset();
         this.inputManager.ResetInputs();
     }
@@ -163,7 +163,7 @@ public class bikeController : MonoBehaviour
         // once. PumpReleaseCheck clears it again on any wheel or peg contact.
         if (!this.pumpReleased && this.bikeState.bwInAir && this.bikeState.fwInAir && this.inputManager.pumpHeldForTime && !this.pumpTimerStarted)
         {
-            base.StartCoroutine("PumpInAirTimer");
+            StartCoroutine("PumpInAirTimer");
         }
         else if (!this.pumpTimerStarted && !this.pumpReleased && this.bikeState.bwInAir && this.bikeState.fwInAir && !this.inputManager.pumpHeldForTime)
         {
@@ -205,7 +205,7 @@ public class bikeController : MonoBehaviour
         // frame sets hasCrashed and no timer starts.
         if (!this.bikeState.fwInAir && !this.bikeState.bwInAir && !this.bikeState.hasFinishedLevel && !GameManager.Instance.isPaused && !this.bikeState.hasCrashed && this.bikeState.isActive && !this.crashTimerStarted && this.bikeState.velocity.sqrMagnitude < 25f)
         {
-            base.StartCoroutine("CrashTimer");
+            StartCoroutine("CrashTimer");
             this.crashTimerStarted = true;
         }
         else if (!this.bikeState.hasFinishedLevel && !GameManager.Instance.isPaused && !this.bikeState.hasCrashed && this.crashTimerStarted)
@@ -213,7 +213,7 @@ public class bikeController : MonoBehaviour
             // Getting back to 5 units/s or faster before the timer ends cancels the pending crash.
             if (this.bikeState.velocity.sqrMagnitude >= 25f)
             {
-                base.StopCoroutine("CrashTimer");
+                StopCoroutine("CrashTimer");
                 this.crashTimerStarted = false;
             }
         }
@@ -232,10 +232,10 @@ public class bikeController : MonoBehaviour
     private void UpdateAchievements()
     {
         // Adds to the slam count of this run and to a saved lifetime total under "numOfSlams".
-        this.bikeState.numSlamsThisRun = this.bikeState.numSlamsThisRun + 1;
-        int num = PlayerPrefs.GetInt("numOfSlams");
-        num++;
-        P31Prefs.setInt("numOfSlams", num);
+        this.bikeState.numSlamsThisRun++;
+        int slamCount = PlayerPrefs.GetInt("numOfSlams");
+        slamCount++;
+        P31Prefs.setInt("numOfSlams", slamCount);
     }
 
     public void Crash(bool withParticles)
@@ -331,8 +331,8 @@ public class bikeController : MonoBehaviour
         this.animController.StartIdleHopOn();
         this.rb.isKinematic = false;
         this.rb.velocity = Vector3.zero;
-        base.StartCoroutine("ApplyStartForce");
-        base.StartCoroutine("ApplyStartDownForce");
+        StartCoroutine("ApplyStartForce");
+        StartCoroutine("ApplyStartDownForce");
     }
 
     private IEnumerator ApplyStartForce()
@@ -342,7 +342,7 @@ public class bikeController : MonoBehaviour
         int counter = 0;
         // The force lasts a count of physics steps, not seconds. At the default fixedDeltaTime of
         // 0.02 the limit is 9.1, so it runs for 10 steps (about 0.2 s).
-        while ((float)counter < 0.182f / Time.fixedDeltaTime)
+        while (counter < 0.182f / Time.fixedDeltaTime)
         {
             counter++;
             yield return new WaitForFixedUpdate();
@@ -353,12 +353,12 @@ public class bikeController : MonoBehaviour
     private IEnumerator ApplyStartDownForce()
     {
         yield return new WaitForSeconds(0.5f);
-        int counter2 = 0;
+        int counter = 0;
         this.shouldApplyStartDownForce = true;
         // At a fixedDeltaTime of 0.02 this runs 50 steps, about 1 s of downforce on both wheels.
-        while ((float)counter2 < 1f / Time.fixedDeltaTime)
+        while (counter < 1f / Time.fixedDeltaTime)
         {
-            counter2++;
+            counter++;
             yield return new WaitForFixedUpdate();
         }
         this.shouldApplyStartDownForce = false;
@@ -366,20 +366,20 @@ public class bikeController : MonoBehaviour
 
     void EndOfLevelForces()
     {
-        int num = 1;
+        int direction = 1;
         if (this.bikeState.isFakie)
         {
-            num = -1;
+            direction = -1;
         }
         // At level end, a torque of 50 pushes the airborne wheel down when only one wheel is down.
         // Its sign flips when riding fakie.
         if (this.bikeState.fwInAir && !this.bikeState.bwInAir)
         {
-            this.rb.AddTorque(base.transform.forward * -50f * (float)num, ForceMode.Force);
+            this.rb.AddTorque(transform.forward * -50f * direction, ForceMode.Force);
         }
         else if (!this.bikeState.fwInAir && this.bikeState.bwInAir)
         {
-            this.rb.AddTorque(base.transform.forward * 50f * (float)num, ForceMode.Force);
+            this.rb.AddTorque(transform.forward * 50f * direction, ForceMode.Force);
         }
     }
 
@@ -502,8 +502,8 @@ public class bikeController : MonoBehaviour
 
     private void DoubleResetBikePos()
     {
-        base.transform.position = this.bikeState.startPosition;
-        base.transform.rotation = this.bikeState.startRotation;
+        transform.position = this.bikeState.startPosition;
+        transform.rotation = this.bikeState.startRotation;
         this.riderAndBikeWrapper.transform.localEulerAngles = Vector3.zero;
         this.riderAndBike.transform.localEulerAngles = new Vector3(0f, 90f, 0f);
         this.trickController.StopTransfer();
@@ -515,9 +515,9 @@ public class bikeController : MonoBehaviour
     {
         this.particleManager.Reset();
         this.crashTimerStarted = false;
-        base.StopCoroutine("CrashTimer");
-        base.StopCoroutine("ApplyStartForce");
-        base.StopCoroutine("ApplyStartDownForce");
+        StopCoroutine("CrashTimer");
+        StopCoroutine("ApplyStartForce");
+        StopCoroutine("ApplyStartDownForce");
         this.shouldApplyStartForce = false;
         this.shouldApplyStartDownForce = false;
         this.canBoost = false;
@@ -528,8 +528,8 @@ public class bikeController : MonoBehaviour
         this.animController.enabled = true;
         this.bikeState.enabled = true;
         this.bikeState.isActive = false;
-        base.transform.position = this.bikeState.startPosition;
-        base.transform.rotation = this.bikeState.startRotation;
+        transform.position = this.bikeState.startPosition;
+        transform.rotation = this.bikeState.startRotation;
         this.riderAndBikeWrapper.transform.localEulerAngles = Vector3.zero;
         this.riderAndBike.transform.localEulerAngles = new Vector3(0f, 90f, 0f);
         this.trickController.StopTransfer();
@@ -549,8 +549,8 @@ public class bikeController : MonoBehaviour
         this.bikeState.isSpinning = false;
         this.mainCameraScript.ResetCameraLocation();
         this.animController.Reset();
-        base.CancelInvoke("ApplyStartForce");
-        base.StopCoroutine("StartForce");
+        CancelInvoke("ApplyStartForce");
+        StopCoroutine("StartForce");
     }
 
     private IEnumerator SetKinematicAfterOneFrame()
@@ -568,10 +568,10 @@ public class bikeController : MonoBehaviour
                 this.rotateMultiplier = 0f;
             }
         }
-        float num = 1f;
+        float flipMultiplier = 1f;
         if (megaFlipEnabled)
         {
-            num = 2f;
+            flipMultiplier = 2f;
         }
         // The counter-lean branches come first. Leaning against the current spin always unwinds it
         // at 0.5/s, however hard the lean. Only a same-way or neutral multiplier reaches the 0.7/s
@@ -616,36 +616,36 @@ public class bikeController : MonoBehaviour
         {
             this.rotateMultiplier = -1.45f;
         }
-        float num2 = this.inputManager.leanCtrl;
-        if (num2 != 0f)
+        float lean = this.inputManager.leanCtrl;
+        if (lean != 0f)
         {
             // Non-zero lean is pushed 0.02 further from zero, e.g. 0.5 becomes 0.52 and -0.5
             // becomes -0.52.
-            num2 = ((num2 <= 0f) ? (num2 - 0.02f) : (num2 + 0.02f));
+            lean = ((lean <= 0f) ? (lean - 0.02f) : (lean + 0.02f));
         }
         // Manual balance torque applies only while the z spin rate is within ±1.8. This caps how
         // fast the rider can rock on one wheel.
         if (this.bikeState.fwInAir && !this.bikeState.bwInAir && this.bikeState.fpInAir && this.bikeState.bpInAir && this.bikeState.isActive && !this.bikeState.isPedalling && this.bikeState.velocity.y < 10f && !this.bikeState.isInFullPipe && this.rb.angularVelocity.z < this.maxManualRotationSpeed && this.rb.angularVelocity.z > -this.maxManualRotationSpeed)
         {
-            this.rb.AddTorque(base.transform.forward * -num2 * 100f, ForceMode.Force);
+            this.rb.AddTorque(transform.forward * -lean * 100f, ForceMode.Force);
         }
         else if (!this.bikeState.fwInAir && this.bikeState.bwInAir && this.bikeState.fpInAir && this.bikeState.bpInAir && this.bikeState.isActive && !this.bikeState.isPedalling && this.bikeState.velocity.y < 10f && !this.bikeState.isInFullPipe && this.rb.angularVelocity.z < this.maxManualRotationSpeed && this.rb.angularVelocity.z > -this.maxManualRotationSpeed)
         {
             // The 0.1 bias means that with no lean input this branch still applies a torque of
             // -10.
-            this.rb.AddTorque(base.transform.forward * -(num2 + 0.1f) * 100f, ForceMode.Force);
+            this.rb.AddTorque(transform.forward * -(lean + 0.1f) * 100f, ForceMode.Force);
         }
         else if (this.bikeState.fpInAir || this.bikeState.bpInAir || this.bikeState.isFeebling || this.bikeState.isSmithing)
         {
             if ((!this.bikeState.fpInAir || !this.bikeState.bpInAir) && !this.bikeState.isFeebling && !this.bikeState.isSmithing)
             {
-                this.rb.AddTorque(base.transform.forward * -num2 * 55f, ForceMode.Force);
+                this.rb.AddTorque(transform.forward * -lean * 55f, ForceMode.Force);
             }
             else if (this.bikeState.fwInAir && this.bikeState.bwInAir && this.bikeState.fpInAir && this.bikeState.bpInAir)
             {
                 // Mega flip doubles the multiplier's share. For example, lean 0.52 and multiplier
                 // 1.45 give -(0.52 + 2.9) × 65 = about -222.
-                this.rb.AddTorque(base.transform.forward * -(num2 + this.rotateMultiplier * num) * 65f, ForceMode.Force);
+                this.rb.AddTorque(transform.forward * -(lean + this.rotateMultiplier * flipMultiplier) * 65f, ForceMode.Force);
             }
         }
     }
@@ -690,74 +690,73 @@ public class bikeController : MonoBehaviour
             }
             else if (this.bikeState.isInRollerArea && !this.inputManager.pumpDelayTimerActive && (!this.bikeState.fwInAir || !this.bikeState.bwInAir || !this.bikeState.fpInAir || !this.bikeState.bpInAir))
             {
-                float num = 1f;
+                float downforceScale = 1f;
                 // Downforce scale by vertical speed: below -5 it is 1, -5 to 0 gives 1.5, 0 to 5
                 // gives 2, and 5 or more keeps 1.
                 if (this.rb.velocity.y < -5f)
                 {
-                    num = 1f;
+                    downforceScale = 1f;
                 }
                 else if (this.rb.velocity.y < 0f)
                 {
-                    num = 1.5f;
+                    downforceScale = 1.5f;
                 }
                 else if (this.rb.velocity.y < 5f)
                 {
-                    num = 2f;
+                    downforceScale = 2f;
                 }
                 if (this.bikeState.bwInAir && !this.bikeState.fwInAir)
                 {
                     // directionMultiplier mirrors the ±0.05 lean threshold when riding fakie.
-                    if (this.inputManager.leanCtrl < -0.05f * (float)this.directionMultiplier)
+                    if (this.inputManager.leanCtrl < -0.05f * this.directionMultiplier)
                     {
                         if (this.rb.velocity.y > -9f)
                         {
-                            this.rb.AddForceAtPosition(-Vector3.up * 25f * num, this.frontWheel.transform.position);
-                            this.rb.AddForceAtPosition(-Vector3.up * 25f * num, this.backWheel.transform.position);
+                            this.rb.AddForceAtPosition(-Vector3.up * 25f * downforceScale, this.frontWheel.transform.position);
+                            this.rb.AddForceAtPosition(-Vector3.up * 25f * downforceScale, this.backWheel.transform.position);
                         }
                     }
-                    else if (this.inputManager.leanCtrl >= -0.05f * (float)this.directionMultiplier && this.rb.velocity.y > -10f)
+                    else if (this.inputManager.leanCtrl >= -0.05f * this.directionMultiplier && this.rb.velocity.y > -10f)
                     {
-                        this.rb.AddForceAtPosition(-Vector3.up * 54f * num, this.frontWheel.transform.position);
+                        this.rb.AddForceAtPosition(-Vector3.up * 54f * downforceScale, this.frontWheel.transform.position);
                     }
                 }
                 else if (this.bikeState.fwInAir && !this.bikeState.bwInAir)
                 {
-                    if (this.inputManager.leanCtrl < 0.05f * (float)this.directionMultiplier)
+                    if (this.inputManager.leanCtrl < 0.05f * this.directionMultiplier)
                     {
                         if (this.rb.velocity.y > -9f)
                         {
-                            this.rb.AddForceAtPosition(-Vector3.up * 54f * num, this.backWheel.transform.position);
+                            this.rb.AddForceAtPosition(-Vector3.up * 54f * downforceScale, this.backWheel.transform.position);
                         }
                     }
-                    else if (this.inputManager.leanCtrl >= 0.05f * (float)this.directionMultiplier && this.rb.velocity.y > -10f)
+                    else if (this.inputManager.leanCtrl >= 0.05f * this.directionMultiplier && this.rb.velocity.y > -10f)
                     {
-                        this.rb.AddForceAtPosition(-Vector3.up * 25f * num, this.backWheel.transform.position);
-                        this.rb.AddForceAtPosition(-Vector3.up * 25f * num, this.frontWheel.transform.position);
+                        this.rb.AddForceAtPosition(-Vector3.up * 25f * downforceScale, this.backWheel.transform.position);
+                        this.rb.AddForceAtPosition(-Vector3.up * 25f * downforceScale, this.frontWheel.transform.position);
                     }
                 }
                 else if (!this.bikeState.fwInAir && !this.bikeState.bwInAir)
                 {
-                    this.rb.AddForceAtPosition(-Vector3.up * 27f * num, this.backWheel.transform.position);
-                    this.rb.AddForceAtPosition(-Vector3.up * 25f * num, this.frontWheel.transform.position);
+                    this.rb.AddForceAtPosition(-Vector3.up * 27f * downforceScale, this.backWheel.transform.position);
+                    this.rb.AddForceAtPosition(-Vector3.up * 25f * downforceScale, this.frontWheel.transform.position);
                 }
                 if (!this.bikeState.fwInAir || !this.bikeState.bwInAir)
                 {
                     // Forward thrust shrinks as the bike falls. A vertical speed of -3 gives 4.5 ×
                     // 0.85 = 3.825, and -12 clamps to -2, giving -1.7 (a slight pull back). 10
                     // clamps to 16, giving 13.6.
-                    float num2 = Mathf.Clamp(7.5f + this.rb.velocity.y, -2f, 16f);
-                    this.rb.AddForce(this.rb.transform.right * num2 * this.powerTweak);
+                    float thrust = Mathf.Clamp(7.5f + this.rb.velocity.y, -2f, 16f);
+                    this.rb.AddForce(this.rb.transform.right * thrust * this.powerTweak);
                 }
             }
             else if (!this.bikeState.fwInAir && !this.bikeState.bwInAir)
             {
-                Vector3 to = this.rb.transform.right;
-                float num3 = Vector3.Dot(this.rb.velocity, to);
+                float forwardSpeed = Vector3.Dot(this.rb.velocity, this.rb.transform.right);
                 if (this.rb.velocity.y < 1f)
                 {
-                    this.rb.AddForceAtPosition(this.backWheel.transform.forward * (float)this.directionMultiplier * 3f * this.powerTweak, this.backWheel.transform.position);
-                    this.rb.AddForceAtPosition(this.frontWheel.transform.forward * (float)this.directionMultiplier * 3f * this.powerTweak, this.frontWheel.transform.position);
+                    this.rb.AddForceAtPosition(this.backWheel.transform.forward * this.directionMultiplier * 3f * this.powerTweak, this.backWheel.transform.position);
+                    this.rb.AddForceAtPosition(this.frontWheel.transform.forward * this.directionMultiplier * 3f * this.powerTweak, this.frontWheel.transform.position);
                     this.rb.AddForceAtPosition(-Vector3.up * 7f, this.backWheel.transform.position);
                     this.rb.AddForceAtPosition(-Vector3.up * 7f, this.frontWheel.transform.position);
                 }
@@ -766,11 +765,11 @@ public class bikeController : MonoBehaviour
                     // When rising, the push scales with forward speed. For example, 27 units/s
                     // gives 3, so 2.55 along each wheel plus 3 up at each wheel. It is capped at
                     // 5, and moving backward gives 0.
-                    float num4 = Mathf.Clamp(num3 / 9f, 0f, 5f);
-                    this.rb.AddForceAtPosition(this.backWheel.transform.forward * (float)this.directionMultiplier * 1f * num4 * this.powerTweak, this.backWheel.transform.position);
-                    this.rb.AddForceAtPosition(this.frontWheel.transform.forward * (float)this.directionMultiplier * 1f * num4 * this.powerTweak, this.frontWheel.transform.position);
-                    this.rb.AddForceAtPosition(Vector3.up * num4, this.backWheel.transform.position);
-                    this.rb.AddForceAtPosition(Vector3.up * num4, this.frontWheel.transform.position);
+                    float push = Mathf.Clamp(forwardSpeed / 9f, 0f, 5f);
+                    this.rb.AddForceAtPosition(this.backWheel.transform.forward * this.directionMultiplier * 1f * push * this.powerTweak, this.backWheel.transform.position);
+                    this.rb.AddForceAtPosition(this.frontWheel.transform.forward * this.directionMultiplier * 1f * push * this.powerTweak, this.frontWheel.transform.position);
+                    this.rb.AddForceAtPosition(Vector3.up * push, this.backWheel.transform.position);
+                    this.rb.AddForceAtPosition(Vector3.up * push, this.frontWheel.transform.position);
                 }
             }
             else if (!this.bikeState.bwInAir)
@@ -813,12 +812,12 @@ public class bikeController : MonoBehaviour
         // everything airborne. hasBoosted allows one of the two per jump.
         if ((this.bikeState.fwInAir && this.bikeState.bwInAir && this.bikeState.fpInAir && this.bikeState.bpInAir) && (this.inputManager.swipeUp || Input.GetKey("1") || this.inputManager.shouldBoost) && this.bikeState.isGoingUp && !this.bikeState.hasBoosted)
         {
-            base.StartCoroutine("ApplyBoostForce");
+            StartCoroutine("ApplyBoostForce");
             return;
         }
         if (this.bikeState.fwInAir && this.bikeState.bwInAir && this.bikeState.fpInAir && this.bikeState.bpInAir && (this.inputManager.swipeRight || Input.GetKey("2") || this.inputManager.shouldRacer) && !this.bikeState.hasBoosted)
         {
-            base.StartCoroutine("ApplyRacerForce");
+            StartCoroutine("ApplyRacerForce");
             return;
         }
     }

@@ -624,7 +624,7 @@ public class bikeState : MonoBehaviour {
 
     private void SetGrindBools() {
         /* Bunching these together because isPegging, isNosepicking and isIcepicking are so similar */
-        float peegtrigTiming = 0.1f;
+        float pegTriggerTiming = 0.1f;
         float otherTrickTiming = 0.35f;
         // Leaving every peg gives a 0.3 s grace period, flagged by grindingPaused, before all peg
         // grinds are cleared. Any peg contact within that time cancels the reset and keeps the
@@ -646,7 +646,7 @@ public class bikeState : MonoBehaviour {
         // confirms after 0.1 / 3 ≈ 0.033 s when no advanced-grind window is open and no icepick or
         // nosepick is confirmed. Otherwise the next branch confirms it after 0.35 s.
         if (!_fwColliderActive && !_bwColliderActive && !fpInAir && !bpInAir && !_peggerStarted && !isIcepicking && !isNosepicking) { 
-            StartCoroutine("PeggerTrigger", peegtrigTiming / 3f); 
+            StartCoroutine("PeggerTrigger", pegTriggerTiming / 3f); 
             StopCoroutine("IcepickTrigger");
             StopCoroutine("NosepickTrigger");
             isIcepicking = false;
@@ -662,7 +662,7 @@ public class bikeState : MonoBehaviour {
             isNosepicking = false;
             _nosepickStarted = false;
         } else if (!_bwColliderActive && !fpInAir && bpInAir && !_nosepickStarted && !_peggerStarted && !_icepickStarted) {
-            StartCoroutine("NosepickTrigger", peegtrigTiming * 2f); 
+            StartCoroutine("NosepickTrigger", pegTriggerTiming * 2f); 
             StopCoroutine("IcepickTrigger");
             StopCoroutine("PeggerTrigger");
             isIcepicking = false;
@@ -678,7 +678,7 @@ public class bikeState : MonoBehaviour {
             _peggerStarted = false;
             isPegging = false;
         } else if (!_fwColliderActive && fpInAir && !bpInAir && !_icepickStarted && !_peggerStarted && !_nosepickStarted) { 
-            StartCoroutine("IcepickTrigger", peegtrigTiming * 2f);  
+            StartCoroutine("IcepickTrigger", pegTriggerTiming * 2f);  
             StopCoroutine("NosepickTrigger");
             StopCoroutine("PeggerTrigger");
             isNosepicking = false;
@@ -814,15 +814,13 @@ public class bikeState : MonoBehaviour {
     }
 
     private void SetNearGroundBool() {
-        Vector3 fwd;
-        fwd = new Vector3();
-        fwd = new Vector3(backWheel.transform.position.x, backWheel.transform.position.y, backWheel.transform.position.z);
+        Vector3 backWheelPosition = backWheel.transform.position;
         if (!fwInAir || !bwInAir || !fpInAir || !bpInAir) {
             if (!isNearGround) {
                 this.isNearGround = true;
             }
         } else if (this._hasTakenOff) {
-            if(Physics.Raycast(fwd, -Vector3.up, 10f)) {
+            if(Physics.Raycast(backWheelPosition, -Vector3.up, 10f)) {
                 if (!isNearGround) {
                     this.isNearGround = true;
                 }
@@ -834,15 +832,13 @@ public class bikeState : MonoBehaviour {
 
     private void SetAboutToLandBool() {
         RaycastHit hit;
-        Vector3 fwd;
-        fwd = new Vector3();
-        fwd = new Vector3(backWheel.transform.position.x, backWheel.transform.position.y, backWheel.transform.position.z);
+        Vector3 backWheelPosition = backWheel.transform.position;
         /* This is used for slam detection so no need to have this run when fw and bw are on the ground */
 
         if (fwInAir && bwInAir && !isLanding && this._hasTakenOff) {
             // The ray goes 1 unit along the bike's own down axis and hits only the three
             // score-trigger layers from SetupLayermask.
-            if (Physics.Raycast(fwd, -transform.up, out hit, 1f, this.jumpsOnlyLayerMask)) {
+            if (Physics.Raycast(backWheelPosition, -transform.up, out hit, 1f, this.jumpsOnlyLayerMask)) {
                 if (hit.transform.gameObject.layer == 18 || hit.transform.gameObject.layer == 13 || hit.transform.gameObject.layer == 9) {
                     this.isLanding = true;
                 }

@@ -30,7 +30,7 @@ public class particleManager : MonoBehaviour {
         Vector3 particlePosition = new Vector3();
 
         //place the particles where appropriate
-        if (bikeState.crashType == CrashType.general || bikeState.crashType == default(CrashType))
+        if (bikeState.crashType == CrashType.general || bikeState.crashType == CrashType.none)
         {
             particlePosition = new Vector3(transform.position.x, transform.position.y - 1f, transform.position.z);
         }

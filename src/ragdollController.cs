@@ -129,7 +129,7 @@ public class ragdollController : MonoBehaviour {
 
         BoxCollider tempCOG = centerOfGravity.AddComponent<BoxCollider>();
         //size it to allow it to not smash the bike
-        tempCOG.size = new Vector3((float)0.01, (float)0.01, (float)0.01);
+        tempCOG.size = new Vector3(0.01f, 0.01f, 0.01f);
 
         GetComponent<Rigidbody>().mass = 40;
         GetComponent<Rigidbody>().angularDrag = 50;
