@@ -949,8 +949,7 @@ public class inputManager : MonoBehaviour
 	{
 		if(Input.acceleration.x != 0) // May not need to check if there is acceleration
 		{
-			float acceleration = Input.acceleration.x;
-			leanCtrl = acceleration;
+			leanCtrl = Input.acceleration.x;
 		}
 		else
 		{
