@@ -45,57 +45,56 @@ public class AutoDropper : MonoBehaviour
 		updateOffsetEnabled = false;
 
 		// Casting from 20 above lets a child that sits below the surface still find it.
-		Vector3 newPos = new Vector3(child.position.x, child.position.y+20, child.position.z);
+		Vector3 rayStart = new Vector3(child.position.x, child.position.y+20, child.position.z);
 		RaycastHit hit = new RaycastHit();
 
-		AutoDropperOffset tmpAutoDropOf = child.GetComponent<AutoDropperOffset>();
-		if(tmpAutoDropOf == null)
+		AutoDropperOffset dropperOffset = child.GetComponent<AutoDropperOffset>();
+		if(dropperOffset == null)
 		{
-			tmpAutoDropOf = child.gameObject.AddComponent<AutoDropperOffset>();
+			dropperOffset = child.gameObject.AddComponent<AutoDropperOffset>();
 		}
 		
-		if (!Physics.Raycast(newPos, Vector3.down, out hit))
+		if (!Physics.Raycast(rayStart, Vector3.down, out hit))
 		{
-			tmpAutoDropOf.yOffset = 0;
+			dropperOffset.yOffset = 0;
 		}
 		else
 		{
 			// Surface minus child height; UpdateOffset later places the child this far below the
 			// hit point.
-			tmpAutoDropOf.yOffset = hit.point.y - child.position.y;
+			dropperOffset.yOffset = hit.point.y - child.position.y;
 		}
 	}
 
 	private void UpdateOffset(Transform child)
 	{
-		Vector3 newPos = new Vector3(child.position.x, child.position.y+20, child.position.z);
+		Vector3 rayStart = new Vector3(child.position.x, child.position.y+20, child.position.z);
 		RaycastHit hit = new RaycastHit();
-		float adOff = 0;
+		float yOffset = 0;
 
-		AutoDropperOffset tmpAutoDropOf = child.GetComponent<AutoDropperOffset>();
-		if(tmpAutoDropOf == null)
+		AutoDropperOffset dropperOffset = child.GetComponent<AutoDropperOffset>();
+		if(dropperOffset == null)
 		{
-			adOff = 0;
+			yOffset = 0;
 		}
 		else
 		{
-			adOff = tmpAutoDropOf.yOffset;
+			yOffset = dropperOffset.yOffset;
 		}
 		
-		if (Physics.Raycast(newPos, Vector3.down, out hit))
+		if (Physics.Raycast(rayStart, Vector3.down, out hit))
 		{
 			// For example, a hit at 5 with dropOffset 0.2 and yOffset 0.5 gives y = 4.3.
-			Vector3 newPos2 = new Vector3(child.position.x, hit.point.y - dropOffset - adOff, child.position.z);
-			child.position = newPos2;
+			child.position = new Vector3(child.position.x, hit.point.y - dropOffset - yOffset, child.position.z);
 		}
 	}
 
 	private void UpdateAngle(Transform child, bool pos)
 	{
-		Vector3 newPos = new Vector3(child.position.x, child.position.y+20, child.position.z);
+		Vector3 rayStart = new Vector3(child.position.x, child.position.y+20, child.position.z);
 		RaycastHit hit = new RaycastHit();
 		
-		if (Physics.Raycast(newPos, Vector3.down, out hit))
+		if (Physics.Raycast(rayStart, Vector3.down, out hit))
 		{
 			if(alignWithNormals)
 			{

@@ -76,8 +76,7 @@ public class ButtonsController : MonoBehaviour
 	void Start() 
 	{
 		//check for lock status of next level button
-		List<string> currentList = new List<string>();
-		currentList = GameManager.Instance.ReturnCurrentLevelList();
+		List<string> currentList = GameManager.Instance.ReturnCurrentLevelList();
 
     	int worldNum = GameManager.Instance.currentWorldNumber;
 

@@ -88,7 +88,7 @@ public class EndOfLevelController : MonoBehaviour
             // 50th, which is 100%.
             if (numGoldRunsCompleted <= 50)
             {
-                GPGSHelper.SubmitAchievement("pbmx3_gold_for_rider", (int)(((float)numGoldRunsCompleted / 50f) * 100f));
+                GPGSHelper.SubmitAchievement("pbmx3_gold_for_rider", (int)((numGoldRunsCompleted / 50f) * 100f));
             }
         }
 

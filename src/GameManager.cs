@@ -484,51 +484,51 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public int ReturnPercentageCompletionForWorld(int worldNum){
-		int tempResult = 0;
+		int completedChallenges = 0;
 			
 			// Keys are rebuilt as lvl_<world>_<level>, so this relies on the level names following
 			// that pattern with levels numbered 1 to 10.
 			for(int i = 1; i <= 10; i ++){
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_trickScore1") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_trickScore2") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_trickScore3") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_trickScore4") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_levelScore1") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_levelScore2") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_levelScore3") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_levelScore4") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_skillChallenge1") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_skillChallenge2") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_skillChallenge3") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 				if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_skillChallenge4") == 1){
-					tempResult++;
+					completedChallenges++;
 				}
 			}
-		// A world holds 10 levels of 12 challenges, so tempResult/120*100 reduces to
-		// tempResult/12*10. The cast truncates: 61 done gives 50.83, returned as 50.
-		return (int)((tempResult/12f) * 10);
+		// A world holds 10 levels of 12 challenges, so completedChallenges/120*100 reduces to
+		// completedChallenges/12*10. The cast truncates: 61 done gives 50.83, returned as 50.
+		return (int)((completedChallenges/12f) * 10);
 	}
 
 	/// <summary>
@@ -536,90 +536,90 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public int ReturnNumChallengesCompletedForWorld(int worldNum){
 		
-		int tempResult = 0;
+		int completedChallenges = 0;
 		
 		for(int i = 1; i <= 10; i ++){
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_trickScore1") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_trickScore2") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_trickScore3") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_trickScore4") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_levelScore1") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_levelScore2") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_levelScore3") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_levelScore4") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_skillChallenge1") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_skillChallenge2") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_skillChallenge3") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 			if(P31Prefs.getInt("lvl_" + worldNum + "_" + i + "_skillChallenge4") == 1){
-				tempResult++;
+				completedChallenges++;
 			}
 		}
-		return tempResult;
+		return completedChallenges;
 	}
 
 	public int ReturnPercentageCompletionForLevel(string levelName){
-		int tempResult = 0;
+		int completedChallenges = 0;
 		if(P31Prefs.getInt(levelName + "_trickScore1") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		if(P31Prefs.getInt(levelName + "_trickScore2") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		if(P31Prefs.getInt(levelName + "_trickScore3") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		if(P31Prefs.getInt(levelName + "_trickScore4") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		if(P31Prefs.getInt(levelName + "_levelScore1") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		if(P31Prefs.getInt(levelName + "_levelScore2") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		if(P31Prefs.getInt(levelName + "_levelScore3") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		if(P31Prefs.getInt(levelName + "_levelScore4") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		if(P31Prefs.getInt(levelName + "_skillChallenge1") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		if(P31Prefs.getInt(levelName + "_skillChallenge2") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		if(P31Prefs.getInt(levelName + "_skillChallenge3") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		if(P31Prefs.getInt(levelName + "_skillChallenge4") == 1){
-			tempResult++;
+			completedChallenges++;
 		}
 		
 		// Twelve challenges per level; 5 done gives 41.67, truncated to 41, and all 12 give 100.
-		return (int)((tempResult/12f) * 100);
+		return (int)((completedChallenges/12f) * 100);
 	}
 
 	private void CreateUnlockChallenges(){
@@ -687,11 +687,10 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public LevelChallenge ReturnChallengesForLevel(string levelNum){
-		LevelChallenge temp = new LevelChallenge();
-		// On a miss TryGetValue overwrites temp with the type's default, so the new instance is
-		// never returned.
-		challengeDictionary.TryGetValue (levelNum, out temp);
-		return temp;
+		LevelChallenge challenges;
+		// On a miss TryGetValue sets challenges to null.
+		challengeDictionary.TryGetValue (levelNum, out challenges);
+		return challenges;
 
 	}
 

@@ -96,16 +96,16 @@ public class HowToController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Colours only the label at index num. labels needs indices 0 to 7 for every direction to
+    /// Colours only the label at index. labels needs indices 0 to 7 for every direction to
     /// show.
     /// </summary>
-    void HighlightCorrectTrick (int num)
+    void HighlightCorrectTrick (int index)
     {
-        currentlyHighlightedTrick = num;
+        currentlyHighlightedTrick = index;
 
         for (int i = 0; i < labels.Length; i++)
         {
-            if (i == num)
+            if (i == index)
             {
                 labels[i].color = highlightedLabel;
             } else

@@ -4,7 +4,7 @@ using DG.Tweening;
 public class MaskTweenIn : MonoBehaviour {
 
 	public Renderer r;
-	private GameObject c;
+	private GameObject fadeInCamera;
 	public Color otherColor;
 	
 	// Use this for initialization
@@ -15,7 +15,7 @@ public class MaskTweenIn : MonoBehaviour {
 			r.material.SetColor("_Color", otherColor);
 		}
 		
-		c = GameObject.Find("6. Fade In Camera");
+		fadeInCamera = GameObject.Find("6. Fade In Camera");
 		// Tweens _Cutoff to 0 over 0.8 s with InExpo, so the mask barely changes until near the
 		// end. The fade camera is turned off only once the tween completes.
 		r.material.DOFloat(0f, "_Cutoff", 0.8f).SetEase(Ease.InExpo).OnComplete(DisableCamera);
@@ -23,7 +23,7 @@ public class MaskTweenIn : MonoBehaviour {
 
 	void DisableCamera()
 	{
-		c.SetActive(false);
+		fadeInCamera.SetActive(false);
 	}
 
 

@@ -151,8 +151,7 @@ public class ScoreController : MonoBehaviour {
 	public float TrickPointReduction(Trick trick){
 		// Repeat penalty divisor. The first performance divides by 1, since TrickRegister runs
 		// after scoring. A trick already done 5 times divides by 1.5, so 300 points become 200.
-		float result = 1 + trickRegister[(int)trick.id]/10f;
-		return result;
+		return 1 + trickRegister[(int)trick.id]/10f;
 	}
 	
 	

@@ -39,8 +39,8 @@ public class ScreenshotTrigger : MonoBehaviour {
 		screenshotCamera = GameObject.Find ("Screenshot Camera").GetComponent<Camera>();
 		transparencyHackRenderer = GameObject.Find ("Transparency in Rendertex Hack").GetComponent <MeshRenderer>();
 		
-		screenshotCamera.GetComponent<Camera>().enabled = false;
-		transparencyHackRenderer.GetComponent<MeshRenderer>().enabled = false;
+		screenshotCamera.enabled = false;
+		transparencyHackRenderer.enabled = false;
 		
 	}
 	
@@ -73,10 +73,10 @@ public class ScreenshotTrigger : MonoBehaviour {
 			bikeState.hasBeenPhotographed = true;
 			// The hack renderer is visible only during this manual Render, so it shows in the
 			// screenshot and nowhere else.
-			transparencyHackRenderer.GetComponent<MeshRenderer>().enabled = true;
+			transparencyHackRenderer.enabled = true;
 			screenshotCamera.Render();
 			cameraNoise.Play();  //Should be played once.
-			transparencyHackRenderer.GetComponent<MeshRenderer>().enabled = false;
+			transparencyHackRenderer.enabled = false;
 		}
 	}
 	

@@ -11,9 +11,9 @@ public class TapToPlayReminderController : MonoBehaviour {
 	void Start () {
 	}
 	
-	public void UpdateTarget(GameObject t)
+	public void UpdateTarget(GameObject newTarget)
 	{
-		target = t;
+		target = newTarget;
 		
 		// The bounce is stopped and rewound to its start, and the initial tween replays from its
 		// beginning.

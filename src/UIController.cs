@@ -276,7 +276,7 @@ public class UIController : MonoBehaviour {
 		inputManager = playerObject.GetComponent<inputManager>();
 		
 		float neededHeight = 2208f;
-		float width = (float)Screen.width;
+		float width = Screen.width;
 		// Example: a 1104-pixel-wide screen gives a joystick scale of 2208 / 1104 = 2.0.
 		float scale = neededHeight / width;
 		inputManager.UpdateJoystickForScaling(scale);
@@ -1569,9 +1569,9 @@ public class UIController : MonoBehaviour {
 	/// highlighted. The texture fields record each button's state to avoid redoing the work every
 	/// frame.
 	/// </summary>
-	private void ToggleAltTrickColor(int button, int num){
+	private void ToggleAltTrickColor(int button, int texture){
 		if(button == 1){
-		    switch (num) {
+		    switch (texture) {
 		        case 1:
 		            altTrickOneButton.defaultColor = t2t3Normal;
 					altTrickTwoButton.defaultColor = t2t3Normal;
@@ -1588,7 +1588,7 @@ public class UIController : MonoBehaviour {
 		    }
 		}
 		else if(button == 2){
-			switch (num) {
+			switch (texture) {
 		        case 1:
 					altTrickOneButton.defaultColor = t2t3Normal;
 					altTrickTwoButton.defaultColor = t2t3Normal;
@@ -1745,7 +1745,7 @@ public class UIController : MonoBehaviour {
 		}
 	}
 	
-	public void TopTextTweenIn(string text, float d){
+	public void TopTextTweenIn(string text, float delay){
 		
 		// While the tutorial challenge text owns the top-text slot, every other message is
 		// dropped, not queued.
@@ -1756,20 +1756,20 @@ public class UIController : MonoBehaviour {
 		// to GameManager.Instance.messageQueue with their delay. Update shows them in order once
 		// the slot is free.
 		if(topTextVisible){
-			GameManager.Instance.messageQueue.Add(new KeyValuePair<string, float>(text, d));
+			GameManager.Instance.messageQueue.Add(new KeyValuePair<string, float>(text, delay));
 			return;
 		}
 		
 		topTextVisible = true;
 		
 		topText.transform.position = topText_start.transform.position;
-		object[] parms = new object[2]{text, d};
+		object[] parms = new object[2]{text, delay};
 		
 		// Both coroutines are started by name so that TopTextTweenOutNow, TopTextTweenOutImmediate
 		// and ResetAtEndOfFrame can stop them by name. Keep the string names in sync with the
 		// method names.
 		StartCoroutine("TweenTopTextWithDelay", parms);
-		StartCoroutine("TopTextTweenOut", d);
+		StartCoroutine("TopTextTweenOut", delay);
 	}
 	
 	public void PauseMenuMessage(string message){

@@ -6,12 +6,12 @@ public class debugObjectsController : MonoBehaviour
         bikeState bikeState;
 		public Material debugMaterial;
 		bool isRed;
-        Text debugText1;
+        Text debugText;
 
 		void Start () {
             // bikeState must be on this same object.
             bikeState = transform.GetComponent<bikeState>();
-            debugText1 = GameObject.Find("Debug Text").GetComponent<Text>();
+            debugText = GameObject.Find("Debug Text").GetComponent<Text>();
 		}
 		
         //called every frame
@@ -29,27 +29,27 @@ public class debugObjectsController : MonoBehaviour
             // The text stays unchanged when none are.
             if (bikeState.isIcepicking)
             {
-                debugText1.text = "ICEPICK";
+                debugText.text = "ICEPICK";
             }
 
             if (bikeState.isNosepicking)
             {
-                debugText1.text = "NOSEPICK";
+                debugText.text = "NOSEPICK";
             }
 
             if (bikeState.isManualling)
             {
-                debugText1.text = "MANUALLING";
+                debugText.text = "MANUALLING";
             }
 
             if (bikeState.isNoseManualling)
             {
-                debugText1.text = "NOSE MANUALLING";
+                debugText.text = "NOSE MANUALLING";
             }
 
             if (bikeState.isOnManualPad)
             {
-                debugText1.text = "ON MANUAL PAD";
+                debugText.text = "ON MANUAL PAD";
             }
         }
 	}

@@ -242,14 +242,14 @@ public class detailsController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// s is how many tiers are reached. 0 resets the ticks. For s of 1 to 3, tick s is shown and
-	/// the label moves on to the target of tier s + 1. For 4, tick 4 is shown, the label loses its
-	/// target and taps stop cycling. withAnim plays the tween and particles. Without it the scale
-	/// is snapped to 0 or 1.
+	/// tier is how many tiers are reached. 0 resets the ticks. For a tier of 1 to 3, that tier's
+	/// tick is shown and the label moves on to the target of tier + 1. For 4, tick 4 is shown, the
+	/// label loses its target and taps stop cycling. withAnim plays the tween and particles.
+	/// Without it the scale is snapped to 0 or 1.
 	/// </summary>
-	void SetLevelScoreCompleted(int s, bool withAnim)
+	void SetLevelScoreCompleted(int tier, bool withAnim)
 	{
-		if (s == 0) {
+		if (tier == 0) {
 			// "[f18729]" and the other hex tags are NGUI colour markup, and "[-]" closes them.
 			// Each tier's colour must match the one LevelScoreTapped uses for that tier.
 			levelScoreLabel.text = I2.Loc.ScriptLocalization.Get("Level Details/level_score") + " ([f18729] ★ [-]" + levelData.levelScore1.ToString() + ")";
@@ -269,7 +269,7 @@ public class detailsController : MonoBehaviour
 			}
 		}
 		
-		else if (s == 1) {
+		else if (tier == 1) {
 			levelScoreLabel.text = I2.Loc.ScriptLocalization.Get("Level Details/level_score") + " ([A7A7A7] ★ [-]" + levelData.levelScore2.ToString() + ")";
 			currentLevelScoreDisplayed = 2;
 
@@ -283,7 +283,7 @@ public class detailsController : MonoBehaviour
 			}
 		}
 		
-		else if (s == 2) {
+		else if (tier == 2) {
 			levelScoreLabel.text = I2.Loc.ScriptLocalization.Get("Level Details/level_score") + " ([f1d229] ★ [-]" + levelData.levelScore3.ToString() + ")";
 			currentLevelScoreDisplayed = 3;
 
@@ -297,7 +297,7 @@ public class detailsController : MonoBehaviour
 			}
 		}
 		
-		else if (s == 3) {
+		else if (tier == 3) {
 			levelScoreLabel.text = I2.Loc.ScriptLocalization.Get("Level Details/level_score") + " ([74C4D4] ★ [-]" + levelData.levelScore4.ToString() + ")";
 			currentLevelScoreDisplayed = 4;
 
@@ -310,7 +310,7 @@ public class detailsController : MonoBehaviour
 				levelScoreParticle3.Play();
 			}
 		}
-		else if (s == 4) {
+		else if (tier == 4) {
 			//Enter complete label text
 			levelScoreLabel.text = I2.Loc.ScriptLocalization.Get("Level Details/level_score");
 			currentLevelScoreDisplayed = 0;
@@ -358,9 +358,9 @@ public class detailsController : MonoBehaviour
 	/// <summary>
 	/// Mirrors SetLevelScoreCompleted for the trick score ticks, label and particles.
 	/// </summary>
-	void SetTrickScoreCompleted(int s, bool withAnim)
+	void SetTrickScoreCompleted(int tier, bool withAnim)
 	{
-		if (s == 0) {
+		if (tier == 0) {
 			trickScoreLabel.text = I2.Loc.ScriptLocalization.Get("Level Details/trick_score") + " ([f18729] ★ [-]" + levelData.trickScore1.ToString() + ")";
 			currentTrickScoreDisplayed = 1;
 			
@@ -378,7 +378,7 @@ public class detailsController : MonoBehaviour
 			}
 		}
 		
-		else if (s == 1) {
+		else if (tier == 1) {
 			trickScoreLabel.text = I2.Loc.ScriptLocalization.Get("Level Details/trick_score") + " ([A7A7A7] ★ [-]" + levelData.trickScore2.ToString() + ")";
 			currentTrickScoreDisplayed = 2;
 
@@ -392,7 +392,7 @@ public class detailsController : MonoBehaviour
 			}
 		}
 		
-		else if (s == 2) {
+		else if (tier == 2) {
 			trickScoreLabel.text = I2.Loc.ScriptLocalization.Get("Level Details/trick_score") + " ([f1d229] ★ [-]" + levelData.trickScore3.ToString() + ")";
 			currentTrickScoreDisplayed = 3;
 
@@ -406,7 +406,7 @@ public class detailsController : MonoBehaviour
 			}
 		}
 
-		else if (s == 3) {
+		else if (tier == 3) {
 			trickScoreLabel.text = I2.Loc.ScriptLocalization.Get("Level Details/trick_score") + " ([74C4D4] ★ [-]" + levelData.trickScore4.ToString() + ")";
 			currentTrickScoreDisplayed = 4;
 
@@ -419,7 +419,7 @@ public class detailsController : MonoBehaviour
 				trickScoreParticle3.Play();
 			}
 		}
-		else if (s == 4) {
+		else if (tier == 4) {
 			//Enter complete label text
 			trickScoreLabel.text = I2.Loc.ScriptLocalization.Get("Level Details/trick_score");
 			currentTrickScoreDisplayed = 0;
@@ -494,11 +494,11 @@ public class detailsController : MonoBehaviour
 	{
 		string highscoreLabelText = I2.Loc.ScriptLocalization.Get("Level Details/high_score");
 		int highScore = scoreController.GetLevelScore();
-		int currentnum = 0;
+		int displayedScore = 0;
 		for (int i = 1; i <= 120; i++) {
 
-			currentnum = (int) (highScore * ((float)i/120f) );
-			highScoreLabel.text = highscoreLabelText.Replace("{score}", currentnum.ToString());
+			displayedScore = (int) (highScore * (i/120f) );
+			highScoreLabel.text = highscoreLabelText.Replace("{score}", displayedScore.ToString());
 
 			yield return new WaitForFixedUpdate();
 			yield return new WaitForFixedUpdate();
@@ -512,11 +512,11 @@ public class detailsController : MonoBehaviour
 	IEnumerator UpdateLevelScore()
 	{
 		int highScore = scoreController.GetLevelScore();
-		int currentnum = 0;
+		int displayedScore = 0;
 		for (int i = 1; i <= 120; i++) {
 			
-			currentnum = (int) (highScore * ((float)i/120f) );
-			scoreLabel.text = currentnum.ToString();
+			displayedScore = (int) (highScore * (i/120f) );
+			scoreLabel.text = displayedScore.ToString();
 			
 			yield return new WaitForFixedUpdate();
 			yield return new WaitForFixedUpdate();

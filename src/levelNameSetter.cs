@@ -27,9 +27,8 @@ public class levelNameSetter : MonoBehaviour {
 		lockSprite = transform.Find ("Lock Sprite").GetComponent<UISprite>();
 		buttonCollider = transform.Find ("Button").GetComponent<BoxCollider>();
 		
-		LevelChallenge curChal = new LevelChallenge();
-		// On a missing key, TryGetValue overwrites curChal with its default value, discarding the
-		// instance created above.
+		LevelChallenge curChal;
+		// On a missing key, TryGetValue sets curChal to null.
 		GameManager.Instance.challengeDictionary.TryGetValue(gameObject.name, out curChal);
 		levelNameLabel.text = curChal.levelName;
 		// Must run before DisableButton or SetLabelColor, which read these colors.
@@ -74,11 +73,11 @@ public class levelNameSetter : MonoBehaviour {
 		int trickScore2 = Prime31.P31Prefs.getInt(this.gameObject.name+"_trickScore2", 0);
 		int trickScore3 = Prime31.P31Prefs.getInt(this.gameObject.name+"_trickScore3", 0);
 		int trickScore4 = Prime31.P31Prefs.getInt(this.gameObject.name+"_trickScore4", 0);
-		int targetTrick1 = Prime31.P31Prefs.getInt(this.gameObject.name+"_skillChallenge1", 0);
-		int targetTrick2 = Prime31.P31Prefs.getInt(this.gameObject.name+"_skillChallenge2", 0);
-		int targetTrick3 = Prime31.P31Prefs.getInt(this.gameObject.name+"_skillChallenge3", 0);
+		int skillChallenge1 = Prime31.P31Prefs.getInt(this.gameObject.name+"_skillChallenge1", 0);
+		int skillChallenge2 = Prime31.P31Prefs.getInt(this.gameObject.name+"_skillChallenge2", 0);
+		int skillChallenge3 = Prime31.P31Prefs.getInt(this.gameObject.name+"_skillChallenge3", 0);
 		
-		int numComplete = completed + levelScore1 + levelScore2 + levelScore3 + levelScore4 + trickScore1 + trickScore2 + trickScore3 + trickScore4 + targetTrick1 + targetTrick2 + targetTrick3;
+		int numComplete = completed + levelScore1 + levelScore2 + levelScore3 + levelScore4 + trickScore1 + trickScore2 + trickScore3 + trickScore4 + skillChallenge1 + skillChallenge2 + skillChallenge3;
 		percentageComplete = (numComplete/10f) * 100f;
 		
 		levelPercentageLabel.text = percentageComplete.ToString();

@@ -41,17 +41,17 @@ public class menu_background_controller : MonoBehaviour {
 	/// </summary>
 	void InstantiateTerrain (int type) {
 		if (type == 1) {
-			GameObject terrain1 = (GameObject) Instantiate(Resources.Load("1. Woodland Background"));
-			terrain1.transform.position = woods_bg_position;
+			GameObject terrain = (GameObject) Instantiate(Resources.Load("1. Woodland Background"));
+			terrain.transform.position = woods_bg_position;
 		} else if (type == 2) {
-			GameObject terrain2 = (GameObject) Instantiate(Resources.Load("1. Desert Background"));
-			terrain2.transform.position = canyon_bg_position;
+			GameObject terrain = (GameObject) Instantiate(Resources.Load("1. Desert Background"));
+			terrain.transform.position = canyon_bg_position;
 		} else if (type == 3) {
-			GameObject terrain3 = (GameObject) Instantiate(Resources.Load("1. Ranch Background"));
-			terrain3.transform.position = ranch_bg_position;
+			GameObject terrain = (GameObject) Instantiate(Resources.Load("1. Ranch Background"));
+			terrain.transform.position = ranch_bg_position;
 		} else if (type == 4) {
-			GameObject terrain4 = (GameObject) Instantiate(Resources.Load("1. Mountain Background"));
-			terrain4.transform.position = peak_bg_position;
+			GameObject terrain = (GameObject) Instantiate(Resources.Load("1. Mountain Background"));
+			terrain.transform.position = peak_bg_position;
 		}
 	}
 	

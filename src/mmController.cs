@@ -317,40 +317,40 @@ public class mmController : MonoBehaviour {
 
 	#region World Select Functions
 
-	void WorldSelectPanelTweenIn(bool b, float delay){
-		if(b){
+	void WorldSelectPanelTweenIn(bool tweenIn, float delay){
+		if(tweenIn){
 			TweenAlpha tween = TweenAlpha.Begin(worldPanel, 0.1f, 1f);
 			tween.delay = delay;
 		}
-		else if(!b){
+		else if(!tweenIn){
 			TweenAlpha tween = TweenAlpha.Begin(worldPanel, 0.1f, 0f);
 			tween.delay = delay;
 		}
 	}
 
-	void LevelSelectPanelTweenIn(bool b, int num, float delay){
+	void LevelSelectPanelTweenIn(bool tweenIn, int worldNumber, float delay){
 		// Values outside 1 to 6 leave targetPanel at whatever an earlier call set.
-		if(num == 1){
+		if(worldNumber == 1){
 			targetPanel = world1Panel;
 		}
-		else if(num == 2){
+		else if(worldNumber == 2){
 			targetPanel = world2Panel;
 		}
-		else if(num == 3){
+		else if(worldNumber == 3){
 			targetPanel = world3Panel;
 		}
-		else if(num == 4){
+		else if(worldNumber == 4){
 			targetPanel = world4Panel;
 		}
-		else if(num == 5){
+		else if(worldNumber == 5){
 			targetPanel = world5Panel;
 		}
-		else if(num == 6){
+		else if(worldNumber == 6){
 			targetPanel = world6Panel;
 		}
 		
 		float alpha = 0;
-		if(b){
+		if(tweenIn){
 			alpha = 1;
 		}
 		TweenAlpha tween = TweenAlpha.Begin(targetPanel, 0.1f, alpha);
@@ -966,23 +966,23 @@ public class mmController : MonoBehaviour {
 		completesScrollList.GetComponent<UIScrollView>().ResetPosition();
 		customsScrollList.GetComponent<UIScrollView>().ResetPosition();
 	}
-	void CustomColorsEnabled(bool t){
-		NGUITools.SetActive(customsScrollButton, t);
-		NGUITools.SetActive(customColors, t);
+	void CustomColorsEnabled(bool isEnabled){
+		NGUITools.SetActive(customsScrollButton, isEnabled);
+		NGUITools.SetActive(customColors, isEnabled);
 	}
 	
-	void CompletesScrollListEnabled(bool t){
-		NGUITools.SetActive(completesScrollBar, t);
-		NGUITools.SetActive(completesScrollList, t);
+	void CompletesScrollListEnabled(bool isEnabled){
+		NGUITools.SetActive(completesScrollBar, isEnabled);
+		NGUITools.SetActive(completesScrollList, isEnabled);
 	}
 	
-	void CustomsScrollListEnabled(bool t){
-		bikeCustomsListButtonEnabled = t;
-		NGUITools.SetActive(customsScrollBar, t);
-		NGUITools.SetActive(customsScrollList, t);
+	void CustomsScrollListEnabled(bool isEnabled){
+		bikeCustomsListButtonEnabled = isEnabled;
+		NGUITools.SetActive(customsScrollBar, isEnabled);
+		NGUITools.SetActive(customsScrollList, isEnabled);
 		//This is hacky, but might be the most clean way.
 		if (!completesTabActive) {
-			NGUITools.SetActive(customColors, !t);
+			NGUITools.SetActive(customColors, !isEnabled);
 		}
 	}
 	

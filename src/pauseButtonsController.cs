@@ -5,10 +5,9 @@ public class pauseButtonsController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		List<string> tempLevelList = new List<string>();
-		tempLevelList = GameManager.Instance.ReturnCurrentLevelList();
+		List<string> levelList = GameManager.Instance.ReturnCurrentLevelList();
 		// Only the nextLevelButton is disabled, and only when this level is last in the list.
-		if(gameObject.name == "nextLevelButton" && tempLevelList[tempLevelList.Count-1] == GameManager.Instance.levelIdentifier){
+		if(gameObject.name == "nextLevelButton" && levelList[levelList.Count-1] == GameManager.Instance.levelIdentifier){
 			gameObject.GetComponent<UIButton>().isEnabled = false;
 		}
 	

@@ -5,18 +5,18 @@ public class runtimeCombine : MonoBehaviour {
 	
 
 		
-	Transform m_nonStaticG = this.transform.Find("Non-Static Props");
+	Transform nonStaticProps = this.transform.Find("Non-Static Props");
 
 	// Detaching moving props before gathering children keeps them out of the static batch.
-	if(m_nonStaticG!=null)
-		m_nonStaticG.parent=null;
+	if(nonStaticProps!=null)
+		nonStaticProps.parent=null;
 		
 
-	Transform[] m_allChildren = gameObject.GetComponentsInChildren<Transform>();	
-    GameObject[] m_allObjects = new GameObject[m_allChildren.Length];
-    for(int i=0; i<m_allObjects.Length; i++)
-        m_allObjects[i] = m_allChildren[i].gameObject;
-    StaticBatchingUtility.Combine(m_allObjects, gameObject);
+	Transform[] allChildren = gameObject.GetComponentsInChildren<Transform>();	
+    GameObject[] allObjects = new GameObject[allChildren.Length];
+    for(int i=0; i<allObjects.Length; i++)
+        allObjects[i] = allChildren[i].gameObject;
+    StaticBatchingUtility.Combine(allObjects, gameObject);
 
    
 	

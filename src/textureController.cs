@@ -13,20 +13,16 @@ public class textureController : MonoBehaviour {
 		// This is read once in Start, so changing skyType afterwards does not swap the sky.
 		switch (skyType){
 			case 1:
-				Material skyMat1 = Resources.Load("woodland_sky" ,typeof(Material)) as Material;
-				gameObject.GetComponent<MeshRenderer>().material = skyMat1;
+				gameObject.GetComponent<MeshRenderer>().material = Resources.Load("woodland_sky" ,typeof(Material)) as Material;
 				break;
 			case 2:
-				Material skyMat2 = Resources.Load("canyon_sky" ,typeof(Material)) as Material;
-				gameObject.GetComponent<MeshRenderer>().material = skyMat2;
+				gameObject.GetComponent<MeshRenderer>().material = Resources.Load("canyon_sky" ,typeof(Material)) as Material;
 				break;
 			case 3:
-				Material skyMat3 = Resources.Load("ranch_sky" ,typeof(Material)) as Material;
-				gameObject.GetComponent<MeshRenderer>().material = skyMat3;
+				gameObject.GetComponent<MeshRenderer>().material = Resources.Load("ranch_sky" ,typeof(Material)) as Material;
 				break;
 			case 4:
-				Material skyMat4 = Resources.Load("mountain_sky_DIF" ,typeof(Material)) as Material;
-				gameObject.GetComponent<MeshRenderer>().material = skyMat4;
+				gameObject.GetComponent<MeshRenderer>().material = Resources.Load("mountain_sky_DIF" ,typeof(Material)) as Material;
 				break;
 		}
 	}

@@ -71,10 +71,10 @@ public class worldDisplay : MonoBehaviour
 			int trickScore2 = Prime31.P31Prefs.getInt("lvl_" + worldNumber + "_" + (j+1) + "_trickScore2", 0);
 			int trickScore3 = Prime31.P31Prefs.getInt("lvl_" + worldNumber + "_" + (j+1) + "_trickScore3", 0);
 			int trickScore4 = Prime31.P31Prefs.getInt("lvl_" + worldNumber + "_" + (j+1) + "_trickScore4", 0);
-			int targetTrick1 = Prime31.P31Prefs.getInt("lvl_" + worldNumber + "_" + (j+1) + "_skillChallenge1", 0);
-			int targetTrick2 = Prime31.P31Prefs.getInt("lvl_" + worldNumber + "_" + (j+1) + "_skillChallenge2", 0);
-			int targetTrick3 = Prime31.P31Prefs.getInt("lvl_" + worldNumber + "_" + (j+1) + "_skillChallenge3", 0);
-			completedLevels += (lvlCompleted + lvlScore1 + lvlScore2 + lvlScore3 + lvlScore4 + trickScore1 + trickScore2 + trickScore3 + trickScore4 + targetTrick1 + targetTrick2 + targetTrick3);
+			int skillChallenge1 = Prime31.P31Prefs.getInt("lvl_" + worldNumber + "_" + (j+1) + "_skillChallenge1", 0);
+			int skillChallenge2 = Prime31.P31Prefs.getInt("lvl_" + worldNumber + "_" + (j+1) + "_skillChallenge2", 0);
+			int skillChallenge3 = Prime31.P31Prefs.getInt("lvl_" + worldNumber + "_" + (j+1) + "_skillChallenge3", 0);
+			completedLevels += (lvlCompleted + lvlScore1 + lvlScore2 + lvlScore3 + lvlScore4 + trickScore1 + trickScore2 + trickScore3 + trickScore4 + skillChallenge1 + skillChallenge2 + skillChallenge3);
 		}
 		// Dividing by 100 and multiplying by 100 cancel out, so the percentage equals the raw sum:
 		// a total of 37 shows "37".
