@@ -119,18 +119,18 @@ public class AnimationController : MonoBehaviour
 	void RotateWheels()
 	{
 		// Wheels spin backward while riding fakie.
-		int fakieRotationMuliplier = 1;
-		if(bikeState.isFakie) {fakieRotationMuliplier = -1;}
+		int fakieRotationMultiplier = 1;
+		if(bikeState.isFakie) {fakieRotationMultiplier = -1;}
 		//Front Wheel
 		fwRot += (fwSpeed * 100);
 		if(fwRot > 360) fwRot = fwRot - 360;
 		Vector3 fakeFwRot = new Vector3((fwSpeed * 100), 0, 0);
-		frontWheelTransform.Rotate(fakeFwRot * fakieRotationMuliplier);				
+		frontWheelTransform.Rotate(fakeFwRot * fakieRotationMultiplier);				
 		//Back Wheel
 		bwRot += (bwSpeed * 100);
 		if(bwRot > 360) bwRot = bwRot - 360;
 		Vector3 fakeBwRot = new Vector3(0, 0, (bwSpeed * 100));
-		backWheelTransform.Rotate(fakeBwRot * fakieRotationMuliplier);	
+		backWheelTransform.Rotate(fakeBwRot * fakieRotationMultiplier);	
 	}
 
 	/// <summary>
