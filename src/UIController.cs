@@ -28,7 +28,7 @@ public class UIController : MonoBehaviour {
 	public TweenScale tutorialTweenScale;
 	public GameObject tutorialObject;
 	public GameObject tutorialOkayButton;
-	private Vector3 initalTutorialPosition;
+	private Vector3 initialTutorialPosition;
 	public TutorialPanelController tutPanelController;
 	public string currentTutorialSectionName;
 
@@ -209,7 +209,7 @@ public class UIController : MonoBehaviour {
 	private string spinText = string.Empty;
 	private string backflipText = string.Empty;
 	private string frontflipText = string.Empty;
-	private string segmentContinutation = string.Empty;
+	private string segmentContinuation = string.Empty;
 	
 	private float trickMultiplier = 1;
 	private int currentTrickModifierOneTexture = 1;
@@ -233,7 +233,7 @@ public class UIController : MonoBehaviour {
 		backButtonSolo = GameObject.Find("BackButtonSolo").GetComponent<TweenTransform>();
 		
 		tutorialPanelIsVisible = false;
-		initalTutorialPosition = tutorialObject.transform.position;
+		initialTutorialPosition = tutorialObject.transform.position;
 		cheerNoise = transform.GetComponent<AudioSource>();
 		
 		if(GameManager.Instance.levelIdentifier != null){
@@ -1408,7 +1408,7 @@ public class UIController : MonoBehaviour {
 			GameManager.Instance.tutorialDisplayInProgress = false;
 			EventDelegate.Remove(tutorialTweenScale.onFinished, FinishTransition);
 			tutorialPanelIsVisible = false;
-			tutorialObject.transform.position = initalTutorialPosition;
+			tutorialObject.transform.position = initialTutorialPosition;
 			tutorialPanelIsVisible = false;
 			ProgressSpecificComponentChanges();
 			TutorialSpecificComponentChanges();
@@ -1879,7 +1879,7 @@ public class UIController : MonoBehaviour {
 		spinText = string.Empty;
 		backflipText = string.Empty;
 		frontflipText = string.Empty;
-		segmentContinutation = string.Empty;
+		segmentContinuation = string.Empty;
 		
 		numSpins = 0;
 		numOppoSpins = 0;
@@ -1894,7 +1894,7 @@ public class UIController : MonoBehaviour {
 			spinText = string.Empty;
 			backflipText = string.Empty;
 			frontflipText = string.Empty;
-			segmentContinutation = string.Empty;
+			segmentContinuation = string.Empty;
 			
 			numSpins = currentTrick[i].numSpins;
 			numOppoSpins = currentTrick[i].numOppoSpins;
@@ -1921,7 +1921,7 @@ public class UIController : MonoBehaviour {
 			}
 			
 			if(i > 0){
-				segmentContinutation = " > ";
+				segmentContinuation = " > ";
 			}
 			
 			for(int k = 0; k < currentTrick[i].tricks.Count; k++){
@@ -1934,7 +1934,7 @@ public class UIController : MonoBehaviour {
 				
 			}
 			
-			finalText = finalText + segmentContinutation + spinText + backflipText + frontflipText + currentTrickText;
+			finalText = finalText + segmentContinuation + spinText + backflipText + frontflipText + currentTrickText;
 			
 		}
 		
@@ -1942,7 +1942,7 @@ public class UIController : MonoBehaviour {
 		spinText = string.Empty;
 		backflipText = string.Empty;
 		frontflipText = string.Empty;
-		segmentContinutation = " ";
+		segmentContinuation = " ";
 		
 		numSpins = currentSegment.numSpins;
 		numOppoSpins = currentSegment.numOppoSpins;
@@ -1970,7 +1970,7 @@ public class UIController : MonoBehaviour {
 		// only the single space set above, which the final Replace/ToLower pass leaves as a
 		// leading space.
 		if(currentTrick.Count > 0){
-			segmentContinutation = " > ";
+			segmentContinuation = " > ";
 		}
 		
 		for(int l = 0; l < currentSegment.tricks.Count; l++){
@@ -1986,8 +1986,8 @@ public class UIController : MonoBehaviour {
 		// Example: an earlier segment {numSpins 1, tricks [A]} followed by a current segment
 		// {numBackflips 1, tricks [B, C]} gives "360 A" + " > " + "Backflip " + "B > C", that is
 		// "360 A > Backflip B > C", which the last lines lowercase. The first segment has no
-		// separator because segmentContinutation stays empty for i == 0.
-		finalText = finalText + segmentContinutation + spinText + backflipText + frontflipText + currentTrickText;
+		// separator because segmentContinuation stays empty for i == 0.
+		finalText = finalText + segmentContinuation + spinText + backflipText + frontflipText + currentTrickText;
 		trickList.text = finalText;
 		
 		//Anything over two lines tanna be cut
